@@ -1,0 +1,10 @@
+namespace TELVILIO.Interop.Win32
+{
+	/// <summary>
+	/// Empty type with no members beyond a constructor.
+	/// </summary>
+	class Vista
+	{
+		public Vista(){}
+	}
+}

@@ -1,0 +1,8 @@
+namespace TELVILIO.Licensing
+{
+	public enum AccountType
+	{
+		Standard,
+		Reseller
+	};
+}

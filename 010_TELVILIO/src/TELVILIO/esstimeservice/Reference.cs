@@ -1,0 +1,13 @@
+namespace TELVILIO.esstimeservice {
+    using System.Web.Services;
+    using System.Web.Services.Protocols;
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    public delegate void GetCurrentTimeCompletedEventHandler(object sender, GetCurrentTimeCompletedEventArgs e);
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    public delegate void TestCompletedEventHandler(object sender, TestCompletedEventArgs e);
+}
