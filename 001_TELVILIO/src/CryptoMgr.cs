@@ -19,6 +19,8 @@ namespace TELVILIO
 			switch(speciesID)
 			{
 				case(CryptTypeID.eSpecies.RSA):
+				case(CryptTypeID.eSpecies.RSA_1024):
+				case(CryptTypeID.eSpecies.ECDsa):
 					return new AsymmetricKeyPairRSA();
 			}
 			ErrEnum.Assert(false); // not possible 
@@ -33,6 +35,8 @@ namespace TELVILIO
 				case (CryptTypeID.eSpecies.MD5):
 					return new HasherMD5();
 				case (CryptTypeID.eSpecies.SHA1):
+				case (CryptTypeID.eSpecies.SHA1160):
+				case (CryptTypeID.eSpecies.RSA_PKCS1_SHA1):
 					return new HasherSHA1();
 				case (CryptTypeID.eSpecies.SHA256):
 					return new HasherSHA256();
@@ -50,7 +54,11 @@ namespace TELVILIO
 					return new SymmetricKeyTripleDES();
 
 				case (CryptTypeID.eSpecies.AES):
+				case (CryptTypeID.eSpecies.AESRijndael256):
 					return new SymmetricKeyAES();
+
+				case (CryptTypeID.eSpecies.PBE_SHA1_RC2_40):
+					return new SymmetricKeyRC2();
 			}
 			ErrEnum.Assert(false); // not possible 
 			return null;

@@ -19,7 +19,7 @@ namespace TELVILIO
 
 		#region	iSerial
 		private string pLocalSerialName{ get{ return "TELVILIO.SymmetricKeyAES"; }}
-		public string pSerialName{ get{ return pLocalSerialName; }}
+		public virtual string pSerialName{ get{ return pLocalSerialName; }}
 		protected SymmetricKeyAES( SerializationInfo serializationInfo,StreamingContext streamingContext )
 		{
 			// Init must run first so that the key, IV and mode setters have an algorithm to
@@ -43,7 +43,7 @@ namespace TELVILIO
 		{
 			Init();
 		}
-		private void	Init()
+		protected virtual void	Init()
 		{
 			mSymAlgo = new RijndaelManaged();
 			mSymAlgo.KeySize = mSymAlgo.LegalKeySizes[0].MaxSize;
@@ -55,9 +55,9 @@ namespace TELVILIO
 		}
 		#region iCryptAlgoTypeID implmentation
 		public string pOID{ get{ return CryptoConfig.MapNameToOID(pSimpleName); }}
-		public string pSimpleName{ get{ return "AES"; }}
+		public virtual string pSimpleName{ get{ return "AES"; }}
 		public CryptTypeID.eGenus pGenus{ get{ return CryptTypeID.eGenus.SYMMETRIC; }}
-		public CryptTypeID.eSpecies pSpecies{ get{ return CryptTypeID.eSpecies.AES; }}
+		public virtual CryptTypeID.eSpecies pSpecies{ get{ return CryptTypeID.eSpecies.AES; }}
 		#endregion
 		#region ICryptoSymmetricKey Members
 		public byte[] pKey
@@ -168,6 +168,6 @@ namespace TELVILIO
 		}
 		#endregion
 		private CipherMode					mMode = CipherMode.CBC;
-		private SymmetricAlgorithm			mSymAlgo = new RijndaelManaged();
+		protected SymmetricAlgorithm			mSymAlgo = new RijndaelManaged();
 	}
 }

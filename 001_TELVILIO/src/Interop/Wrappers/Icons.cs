@@ -193,12 +193,12 @@ namespace TELVILIO.Interop.Wrappers
 		{
 			SHFILEINFO shinfo = new SHFILEINFO();
 
-			uint flags = Shell32.SHGFI_ICON;
+			uint flags = Shell32.Constants.SHGFI_ICON;
 
 			if (largeIcon)
-				flags = Shell32.SHGFI_ICON;
+				flags = Shell32.Constants.SHGFI_ICON;
 			else
-				flags = (uint)(Shell32.SHGFI_ICON | Shell32.SHGFI_SMALLICON);
+				flags = (uint)(Shell32.Constants.SHGFI_ICON | Shell32.Constants.SHGFI_SMALLICON);
 
 			// Get the icons for the extension
 			Shell32.SHGetFileInfo(path, 0, ref shinfo, (uint)Marshal.SizeOf(typeof(SHFILEINFO)), flags);

@@ -1,0 +1,29 @@
+using System.Resources;
+
+namespace ZalraRio
+{
+	/// <summary>
+	/// The product's string table: reads the strings resource shipped with the library. A key the
+	/// resource does not hold is returned as it is.
+	/// </summary>
+	public class Blather
+	{
+		private static ResourceManager mResources =
+			new ResourceManager("ZalraRio.Blather", typeof(Blather).Assembly);
+
+		public static string String(string key)
+		{
+			string value = mResources.GetString(key);
+			return value == null ? key : value;
+		}
+
+		/// <summary>
+		/// A list entry holds its items separated by ';'.
+		/// </summary>
+		public static string[] StringArray(string key)
+		{
+			string value = mResources.GetString(key);
+			return value == null ? new string[0] : value.Split(';');
+		}
+	}
+}
