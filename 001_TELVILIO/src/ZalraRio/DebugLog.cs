@@ -77,6 +77,7 @@ public class DebugLog {
 				WriteLine ("//----------------------------------------------------------------//");
 				WriteLine ("END SESSION");
 				mStreamWriter.BaseStream.Close ();
+				mLogStream.Close ();
 				mStreamWriter = null;
 			}
 			mMethodNameStack.Clear ();
@@ -156,6 +157,7 @@ public class DebugLog {
 			string filename = GetUniqueName ();
 			
 			Stream stream = File.Create (filename);
+			mLogStream = stream;
 			// the log is encrypted with a session key that is stored ahead of the log data
 			TELVILIO.iSymmetricKey key = TELVILIO.CryptoMgr.pSingle.CreateSymmetricKey (TELVILIO.CryptTypeID.eSpecies.TRIPLEDES);
 			key.GenerateParams ();
@@ -271,5 +273,6 @@ public class DebugLog {
 	private static StreamWriter mStreamWriter = null;
 	///<summary>enable/disable logging</summary>
 	public static bool mEnableLogging = true;
+	private static Stream mLogStream;
 }
 }
