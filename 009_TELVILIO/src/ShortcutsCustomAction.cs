@@ -93,9 +93,9 @@ namespace TELVILIO
             else
             {
                 string temp;
-                // If the path has no backslash, LastIndexOf returns -1 and Substring throws. This
+                // If the path has no separator, LastIndexOf returns -1 and Substring throws. This
                 // is outside the try, so Main returns -1.
-                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(@"\"));
+                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(Path.DirectorySeparatorChar));
                 ShortenPath = temp + @"\Desktop\Essential Taceo.lnk";
             }
             try
@@ -118,7 +118,7 @@ namespace TELVILIO
             else
             {
                 string temp;
-                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(@"\"));
+                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(Path.DirectorySeparatorChar));
                 StartMenuPath = temp + @"\Start Menu\Programs\Fabrikam Apps";
             }
             try
@@ -148,7 +148,7 @@ namespace TELVILIO
             else
             {
                 string temp;
-                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(@"\"));
+                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(Path.DirectorySeparatorChar));
                 ShortenPath = temp + @"\Desktop\Essential Taceo.lnk";
             }
             try
@@ -169,7 +169,7 @@ namespace TELVILIO
             else
             {
                 string temp;
-                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(@"\"));
+                temp = allUserAppData.Substring(0, allUserAppData.LastIndexOf(Path.DirectorySeparatorChar));
                 allUserAppData = temp + @"\Start Menu\Programs\Fabrikam Apps";
             }
             try
