@@ -18,6 +18,14 @@ namespace ZalraRio
 		}
 
 		/// <summary>
+		/// The value with its {0}, {1}, ... filled from args.
+		/// </summary>
+		public static string String(string key, params object[] args)
+		{
+			return string.Format(String(key), args);
+		}
+
+		/// <summary>
 		/// A list entry holds its items separated by ';'.
 		/// </summary>
 		public static string[] StringArray(string key)
