@@ -111,7 +111,7 @@ namespace TaceoCustomAction {
           return -1;
         }
       }
-      string[] files = Directory.GetFiles(exeDir.Substring(0, 3));
+      string[] files = Directory.GetFiles(Path.GetPathRoot(exeDir));
       foreach (string psetup in files)
       {
         int ind = psetup.LastIndexOf("\\") + 1;
