@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using TELVILIO;
 using Xunit;
 
 namespace Security.Tests
@@ -60,6 +61,67 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void TaceoCustomActionStartsNgenOnListedAssembliesOrAsksForARepairAfterAPendingRename()
+		{
+			using (Sandbox s = new Sandbox())
+			{
+				string folder = s.Dir("install");
+				File.WriteAllText(Path.Combine(folder, "Taceo.exe"), "");
+				File.WriteAllText(Path.Combine(folder, "TaceoLib.dll"), "");
+				string licence = s.Usr(HWLicense.GetLicenseFileName());
+				Directory.CreateDirectory(Path.GetDirectoryName(licence));
+				File.WriteAllText(licence, "");
+
+				Assert.Equal(0, s.Run("TaceoCustomAction.exe", folder + "/setup.msi", "{PRODUCT}"));
+				Assert.Equal(new string[] {
+					"ngen.exe /silent " + folder + "\\Taceo.exe",
+					"ngen.exe /silent " + folder + "\\TaceoLib.dll",
+					"cacls.exe " + HWLicense.GetLicenseFileName() + " /E /P Users:F" }, File.ReadAllLines(s.ToolsLog));
+
+				// Mono's registry: a key is a folder (lower case), its values sit in values.xml
+				string machine = Path.Combine(s.Root, "registry", "LocalMachine");
+				string runOnce = Directory.CreateDirectory(Path.Combine(machine, "software/microsoft/windows/currentversion/runonce")).FullName;
+				string session = Directory.CreateDirectory(Path.Combine(machine, "system/currentcontrolset/control/session manager")).FullName;
+				File.WriteAllText(Path.Combine(session, "values.xml"), "<values><value name=\"PendingFileRenameOperations\" type=\"string-array\">"
+					+ "<string>\\??\\C:\\Program Files\\Taceo\\TaceoLib.dll</string><string/></value></values>");
+				File.Delete(s.ToolsLog);
+
+				Assert.Equal(0, s.Run("TaceoCustomAction.exe", folder + "/setup.msi", "{PRODUCT}"));
+				string values = File.ReadAllText(Path.Combine(runOnce, "values.xml"));
+				Assert.Contains("<value name=\"TaceoRestart\"", values);
+				Assert.Contains("msiexec.exe /fp {PRODUCT} /passive</value>", values);
+				Assert.False(File.Exists(s.ToolsLog));
+			}
+		}
+
+		[Fact]
+		public void CleanupUninstallKeepsLicenceAndAddressBookInTempAndInstallBringsThemBack()
+		{
+			using (Sandbox s = new Sandbox())
+			{
+				string licence = s.Usr(HWLicense.GetLicenseFileName());
+				Directory.CreateDirectory(Path.GetDirectoryName(licence));
+				File.WriteAllText(licence, "licence");
+				string book = s.Dir("local/TELVILIOAddressBook");
+				File.WriteAllText(Path.Combine(book, "a@b.bundle"), "bundle");
+				string temp = Path.Combine(s.Root, "tmp");
+
+				Assert.Equal(1, s.Run("CleanupCustomAction.exe", "/u"));
+				Assert.False(File.Exists(licence));
+				Assert.False(Directory.Exists(book));
+				Assert.Equal("licence", File.ReadAllText(Path.Combine(temp, HWLicense.pFilename)));
+				Assert.Equal("bundle", File.ReadAllText(Path.Combine(temp, "TELVILIOBundles", "a@b.bundle")));
+				string[] ngen = File.ReadAllLines(s.ToolsLog);
+				Assert.Equal(15, ngen.Length);
+				Assert.All(ngen, line => Assert.StartsWith("ngen.exe /silent /delete ", line));
+
+				Assert.Equal(1, s.Run("CleanupCustomAction.exe", "/i"));
+				Assert.Equal("licence", File.ReadAllText(licence));
+				Assert.Equal("bundle", File.ReadAllText(Path.Combine(book, "a@b.bundle")));
+			}
+		}
+
+		[Fact]
 		public void ShortcutsInstallCopiesToDesktopAndStartMenuAndUninstallRemovesThem()
 		{
 			using (Sandbox s = new Sandbox())
@@ -81,6 +143,7 @@ namespace Security.Tests
 		}
 
 		[Theory]
+		[InlineData("CleanupCustomAction.exe")]
 		[InlineData("ShortcutsCustomAction.exe")]
 		public void UnknownSwitchFails(string program)
 		{
