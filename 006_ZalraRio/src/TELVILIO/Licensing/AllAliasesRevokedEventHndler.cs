@@ -1,0 +1,7 @@
+namespace TELVILIO.Licensing
+{
+	/// <summary>
+	/// Called when the validator has revoked every alias on this machine.
+	/// </summary>
+	public delegate void AllAliasesRevokedEventHndler();
+}
