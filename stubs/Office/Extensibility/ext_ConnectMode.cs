@@ -1,0 +1,12 @@
+// Stand-in for the add-in extensibility interop assembly (Extensibility.dll): how the add-in was
+// loaded.
+namespace Extensibility
+{
+	public enum ext_ConnectMode
+	{
+		ext_cm_AfterStartup = 0,
+		ext_cm_Startup = 1,
+		ext_cm_External = 2,
+		ext_cm_CommandLine = 3
+	}
+}
