@@ -1,0 +1,41 @@
+// Stand-in for the Word interop assembly (Microsoft.Office.Interop.Word.dll): one in-memory Word
+// instance with its open documents.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.Office.Interop.Word
+{
+	public class ApplicationClass : Application
+	{
+		private List<Document> mDocuments = new List<Document>();
+		private object mCustomizationContext;
+
+		public Document ActiveDocument
+		{
+			get
+			{
+				if (mDocuments.Count == 0)
+				{
+					throw new InvalidOperationException("This command is not available because no document is open.");
+				}
+				return mDocuments[mDocuments.Count - 1];
+			}
+		}
+
+		public object CustomizationContext
+		{
+			get { return mCustomizationContext; }
+			set { mCustomizationContext = value; }
+		}
+
+		/// <summary>
+		/// Opens a new blank document, which becomes the active one.
+		/// </summary>
+		internal Document AddDocument()
+		{
+			Document document = new Document(this);
+			mDocuments.Add(document);
+			return document;
+		}
+	}
+}
