@@ -1,0 +1,4 @@
+namespace TELVILIO.Taceo.Core
+{
+	public delegate void RightsGroupUpdatedEventHandler(object sender, RightsGroupUpdatedEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace TELVILIO.Taceo.Core
+{
+	public delegate void SignatureUpdatedEventHandler(object sender, SignatureUpdatedEventArgs e);
+}
