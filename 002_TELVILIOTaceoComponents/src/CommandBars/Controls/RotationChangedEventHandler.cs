@@ -1,0 +1,4 @@
+namespace TELVILIO.Taceo.Components.CommandBars.Controls
+{
+	public delegate void RotationChangedEventHandler(object sender, RotationChangedEventArgs e);
+}
