@@ -139,11 +139,11 @@ namespace TELVILIO.Taceo.Components.Viewer
         private void Pane_DoubleClick(object sender, EventArgs e)
         {
             Control control = null;
-            if (sender is Controls.PaneLabel)
+            if (sender is TELVILIO.Taceo.Controls.PaneLabel)
             {
                 // Any PaneLabel whose parent is not a DocumentsPane is treated as the thumbnails
                 // pane.
-                control = ((Controls.PaneLabel)sender).Parent;
+                control = ((TELVILIO.Taceo.Controls.PaneLabel)sender).Parent;
                 if (control is DocumentsPane)
                 {
                     control = this.DocumentsPane;

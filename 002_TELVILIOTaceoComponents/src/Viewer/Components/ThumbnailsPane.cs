@@ -403,7 +403,7 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
                 handler(this, e);
             }
         }
-        internal Controls.PaneLabel MenuBar
+        internal TELVILIO.Taceo.Controls.PaneLabel MenuBar
         {
             get
             {
