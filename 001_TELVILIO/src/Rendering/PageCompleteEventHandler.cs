@@ -1,0 +1,4 @@
+namespace TELVILIO.Rendering
+{
+	public delegate void PageCompleteEventHandler(PrintProgressMgr.PrintUpdatedEventArgs e);
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace TELVILIO.Rendering
+{
+	public delegate void PrintCompleteEventHandler(EventArgs e);
+}
