@@ -102,7 +102,7 @@ namespace TELVILIO
             }
             // Idle is raised only when there are no jobs at all, not when all jobs are merely
             // suspended.
-            if (cnt == 0)
+            if (cnt == 0 && mIdle != null)
             {
                 mIdle();
             }
@@ -174,7 +174,7 @@ namespace TELVILIO
 
             uint cnt = 0;
             enumerator.GetCount(out cnt);
-            if (cnt == 0)
+            if (cnt == 0 && mIdle != null)
             {
                 mIdle();
             }
