@@ -871,7 +871,7 @@ namespace TELVILIO.Rendering
 					if (!WinSpool.EnumJobs(hPrinter, 0, System.UInt32.MaxValue, 1, IntPtr.Zero, 0, ref lNeeded, ref lReturned))
 					{
 						int lastErr = Marshal.GetLastWin32Error();
-						if (lastErr == Error.ERROR_INSUFFICIENT_BUFFER)
+						if (lastErr == WinError.Constants.ERROR_INSUFFICIENT_BUFFER)
 						{
 							// this buffer contains an array of jobinfo structures
 							IntPtr pJobInfo = Marshal.AllocHGlobal((int)lNeeded);

@@ -48,9 +48,9 @@ namespace TELVILIO.Interop.Wrappers.Printing{
 					int err = Marshal.GetLastWin32Error();
 					//checks the error and tries to resolve it automatically
 					switch(err){
-						case WinError.ERROR_FILE_NOT_FOUND:
+						case (int)WinError.Constants.ERROR_FILE_NOT_FOUND:
 							return null;
-						case WinError.ERROR_INSUFFICIENT_BUFFER:
+						case (int)WinError.Constants.ERROR_INSUFFICIENT_BUFFER:
 							return Name;
 						default:
 							throw new Win32Exception(err);

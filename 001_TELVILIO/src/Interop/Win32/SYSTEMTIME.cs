@@ -1,0 +1,17 @@
+using System.Runtime.InteropServices;
+
+namespace TELVILIO.Interop.Win32
+{
+	[StructLayout(LayoutKind.Sequential)]
+	public struct SYSTEMTIME
+	{
+		public ushort wYear;
+		public ushort wMonth;
+		public ushort wDayOfWeek;
+		public ushort wDay;
+		public ushort wHour;
+		public ushort wMinute;
+		public ushort wSecond;
+		public ushort wMilliseconds;
+	}
+}

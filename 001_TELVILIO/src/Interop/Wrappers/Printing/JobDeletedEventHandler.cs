@@ -1,0 +1,4 @@
+namespace TELVILIO.Interop.Wrappers.Printing
+{
+	public delegate void JobDeletedEventHandler(object sender, PrintJobEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace TELVILIO.Sockets
+{
+	public delegate void PageEventHandler(int page);
+}

@@ -1,0 +1,6 @@
+using System.Drawing;
+
+namespace TELVILIO.Sockets
+{
+	public delegate void PictureEventHandler(Image picture);
+}

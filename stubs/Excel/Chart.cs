@@ -1,0 +1,8 @@
+// Stand-in for an Excel Chart sheet.
+namespace Excel
+{
+	public class Chart
+	{
+		public XlSheetVisibility Visible { get; set; } = XlSheetVisibility.xlSheetVisible;
+	}
+}

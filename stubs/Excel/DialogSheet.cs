@@ -1,0 +1,8 @@
+// Stand-in for an Excel dialog sheet.
+namespace Excel
+{
+	public class DialogSheet
+	{
+		public XlSheetVisibility Visible { get; set; } = XlSheetVisibility.xlSheetVisible;
+	}
+}

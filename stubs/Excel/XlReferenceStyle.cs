@@ -1,0 +1,9 @@
+// Stand-in for Excel's XlReferenceStyle.
+namespace Excel
+{
+	public enum XlReferenceStyle
+	{
+		xlA1 = 1,
+		xlR1C1 = -4150
+	}
+}
