@@ -139,5 +139,35 @@ namespace Security.Tests
 			Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(AutoUpdater.LocalInstallerLocation));
 			File.Delete(AutoUpdater.LocalInstallerLocation);
 		}
+
+		[Fact]
+		public void RgbSurfaceConvertsToYuy2AndBack()
+		{
+			// Two pixels share their chroma in YUY2, so each colour fills a pair.
+			Color[] colours = { Color.Red, Color.Red, Color.FromArgb(0, 200, 40), Color.FromArgb(0, 200, 40),
+				Color.Blue, Color.Blue, Color.FromArgb(90, 90, 90), Color.FromArgb(90, 90, 90) };
+			Microsoft.DirectX.DirectDraw.Surface rgb = ZalraRio.OverlayCaps.CreateRGBOverlay(32, 4, 2);
+			Microsoft.DirectX.DirectDraw.Surface yuy2 = ZalraRio.OverlayCaps.CreateYUVOverlay(SurfaceConverter.FourCC_YUY2, 4, 2);
+			Assert.Equal(SurfaceConverter.ePixelFormat.RGBA32, SurfaceConverter.GetPixelFormatID(rgb));
+			Assert.Equal(SurfaceConverter.ePixelFormat.YUY2, SurfaceConverter.GetPixelFormatID(yuy2));
+			Stream pixels = rgb.Lock(0).Data;
+			foreach (Color c in colours)
+				pixels.Write(new byte[] { c.B, c.G, c.R, 255 }, 0, 4);
+			rgb.Unlock();
+
+			SurfaceConverter.CopySurface(rgb, yuy2);
+
+			byte[] yuv = new byte[16];
+			yuy2.Lock(0).Data.Read(yuv, 0, 16);
+			yuy2.Unlock();
+			for (int i = 0; i < colours.Length; i++)
+			{
+				int pair = (i / 2) * 4;
+				int y = yuv[pair + (i % 2) * 2] - 16, u = yuv[pair + 1] - 128, v = yuv[pair + 3] - 128;
+				Assert.InRange((298 * y + 409 * v + 128) >> 8, colours[i].R - 4, colours[i].R + 4);
+				Assert.InRange((298 * y - 100 * u - 208 * v + 128) >> 8, colours[i].G - 4, colours[i].G + 4);
+				Assert.InRange((298 * y + 516 * u + 128) >> 8, colours[i].B - 4, colours[i].B + 4);
+			}
+		}
 	}
 }

@@ -737,9 +737,9 @@ namespace TELVILIO.Taceo.Components.Viewer.Controls
 						// constructor and in OverlayAccessible. The two must change together, or
 						// the overlay becomes invisible. The 16-bit values stand for the same
 						// colour in the 16-bit pixel layouts.
-						case SurfaceConverter.ePixelFormat.PixelFormatRGB32: { matchColor = 0x100010; break; }
-						case SurfaceConverter.ePixelFormat.PixelFormatRGB16: { matchColor = 0x1002; break; }
-						case SurfaceConverter.ePixelFormat.PixelFormatRGB16_555: { matchColor = 0x802; break; }
+						case SurfaceConverter.ePixelFormat.RGBA32: { matchColor = 0x100010; break; }
+						case SurfaceConverter.ePixelFormat.R5G6B5: { matchColor = 0x1002; break; }
+						case SurfaceConverter.ePixelFormat.R5G5B5A1: { matchColor = 0x802; break; }
 					}
 					_destinationColorKey.ColorSpaceLowValue = matchColor;
 					_destinationColorKey.ColorSpaceHighValue = matchColor;

@@ -351,15 +351,15 @@ namespace TELVILIO.Taceo.Components.Viewer.Controls
                     // these three keep 0.
                     switch (backBufferSurfacePixelFormatID)
                     {
-                        case SurfaceConverter.ePixelFormat.RGB555:
+                        case SurfaceConverter.ePixelFormat.R5G6B5:
                             keyColor = 4098;
                             break;
 
-                        case SurfaceConverter.ePixelFormat.RGB565:
+                        case SurfaceConverter.ePixelFormat.R5G5B5A1:
                             keyColor = 2050;
                             break;
 
-                        case SurfaceConverter.ePixelFormat.RGB888:
+                        case SurfaceConverter.ePixelFormat.RGBA32:
                             keyColor = 1048592;
                             break;
                     }
