@@ -9,6 +9,30 @@ namespace Microsoft.Office.Interop.Word
 	{
 		private List<Document> mDocuments = new List<Document>();
 		private object mCustomizationContext;
+		private Documents mDocumentsCollection;
+
+		public ApplicationClass()
+		{
+			mDocumentsCollection = new Documents(this);
+		}
+
+		public Documents Documents
+		{
+			get { return mDocumentsCollection; }
+		}
+
+		public void PrintOut(ref object Background, ref object Append, ref object Range, ref object OutputFileName,
+			ref object From, ref object To, ref object Item, ref object Copies, ref object Pages, ref object PageType,
+			ref object PrintToFile, ref object Collate, ref object FileName, ref object ActivePrinterMacGX,
+			ref object ManualDuplexPrint, ref object PrintZoomColumn, ref object PrintZoomRow,
+			ref object PrintZoomPaperWidth, ref object PrintZoomPaperHeight)
+		{
+		}
+
+		public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
+		{
+			mDocuments.Clear();
+		}
 
 		public Document ActiveDocument
 		{

@@ -18,5 +18,10 @@ namespace Microsoft.Office.Interop.Word
 		{
 			get { return mApplication; }
 		}
+
+		/// <summary>
+		/// Whether the document counts as saved.
+		/// </summary>
+		public bool Saved { get; set; } = true;
 	}
 }

@@ -13,5 +13,18 @@ namespace Microsoft.Office.Interop.Word
 		/// The document or template that command bar changes are stored in.
 		/// </summary>
 		object CustomizationContext { get; set; }
+
+		Documents Documents { get; }
+
+		/// <summary>
+		/// Word here has no printer, so printing prints nothing.
+		/// </summary>
+		void PrintOut(ref object Background, ref object Append, ref object Range, ref object OutputFileName,
+			ref object From, ref object To, ref object Item, ref object Copies, ref object Pages, ref object PageType,
+			ref object PrintToFile, ref object Collate, ref object FileName, ref object ActivePrinterMacGX,
+			ref object ManualDuplexPrint, ref object PrintZoomColumn, ref object PrintZoomRow,
+			ref object PrintZoomPaperWidth, ref object PrintZoomPaperHeight);
+
+		void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
 	}
 }
