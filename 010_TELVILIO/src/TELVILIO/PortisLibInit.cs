@@ -1,5 +1,4 @@
 using TELVILIO;
-using TELVILIOCommon;
 using ZalraRio;
 using TaceoAddin;
 

@@ -152,7 +152,7 @@ public class RMCFileBinary : iSerial
 			{
 				Stream containerFile = container.OpenOriginalFile();
 				containerFile.Seek(mInlinePosition, SeekOrigin.Begin);
-				MemoryStream memStream = FileCryptoMgr.pSingle.ExtractFileToMemStream(container.pSymmetricKey, containerFile);
+				Stream memStream = FileCryptoMgr.pSingle.ExtractFileToMemStream(container.pSymmetricKey, containerFile);
 				containerFile.Close();
 				return memStream;
 			}

@@ -193,7 +193,7 @@ public class RMCFileNode : RMCElement, iHashable
 		if (sourcepathrendered == string.Empty) {
 			sourcepathrendered = null;
 		}
-		ErrEnum.Assert(sourcepath != null || sourcepathrendered != null, ErrEnum.eType.Error);
+		ErrEnum.Assert(sourcepath != null || sourcepathrendered != null, ErrEnum.eType.INVALID_ARGUMENT);
 		mOriginalBinary = new RMCFileBinary(sourcepath);
 		mRenderedBinary = new RMCFileBinary(sourcepathrendered);
 		ChangeName(name);

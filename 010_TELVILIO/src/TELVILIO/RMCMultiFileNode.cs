@@ -9,7 +9,6 @@ using System.Security.Permissions;
 using System.Text;
 
 using TELVILIO;
-using TELVILIO.Native;
 using ZalraRio;
 
 namespace TELVILIO
@@ -190,7 +189,7 @@ namespace TELVILIO
 		/// </summary>
 		public RMCMultiFileNode(string sourcepath, string[] sourcepathsrendered, string name, long fileSize)
 		{
-            ErrEnum.Assert( sourcepath != null || (sourcepathsrendered != null && sourcepathsrendered.Length > 0), ErrEnum.eType.ERROR );
+            ErrEnum.Assert( sourcepath != null || (sourcepathsrendered != null && sourcepathsrendered.Length > 0), ErrEnum.eType.INVALID_ARGUMENT );
 			mOriginalBinary = new RMCFileBinary(sourcepath);
             mRenderedBinaries = new RMCMultiFileBinary(sourcepathsrendered);
 			ChangeName( name );

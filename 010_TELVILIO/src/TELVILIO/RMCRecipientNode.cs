@@ -4,8 +4,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Web.Services.Protocols;
 using TELVILIO;
-using TELVILIO.RMCXMLTypes;
-using TELVILIO.SecuredMessageHelper;
 using essfanoutmod = TELVILIO.essfanout;
 
 

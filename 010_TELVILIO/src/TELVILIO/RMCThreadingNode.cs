@@ -7,7 +7,6 @@ using System.Security.Permissions;
 using System.Text;
 
 using TELVILIO;
-using TELVILIO.Native;
 using ZalraRio;
 
 namespace TELVILIO

@@ -86,7 +86,7 @@ public class RightsEditor
 	/// </summary>
 	public void DeselectElement(RMCElement element)
 	{
-		// Asserts if no compositor exists for the schema, so a NULL-schema element that
+		// Asserts if no compositor exists for the schema, so an UNKNOWN-schema element that
 		// SelectElement ignored cannot be deselected here.
 		RightsCompositor compositor = GetRightsCompositor(element.pRightsSchemaID);
 		compositor.RemoveElement(element);
@@ -195,8 +195,8 @@ public class RightsEditor
 	/// </summary>
 	public void SelectElement(RMCElement element)
 	{
-		// Elements with the NULL schema are left out of rights editing entirely.
-		if (element.pRightsSchemaID == RightsSchemaID.NULL)
+		// Elements with the UNKNOWN schema are left out of rights editing entirely.
+		if (element.pRightsSchemaID == RightsSchemaID.UNKNOWN)
         {
             // this element has specified no schema, so we ignore it for rights editing
             return;

@@ -102,7 +102,7 @@ namespace TELVILIO
 		//-------------------
 		public override string pSerialName { get { return "TELVILIO.RMCRootNode"; } }
 
-		public override ZalraRio.RightsSchemaID pRightsSchemaID { get { return ZalraRio.RightsSchemaID.RMC; } }
+		public override RightsSchemaID pRightsSchemaID { get { return RightsSchemaID.RMC; } }
 
 		//-------------------
 		// Serialization

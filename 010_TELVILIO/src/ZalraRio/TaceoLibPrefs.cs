@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace ZalraRio
 {
 	[Serializable]
-	public class TaceoLibPrefs : ZalraRio.iPrefMgrModule
+	public class TaceoLibPrefs : ZalraRio.iPrefMgrModule, TELVILIO.iSerial
 	{
 		/// <summary>
 		/// Cached module instance. It is fetched from PrefMgr on first access and again after

@@ -57,7 +57,7 @@ namespace ZalraRio
 
 		public int  UpdateDays = 7;
 		/// <summary>
-		/// Holds the integer code behind UpdateRate. The default of 1 means Fully, and the raw code
+		/// Holds the integer code behind UpdateRate. The default of 1 means Now, and the raw code
 		/// is what gets saved.
 		/// </summary>
 		protected int updateRate = 1;
@@ -131,12 +131,12 @@ namespace ZalraRio
 		{
 			get
 			{
-				// The mapping is 0 for Partially and 1 for Fully. Any other stored value,
+				// The mapping is 0 for EveryXDays and 1 for Now. Any other stored value,
 				// including 2 or an out-of-range number from saved data, reads as Never.
 				if (updateRate == 0)
-					return AutoUpdater.UpdateRate.Partially;
+					return AutoUpdater.UpdateRate.EveryXDays;
 				else if (updateRate == 1)
-					return AutoUpdater.UpdateRate.Fully;
+					return AutoUpdater.UpdateRate.Now;
 				return AutoUpdater.UpdateRate.Never;
 			}
 			set
@@ -144,10 +144,10 @@ namespace ZalraRio
 				// A value outside the three cases leaves updateRate unchanged.
 				switch (value)
 				{
-					case AutoUpdater.UpdateRate.Partially:
+					case AutoUpdater.UpdateRate.EveryXDays:
                         this.updateRate = 0;
                         break;
-					case AutoUpdater.UpdateRate.Fully:
+					case AutoUpdater.UpdateRate.Now:
                         this.updateRate = 1;
                         break;
 					case AutoUpdater.UpdateRate.Never:
