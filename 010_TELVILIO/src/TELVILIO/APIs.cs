@@ -506,6 +506,7 @@ namespace TELVILIO
 
 			string finalFileName = System.IO.Path.GetFullPath(filename);
 			string tempFilename = System.IO.Path.GetTempFileName();
+			bool written = false;
 
 			try
 			{
@@ -555,6 +556,7 @@ namespace TELVILIO
 				// small hash note to check the validity of the hash system itself
 				HashNote note = new HashNote();
 				TELVILIO.SerialMgr.SerialToStream(note, symStreamWriter);
+				written = true;
 			}
 			finally
 			{
@@ -571,16 +573,24 @@ namespace TELVILIO
 					originalFile.Close();
 				}
 
-				System.IO.File.Delete(finalFileName);
-				try
+				// a failed write leaves the target as it was
+				if (!written)
 				{
-					System.IO.File.Move(tempFilename, finalFileName);
+					System.IO.File.Delete(tempFilename);
 				}
-				catch
+				else
 				{
-					throw new Exception("Error!");
+					System.IO.File.Delete(finalFileName);
+					try
+					{
+						System.IO.File.Move(tempFilename, finalFileName);
+					}
+					catch
+					{
+						throw new Exception("Error!");
+					}
+					this.mOriginalFileName = finalFileName;			// need this so we don't stomp ourselves based on old name
 				}
-				this.mOriginalFileName = finalFileName;			// need this so we don't stomp ourselves based on old name
 			}
 		}
 		#endregion // Indivisible

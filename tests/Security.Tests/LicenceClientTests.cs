@@ -1,0 +1,159 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using TELVILIO;
+using ZalraRio;
+using Xunit;
+
+namespace Security.Tests
+{
+	/// <summary>
+	/// The licence client's state for one test: user folders in a temporary directory, no
+	/// licence and no aliases. Tests that need a licensed machine build it behind the licence
+	/// checks (the licence server's private key exists nowhere): a hardware licence put where
+	/// LicenseClientAPI keeps the one it accepted, and aliases whose certified user is signed
+	/// with a key the test makes, standing in for the server's signature.
+	/// </summary>
+	[Collection("Licence client")]
+	public abstract class LicenceClientState
+	{
+		/// <summary>Stands in for the machine's WMI fingerprint, which Mono cannot read.</summary>
+		class TestMachine : HWFingerprint
+		{
+			protected override string GetHardwareIDString() { return "test machine"; }
+		}
+
+		/// <summary>
+		/// Stands in for a certified user the licence server signed: signed with the test's own
+		/// "server" key, and checked against that key.
+		/// </summary>
+		[Serializable]
+		class ServerSignedUser : CertifiedUser
+		{
+			iPublicKey mTestServerKey;
+
+			public ServerSignedUser(CertifiedUser user, iAsymmetricKeyPair testServerKey)
+				: base(user.pUserID, user.pEmailAddress, user.pHardwareID, user.pPublicKey)
+			{
+				Sign(CryptTypeID.eSpecies.SHA1, testServerKey);
+				mTestServerKey = testServerKey.CreatePublicKey();
+			}
+
+			public override bool Verify(iPublicKey serverKey) { return base.Verify(mTestServerKey); }
+		}
+
+		static readonly iAsymmetricKeyPair sTestServerKey = CryptoMgr.pSingle.CreateAsymmetricKeyPair(CryptTypeID.eSpecies.RSA);
+		static readonly string sHome = Path.Combine(Path.GetTempPath(), "security-tests-" + Guid.NewGuid().ToString("N"));
+
+		protected static LicenseClientAPI Api { get { return LicenseClientAPI.pSingle; } }
+
+		protected LicenceClientState()
+		{
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(sHome, "config"));
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(sHome, "data"));
+			PortisLibInit.Init();
+			UseAliases();
+			SetField(Api, "mHWLicense", null);
+		}
+
+		protected static string NewTempDir()
+		{
+			string dir = Path.Combine(sHome, Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		/// <summary>The state UpdateHWLicense leaves once it has accepted this machine's licence.</summary>
+		protected static void LicenseMachine()
+		{
+			SetStaticField(typeof(HWFingerprint), "mSingle", new TestMachine());
+			HWLicense licence = new HWLicense();
+			licence.pHardwareID = HWFingerprint.pSingle.pStr;
+			SetField(Api, "mHWLicense", licence);
+		}
+
+		/// <summary>An alias activated with a certified user the (test) server signed.</summary>
+		protected static UserEmailAlias MakeAlias(string email)
+		{
+			UserEmailAlias alias = new UserEmailAlias(1, email, HWFingerprint.pSingle.pStr);
+			alias.Activate(new ServerSignedUser(alias.pCertifiedUser, sTestServerKey));
+			return alias;
+		}
+
+		/// <summary>The lists UpdateAliases fills: these aliases are the machine's valid ones.</summary>
+		protected static void UseAliases(params UserEmailAlias[] aliases)
+		{
+			Api.pValidEmailAliases.Clear();
+			Api.pUnvalidatedAliases.Clear();
+			Api.pUnactivatedAliases.Clear();
+			Api.pCertifiedUserList.Clear();
+			Api.pAliasDictionary.Clear();
+			foreach (string cache in new string[] { "mValidAliasNames", "mUnactivatedAliasNames", "mAllAliasNames" })
+				SetField(Api, cache, null);
+
+			foreach (UserEmailAlias alias in aliases)
+			{
+				Api.pValidEmailAliases.Add(alias);
+				Api.pCertifiedUserList.Add(alias.pCertifiedUser);
+				Api.pAliasDictionary[alias.pEmailAddress.ToLower()] = alias;
+			}
+		}
+
+		static void SetField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		static void SetStaticField(Type type, string name, object value)
+		{
+			type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+		}
+	}
+
+	public class LicenceClientTests : LicenceClientState
+	{
+		[Fact]
+		public void InitWithoutLicenceFileLeavesNoLicenceAndNoAliases()
+		{
+			Assert.False(File.Exists(HWLicense.GetLicenseFileName()));
+
+			Api.Init();
+
+			Assert.Null(Api.pHWLicense);
+			Assert.False(Api.IsLicensed());
+			Assert.Empty(Api.pValidEmailAliases);
+			Assert.False(Api.HasEmailAlias("someone@example.com", true));
+		}
+
+		[Fact]
+		public void AliasWhoseUserIsNotServerSignedIsNotValid()
+		{
+			LicenseMachine();
+			UserEmailAlias alias = new UserEmailAlias(1, "mallory@example.com", HWFingerprint.pSingle.pStr);
+			// signed, but by a key of its own and not by the licence server
+			alias.pCertifiedUser.Sign(CryptTypeID.eSpecies.SHA1, CryptoMgr.pSingle.CreateAsymmetricKeyPair(CryptTypeID.eSpecies.RSA));
+			Assert.True(alias.pCertifiedUser.IsSigned());
+
+			Assert.False(alias.IsValid());
+			Api.AddAlias(alias);
+			Assert.False(Api.HasEmailAlias("mallory@example.com"));
+		}
+
+		[Fact]
+		public void PreferencesChangedAndSavedReadBackAfterReload()
+		{
+			TaceoPrefs.Reset();
+			TaceoPrefs.pSingle.ViewerZoom = "150%";
+			TaceoPrefs.pSingle.UpdateRate = AutoUpdater.UpdateRate.EveryXDays;
+			PrefMgr.pSingle.SavePrefs();
+
+			TaceoPrefs.pSingle.ViewerZoom = "changed after saving";
+			PrefMgr.ReloadPrefs();
+			TaceoPrefs.Reset();
+
+			Assert.Equal("150%", TaceoPrefs.pSingle.ViewerZoom);
+			Assert.Equal(AutoUpdater.UpdateRate.EveryXDays, TaceoPrefs.pSingle.UpdateRate);
+		}
+	}
+}
