@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using TELVILIO;
 using ZalraRio;
 using ZalraRio.TaceoException;
@@ -8,6 +7,7 @@ using Xunit;
 
 namespace Security.Tests
 {
+	[Collection("Licence client")]
 	public class ContainerTests : LicenceClientState
 	{
 		readonly UserEmailAlias mAuthor, mBob, mCarol;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Reflection;
 using TELVILIO;
@@ -13,9 +12,9 @@ namespace Security.Tests
 	/// licence and no aliases. Tests that need a licensed machine build it behind the licence
 	/// checks (the licence server's private key exists nowhere): a hardware licence put where
 	/// LicenseClientAPI keeps the one it accepted, and aliases whose certified user is signed
-	/// with a key the test makes, standing in for the server's signature.
+	/// with a key the test makes, standing in for the server's signature. The classes built on it
+	/// share these singletons and so join the "Licence client" collection.
 	/// </summary>
-	[Collection("Licence client")]
 	public abstract class LicenceClientState
 	{
 		/// <summary>Stands in for the machine's WMI fingerprint, which Mono cannot read.</summary>
@@ -111,6 +110,7 @@ namespace Security.Tests
 		}
 	}
 
+	[Collection("Licence client")]
 	public class LicenceClientTests : LicenceClientState
 	{
 		[Fact]
