@@ -3,7 +3,7 @@
 //   POST /TELVILIOKeyService.asmx        GetSessionKey: a KeyServerResponse INVALID (no server key: it can open no request)
 //   POST /TELVILIOTimeService.asmx       GetCurrentTime: a TimeServerResponse with the current time
 //   POST /TELVILIOFanOut.asmx            FanOut: appends "parent child isTest" to fanout.txt in the folder, answers "Success"
-//   GET  /update/<file>                  the file of that name in the folder (the update manifest, the installer it names)
+//   GET  /Update/<file>                  the file of that name in the folder (the update manifest, the installer it names)
 // SOAP 1.1 document/literal, wrapped, namespace http://tempuri.org/, as the library's proxies send it.
 using System;
 using System.IO;
@@ -72,8 +72,8 @@ namespace Servers
 			{
 				string path = context.Request.Url.AbsolutePath;
 				Console.WriteLine("{0} {1}", context.Request.HttpMethod, path);
-				if (context.Request.HttpMethod == "GET" && path.StartsWith("/update/"))
-					ServeFile(response, path.Substring("/update/".Length));
+				if (context.Request.HttpMethod == "GET" && path.StartsWith("/Update/"))
+					ServeFile(response, path.Substring("/Update/".Length));
 				else if (context.Request.HttpMethod == "POST")
 					ServeSoap(context, path);
 				else
