@@ -27,6 +27,13 @@ namespace TELVILIO
 				SerialMgr.pBinder.RegisterTypeRemap( new SigStatusRequest() );
 				SerialMgr.pBinder.RegisterTypeRemap( new SigStatusResponse() );
 				SerialMgr.pBinder.RegisterTypeRemap( new SigFileResponse() );
+				SerialMgr.pBinder.RegisterTypeRemap( new NewAccountRequest() );
+				SerialMgr.pBinder.RegisterTypeRemap( new AliasCreationNotification() );
+				SerialMgr.pBinder.RegisterTypeRemap( new AliasStatusRequest() );
+				SerialMgr.pBinder.RegisterTypeRemap( new AliasStatusResponse() );
+				SerialMgr.pBinder.RegisterTypeRemap( new AliasVerificationRequest() );
+				SerialMgr.pBinder.RegisterTypeRemap( new SigFileRequest() );
+				SerialMgr.pBinder.RegisterTypeRemap( new ChildAccountResponse() );
 
 				SerialMgr.pBinder.RegisterTypeRemap( new CertifiedUser() );
 				SerialMgr.pBinder.RegisterTypeRemap( new AliasVerification() );
