@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using TELVILIO;
-using TELVILIOCommonLib;
 
 namespace ZalraRio
 {

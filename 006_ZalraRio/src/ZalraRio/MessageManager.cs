@@ -83,6 +83,15 @@ namespace ZalraRio
 				dontSave, allowDontShow );
 		}
 	
+		/// <summary>
+		/// A yes/no question with its own button texts, offered without "don't show again".
+		/// </summary>
+		public static DialogResult Confirm( IWin32Window owner, string caption, string message,
+			string yesButtonText, string noButtonText )
+		{
+			return Confirm( owner, caption, message, yesButtonText, noButtonText, null, false );
+		}
+
 		public static DialogResult Confirm( IWin32Window owner, string caption, string message,
 			string yesButtonText, string noButtonText, 
 			DialogResult[] dontSave, bool allowDontShow )

@@ -19,7 +19,7 @@ namespace ZalraRio
 		public RMContainer pContainer { get { return mContainer; } }
 		public virtual RMCFilesAPI.eFileFlags pAttachmentImportFlags
 		{
-			get { return RMCFilesAPI.eFileFlags.kRender | RMCFilesAPI.eFileFlags.kSubstRep; }
+			get { return RMCFilesAPI.eFileFlags.PREFER_RENDERED | RMCFilesAPI.eFileFlags.ORIGINAL; }
 		}
 		public virtual bool pShouldCheckForUnrenderableFiles { get { return true; } }
 
@@ -76,7 +76,7 @@ namespace ZalraRio
 			// With no file name, nothing is added and the trimmed html is dropped.
 			if( null != filename && 0 < filename.Length )
 			{
-				RMCElement el = mContainer.pAPIs.pFileAPI.Import( filename, RMCFilesAPI.eFileFlags.kRender | RMCFilesAPI.eFileFlags.kSubstRep, null, null );
+				RMCElement el = mContainer.pAPIs.pFileAPI.Import( filename, RMCFilesAPI.eFileFlags.PREFER_RENDERED | RMCFilesAPI.eFileFlags.ORIGINAL, null, null );
 				// The imported element is detached and wrapped in a threading node, so the body
 				// file appears only inside the thread.
 				mContainer.RemoveElement( el );
@@ -144,34 +144,34 @@ namespace ZalraRio
 			{
 				RightsTimeline.TimeMarker timeMarker = mRecipientGroup.FindTimeMarker( TimeSpan.Zero );
 				timeMarker.pName = preReleaseSeg;
-				// Export is denied at time zero and granted from the release interval, e.g. a
+				// Access is denied at time zero and granted from the release interval, e.g. a
 				// release 3 days after creation puts the open marker at a 3-day TimeSpan.
 				mRecipientGroup.SetFieldValue( container.pPartitions.pFiles, TimeSpan.Zero,
-					RightsFieldID.kExportRMC, false );
+					RightsFieldID.RMC_ACCESSIBLE, false );
 
 				TimeSpan interval = releaseDate.Subtract( container.pTimeCreated );
 				timeMarker = mRecipientGroup.AffirmTimeMarker( interval );
 				timeMarker.pName = openSeg;
 				mRecipientGroup.SetFieldValue( container.pPartitions.pFiles, interval,
-					RightsFieldID.kExportRMC, true );
+					RightsFieldID.RMC_ACCESSIBLE, true );
 			}
 			else
 			{
 				RightsTimeline.TimeMarker timeMarker = mRecipientGroup.FindTimeMarker( TimeSpan.Zero );
 				timeMarker.pName = openSeg;
 				mRecipientGroup.SetFieldValue( container.pPartitions.pFiles, TimeSpan.Zero,
-					RightsFieldID.kExportRMC, true );
+					RightsFieldID.RMC_ACCESSIBLE, true );
 			}
 
 			// DateTime.MaxValue stands for "no expiry"; any earlier date adds a marker from which
-			// export is denied again.
+			// access is denied again.
 			if( expirationDate < DateTime.MaxValue )
 			{
 				TimeSpan interval = expirationDate.Subtract( container.pTimeCreated );
 				RightsTimeline.TimeMarker timeMarker = mRecipientGroup.AffirmTimeMarker( interval );
 				timeMarker.pName = postExpireSeg;
 				mRecipientGroup.SetFieldValue( container.pPartitions.pFiles, interval,
-					RightsFieldID.kExportRMC, false );
+					RightsFieldID.RMC_ACCESSIBLE, false );
 			}
 		}
 
@@ -190,9 +190,9 @@ namespace ZalraRio
 			{ return null; }
 			catch( ErrEnum )
 			{ return null; }
-			catch( DortalixException.ThisECCIsTooOld )
+			catch( TaceoException.ThisECCIsTooOld )
 			{ return null; }
-			catch( DortalixException.ThisECCIsTooNew )
+			catch( TaceoException.ThisECCIsTooNew )
 			{ return null; }
 			catch( Exception )
 			{ return null; }
@@ -202,10 +202,10 @@ namespace ZalraRio
 				useInternetTime |= ( 1 < rightsGroup.pTimeMarkers.Count );
 
 			// Internet time is only requested when some group has more than one time marker and
-			// the author cannot modify rights; a rights owner keeps local time even for timed
-			// containers.
+			// the author lacks the LOCAL_TIME right; the owner's group holds it and keeps local
+			// time even for timed containers.
 			useInternetTime &= false == editor.pContainer.pAuthor.IsPermitted( editor.pContainer.pPartitions.pFiles,
-				RightsFieldID.kModifyRights, true, false );
+				RightsFieldID.LOCAL_TIME, true, false );
 
 			RMCTimeMgr.pSingle.UseInternetTime( useInternetTime );
 
@@ -216,10 +216,10 @@ namespace ZalraRio
 		{
 			if( null != editor && null != editor.pContainer )
 			{
-				// The summary needs valid time as well as export rights; without either it shows
-				// "None".
+				// The summary needs valid time as well as access to the container; without either it
+				// shows "None".
 				if( RMCTimeMgr.pSingle.pIsValid && editor.pContainer.pAuthor.IsPermitted(
-					editor.pContainer.pPartitions.pFiles, RightsFieldID.kExportRMC, true, false ))
+					editor.pContainer.pPartitions.pFiles, RightsFieldID.RMC_ACCESSIBLE, true, false ))
 				{
 					System.Text.StringBuilder rightsStr = new System.Text.StringBuilder();
 					foreach( RMCRightsGroupNode rightsGroup in editor.pContainer.pAuthor.pRightsGroupList )
@@ -230,10 +230,10 @@ namespace ZalraRio
 						{
 							case 1:		rightsStr.Append( rightsGroup.GetFirstTimeMarker().pName ); break;
 							case 2:
-								// With two markers, export allowed at zero means the second marker
+								// With two markers, access allowed at zero means the second marker
 								// is an expiry; otherwise it is a release.
 								if( rightsGroup.GetRightsFilter( editor.pContainer.pPartitions.pFiles, TimeSpan.Zero ).
-									IsPermitted( RightsFieldID.kExportRMC, true ) )
+									IsPermitted( RightsFieldID.RMC_ACCESSIBLE, true ) )
 								{
 									rightsStr.Append( rightsGroup.GetFirstTimeMarker().pName );
 									rightsStr.Append(" - Expires on ");
@@ -276,7 +276,7 @@ namespace ZalraRio
 			if( null != editor && null != editor.pContainer )
 			{
 				if( RMCTimeMgr.pSingle.pIsValid && editor.pContainer.pAuthor.IsPermitted(
-					editor.pContainer.pPartitions.pFiles, RightsFieldID.kExportRMC, true, false ) )
+					editor.pContainer.pPartitions.pFiles, RightsFieldID.RMC_ACCESSIBLE, true, false ) )
 				{
 					foreach( RMCElement rmcEl in editor.pContainer.pPartitions.pFiles.pChildren )
 					{
@@ -286,7 +286,7 @@ namespace ZalraRio
 							// Only the first threading node is examined; if its contents may not
 							// be modified the loop stops without looking further.
 							if( editor.pContainer.pAuthor.IsPermitted( thread,
-								RightsFieldID.kModifyContents, true, false ))
+								RightsFieldID.EXPORT, true, false ))
 								return thread.pThread;
 							else
 								break;
@@ -306,7 +306,7 @@ namespace ZalraRio
 
 			// Unlike the summary and thread readers, this check does not require valid time.
 			if( false == editor.pContainer.pAuthor.IsPermitted(
-				editor.pContainer.pPartitions.pFiles, RightsFieldID.kExportRMC, true, false ) )
+				editor.pContainer.pPartitions.pFiles, RightsFieldID.RMC_ACCESSIBLE, true, false ) )
 				return String.Empty;
 
 			string tempDir = System.Environment.GetFolderPath( Environment.SpecialFolder.InternetCache ) +
@@ -333,7 +333,7 @@ namespace ZalraRio
 			if( null != editor && null != editor.pContainer )
 			{
 				if( false == editor.pContainer.pAuthor.IsPermitted( editor.pContainer.pPartitions.pFiles,
-					RightsFieldID.kExportRMC, true, false ) )
+					RightsFieldID.RMC_ACCESSIBLE, true, false ) )
 				{
 					return "You do not have access to the contents of this container at this time.";
 				}
@@ -350,7 +350,7 @@ namespace ZalraRio
 					return null;
 
 				if( editor.pContainer.pAuthor.IsPermitted( threadNode,
-					RightsFieldID.kModifyContents, true, false ))
+					RightsFieldID.EXPORT, true, false ))
 					return threadNode.pHTMLBody;
 				else
 					return Blather.String( "OLAddinThreadDenyMessage" );
@@ -367,10 +367,9 @@ namespace ZalraRio
 		public override aRMCTemplate Create() { return new RMCViewOnlyTemplate(); }
 		public override void SetRights()
 		{
-			mRecipientGroup.SetFieldValue( RightsFieldID.kModifyContents, false );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kPrint, false );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kViewContents, true );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kScreenshot, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.EXPORT, false );
+			mRecipientGroup.SetFieldValue( RightsFieldID.PRINT, false );
+			mRecipientGroup.SetFieldValue( RightsFieldID.VIEWABLE, true );
 		}
 	}
 
@@ -381,10 +380,9 @@ namespace ZalraRio
 		public override aRMCTemplate Create() { return new RMCViewAndPrintTemplate(); }
 		public override void SetRights()
 		{
-			mRecipientGroup.SetFieldValue( RightsFieldID.kModifyContents, false );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kPrint, true );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kViewContents, true );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kScreenshot, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.EXPORT, false );
+			mRecipientGroup.SetFieldValue( RightsFieldID.PRINT, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.VIEWABLE, true );
 		}
 	}
 
@@ -394,17 +392,16 @@ namespace ZalraRio
 		public override string pName { get { return "Encrypt Only"; } }
 		public override RMCFilesAPI.eFileFlags pAttachmentImportFlags
 		{
-			get { return RMCFilesAPI.eFileFlags.kRender | RMCFilesAPI.eFileFlags.kSubstRep; }
+			get { return RMCFilesAPI.eFileFlags.PREFER_RENDERED | RMCFilesAPI.eFileFlags.ORIGINAL; }
 		}
 
 
 		public override aRMCTemplate Create() { return new RMCEncryptOnlyTemplate(); }
 		public override void SetRights()
 		{
-			mRecipientGroup.SetFieldValue( RightsFieldID.kModifyContents, true );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kPrint, true );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kViewContents, true );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kScreenshot, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.EXPORT, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.PRINT, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.VIEWABLE, true );
 		}
 	}
 
@@ -414,27 +411,25 @@ namespace ZalraRio
 		public override string pName { get { return "Custom Template"; } }
 		public override RMCFilesAPI.eFileFlags pAttachmentImportFlags
 		{
-			get { return RMCFilesAPI.eFileFlags.kRender | RMCFilesAPI.eFileFlags.kSubstRep; }
+			get { return RMCFilesAPI.eFileFlags.PREFER_RENDERED | RMCFilesAPI.eFileFlags.ORIGINAL; }
 		}
 
 
 		public override aRMCTemplate Create() { return new RMCCustomTemplate(); }
 		public override void SetRights()
 		{
-			mRecipientGroup.SetFieldValue( RightsFieldID.kModifyContents, false );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kPrint, false );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kViewContents, true );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kScreenshot, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.EXPORT, false );
+			mRecipientGroup.SetFieldValue( RightsFieldID.PRINT, false );
+			mRecipientGroup.SetFieldValue( RightsFieldID.VIEWABLE, true );
 		}
 		/// <summary>
-		/// The export flag is stored as the modify contents right; screenshots always stay allowed.
+		/// The export flag is stored as the EXPORT right.
 		/// </summary>
 		public void SetRights( bool view, bool print, bool export )
 		{
-			mRecipientGroup.SetFieldValue( RightsFieldID.kViewContents, view );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kPrint, print );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kModifyContents, export );
-			mRecipientGroup.SetFieldValue( RightsFieldID.kScreenshot, true );
+			mRecipientGroup.SetFieldValue( RightsFieldID.VIEWABLE, view );
+			mRecipientGroup.SetFieldValue( RightsFieldID.PRINT, print );
+			mRecipientGroup.SetFieldValue( RightsFieldID.EXPORT, export );
 		}
 	}
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections;
 
-using SANING;
 using TELVILIO;
 
 namespace ZalraRio

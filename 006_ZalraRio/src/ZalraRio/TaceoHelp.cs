@@ -2,9 +2,7 @@ using System;
 using System.Net;
 using System.Windows.Forms;
 
-using TaceoLib;
 using TELVILIO;
-using TELVILIO.Security.RSA.Web;
 using TELVILIO.Licensing;
 
 
@@ -136,7 +134,7 @@ namespace ZalraRio
 
 			// Evaluated only once, when the menu is first built and cached, so the Purchase item
 			// won't appear or disappear if the license changes later in the session.
-			if(!LicenseClientAPI.pSingle.pHWLicense.pState.Equals(TELVILIO.HWLicense.StateID.Full))
+			if(!LicenseClientAPI.pSingle.pHWLicense.pState.Equals(TELVILIO.HWLicense.StateID.FULL))
 			{
 				MenuItem objPurchase = new MenuItem();
 				objPurchase.Index = 8;
@@ -223,10 +221,10 @@ namespace ZalraRio
 		{
 			switch(res)
 			{
-				case AutoUpdater.UpdateResult.FailedToKnowIfUpdateOfReqd:
+				case AutoUpdater.UpdateResult.Failed:
 					MessageManager.Notify(m_hwndParent, Blather.String("AutoUpdateCaption"), Blather.String("UpdateFailed"));
 					break;
-				case AutoUpdater.UpdateResult.LocalIsOutOfDate:
+				case AutoUpdater.UpdateResult.UpdateExists:
 					// Without admin rights, the user gets a link to the support page instead of a
 					// plain notice.
 					if (!TELVILIO.Security.User.HasAdministratorAccess())
@@ -238,7 +236,7 @@ namespace ZalraRio
 						MessageManager.Notify(m_hwndParent, Blather.String("AutoUpdateCaption"), Blather.String("UpdateTooNew"));
 					}
 					break;
-				case AutoUpdater.UpdateResult.NoUpdateReqd:
+				case AutoUpdater.UpdateResult.NoUpdateAvailable:
 					MessageManager.Notify(m_hwndParent, Blather.String("AutoUpdateCaption"), Blather.String("NoUpdateNeeded"));
 					break;
 			}
@@ -262,12 +260,12 @@ namespace ZalraRio
 
 		public bool MenuPurchase()
 		{
-			const TELVILIO.HWLicense.StateID fullState = TELVILIO.HWLicense.StateID.Full;
+			const TELVILIO.HWLicense.StateID fullState = TELVILIO.HWLicense.StateID.FULL;
 
 			// Captured before the login so it can be compared with the state after
 			// UpdateHWLicense. The four checks below each test a different pair of full/not-full,
 			// so exactly one of them runs.
-			TELVILIO.HWLicense.StateID originalState = TELVILIO.Licensing.LicenseClientAPI.pSingle.pHWLicense.pState;
+			TELVILIO.HWLicense.StateID originalState = LicenseClientAPI.pSingle.pHWLicense.pState;
 
 			// Now, connect to the store to recheck the license
 			NewLogin objDialog = new NewLogin();
@@ -291,9 +289,9 @@ namespace ZalraRio
 
 			// Must run after the login dialog so that newState reflects whatever the store now
 			// reports.
-			TELVILIO.Licensing.LicenseClientAPI.pSingle.UpdateHWLicense();
+			LicenseClientAPI.pSingle.UpdateHWLicense();
 
-			TELVILIO.HWLicense.StateID newState = TELVILIO.Licensing.LicenseClientAPI.pSingle.pHWLicense.pState;
+			TELVILIO.HWLicense.StateID newState = LicenseClientAPI.pSingle.pHWLicense.pState;
 
 			if(originalState == fullState && newState == fullState)
 			{
