@@ -713,7 +713,7 @@ namespace TELVILIO.Taceo.Components.Viewer.Controls
 						backBufferSurfaceDesc.SurfaceCaps.SystemMemory = true;
 						backBufferSurfaceDesc.Width = this._overlayMaxSize.Width;
 						backBufferSurfaceDesc.Height = this._overlayMaxSize.Height;
-						this._backBufferSurface = new Surface(backBufferSurfaceDesc, this._graphicsDevice);
+						this._backBufferSurface = new Surface(backBufferSurfaceDesc, _graphicsDevice);
 					}
 					catch (Microsoft.DirectX.DirectXException)
 					{
