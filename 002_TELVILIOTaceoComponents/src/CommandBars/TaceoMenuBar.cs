@@ -1,9 +1,7 @@
 using System;
 
 using TELVILIO.Taceo.Properties;
-using TELVILIOCommonLib;
 using ZalraRio;
-using ZalraRio.Print;
 using TELVILIO.Licensing;
 
 using System.ComponentModel;
@@ -720,7 +718,7 @@ namespace TELVILIO.Taceo.Components.CommandBars {
         {
             PossiblyShowBuyNowMenuItem();
             // Verification is offered for any state other than FULL.
-            Boolean possiblyShow = ( (ZalraRio.LicenseClientAPI.pSingle.pHWLicense.pState != HWLicense.StateID.FULL) ? true : false );
+            Boolean possiblyShow = !ZalraRio.LicenseClientAPI.pSingle.IsFull();
             // In Wizard mode the copied context-menu item is the one the user sees. The wizard is
             // also asked to run its own verification step.
             if (this.Taceo.DisplayMode == TaceoDisplayMode.Wizard)
@@ -1302,7 +1300,7 @@ namespace TELVILIO.Taceo.Components.CommandBars {
             //
             // Do a login in the context of a license verification.
             //
-            HWLicense.StateID oldHWLicenseState = ZalraRio.LicenseClientAPI.pSingle.pHWLicense.pState;
+            Boolean wasFull = ZalraRio.LicenseClientAPI.pSingle.IsFull();
             NewLogin dialog = new NewLogin();
             //
             try {
@@ -1310,19 +1308,19 @@ namespace TELVILIO.Taceo.Components.CommandBars {
                 // A cancelled or aborted login updates only the menu visibility and reports
                 // nothing. FULL hides Verify.
                 if (dlgResult == DialogResult.Abort || dlgResult == DialogResult.Cancel) {
-                    m_miHelp_VerifyLicense.Visible = ((ZalraRio.LicenseClientAPI.pSingle.pHWLicense.pState == HWLicense.StateID.FULL) ? false : true);
+                    m_miHelp_VerifyLicense.Visible = !ZalraRio.LicenseClientAPI.pSingle.IsFull();
                     return;
                 } 
             } catch {
                 MessageManager.Error(this.Taceo, "Login Error", "There was an error logging you in");
-                m_miHelp_VerifyLicense.Visible = ((ZalraRio.LicenseClientAPI.pSingle.pHWLicense.pState == HWLicense.StateID.FULL) ? false : true);
+                m_miHelp_VerifyLicense.Visible = !ZalraRio.LicenseClientAPI.pSingle.IsFull();
                 return;
             }
             //
             ZalraRio.LicenseClientAPI.pSingle.UpdateHWLicense();
             HWLicense.StateID newHWLicenseState = ZalraRio.LicenseClientAPI.pSingle.pHWLicense.pState;
             //
-            if (oldHWLicenseState.Equals(HWLicense.StateID.FULL)) {
+            if (wasFull) {
                 if (newHWLicenseState.Equals(HWLicense.StateID.FULL)) {
                     MessageManager.Notify(this.Taceo, ZalraRio.Blather.String("UpdateLicenseCaption"), ZalraRio.Blather.String("UpdateLicenseFullToFull"), false);
                 } else {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ZalraRio;
-using Telvilio.Taceo.Central;
 
 namespace TELVILIO.Taceo.Components.Dialogs
 {
@@ -154,7 +153,7 @@ namespace TELVILIO.Taceo.Components.Dialogs
 			// With no container, nothing is visible, and the tree gets no children.
 			if(Command == null || Command.Container == null)
 				return false;
-			return Command.Container.pAuthor.IsPermitted(node, RightsFieldID.ShowInFileApi, true, true);
+			return Command.Container.pAuthor.IsPermitted(node, RightsFieldID.VISIBLE, true, true);
 		}
 		/// <summary>
 		/// Fills nodes with element-to-TreeNode entries, including rNode itself. Folders go before

@@ -1,12 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using TELVILIO.Utilities;
 using TELVILIO.Taceo.Helpers;
 using TELVILIO.Taceo.Controls;
 using TELVILIO.Taceo.Core;
 using TELVILIO.Taceo.Components.Editor.Components;
-using TELVILIO.Taceo.Components.Resources;
 
 namespace TELVILIO.Taceo.Components.Editor
 {
@@ -54,7 +52,7 @@ namespace TELVILIO.Taceo.Components.Editor
 		private FilesPane m_FilesPane;
 		private GroupsPane m_GroupsPane;
 		private SignaturesPane m_SignaturesPane;
-		private SettingsPane m_SettingsPane;
+		private SettingsPanel m_SettingsPane;
 
 		#endregion
 
@@ -91,7 +89,7 @@ namespace TELVILIO.Taceo.Components.Editor
 			this.m_scContainer3 = new System.Windows.Forms.SplitContainer();
 			this.m_FilesPane = new TELVILIO.Taceo.Components.Editor.Components.FilesPane();
 			this.m_SignaturesPane = new TELVILIO.Taceo.Components.Editor.Components.SignaturesPane();
-			this.m_SettingsPane = new TELVILIO.Taceo.Components.Editor.Components.SettingsPane();
+			this.m_SettingsPane = new TELVILIO.Taceo.Components.Editor.Components.SettingsPanel();
 			this.m_scContainer1.Panel1.SuspendLayout();
 			this.m_scContainer1.Panel2.SuspendLayout();
 			this.m_scContainer1.SuspendLayout();
@@ -388,7 +386,7 @@ namespace TELVILIO.Taceo.Components.Editor
 		{
 			Control _objPane				= null;
 			// Get Pane Associated With Click Event
-			if (sender is SettingsPane)
+			if (sender is SettingsPanel)
 				_objPane					= m_SettingsPane;
 			else if (sender is TabControl)
 				_objPane					= m_SettingsPane;
@@ -424,7 +422,7 @@ namespace TELVILIO.Taceo.Components.Editor
 				m_bFlags[GROUPS_CURRENT]	= (_objPane is GroupsPane);
 				m_bFlags[FILES_CURRENT]		= (_objPane is FilesPane);
 				m_bFlags[SIGNATURES_CURRENT]= (_objPane is SignaturesPane);
-				m_bFlags[SETTINGS_CURRENT]	= (_objPane is SettingsPane);
+				m_bFlags[SETTINGS_CURRENT]	= (_objPane is SettingsPanel);
 			}
 			RefreshPaneView();
 			// Toggled after the layout change, so each double-click alternates between maximize
@@ -436,10 +434,10 @@ namespace TELVILIO.Taceo.Components.Editor
 
 		#region Properties
 
-		internal global::Taceo Taceo
+		internal Taceo Taceo
 		{
 			// The cast throws if the top-level control is not a Taceo window.
-			get { return (global::Taceo)this.TopLevelControl; }
+			get { return (Taceo)this.TopLevelControl; }
 		}
 
 		internal TELVILIO.Taceo.Core.CryptoCommand Command
@@ -462,7 +460,7 @@ namespace TELVILIO.Taceo.Components.Editor
 		internal FilesPane FilesPane { get { return m_FilesPane; } }
 		internal GroupsPane GroupsPane { get { return m_GroupsPane; } }
 		internal SignaturesPane SignaturesPane{ get { return m_SignaturesPane; } }
-		internal SettingsPane SettingsPane { get { return m_SettingsPane; } }
+		internal SettingsPanel SettingsPane { get { return m_SettingsPane; } }
 
 		internal SplitContainer GroupsSplitter { get { return m_scContainer1; } }
 		internal SplitContainer MembersSplitter { get { return m_SettingsPane.MembersSplitter; } }

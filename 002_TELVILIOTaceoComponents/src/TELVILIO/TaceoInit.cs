@@ -2,14 +2,10 @@ namespace TELVILIO
 {
     using TELVILIO.Taceo;
 
-    using TELVILIOCommonLib;
-    using TELVILIOLicenseClient;
 
     using ZalraRio;
-    using PortisLib;
 
     using TaceoCommandLib;
-    using TaceoLib;
 
     public class TaceoInit
     {

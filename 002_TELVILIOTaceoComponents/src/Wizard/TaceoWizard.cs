@@ -438,11 +438,11 @@ namespace TELVILIO.Taceo.Components.Wizard
         /// <summary>
         /// The main window hosting this wizard.
         /// </summary>
-        internal global::Taceo Taceo
+        internal Taceo Taceo
         {
             // Null before the control is parented. A top-level window of any other type makes the
             // cast throw.
-            get { return (global::Taceo)TopLevelControl; }
+            get { return (Taceo)TopLevelControl; }
         }
 
         /// <summary>

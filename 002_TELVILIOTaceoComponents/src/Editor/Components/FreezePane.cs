@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Reflection;
 
-using TELVILIO.Taceo.Components.Editor.TELVILIO.Environment;
 using TELVILIO.Taceo.Components.Editor.Controls;
 
 namespace TELVILIO.Taceo.Components.Editor.Components

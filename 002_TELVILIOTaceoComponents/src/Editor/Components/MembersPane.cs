@@ -532,7 +532,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 						m_miCopy.Enabled = (m_lvView.SelectedIndices.Count > 1) || (m_lvView.SelectedIndices.Count > 0 && m_lvView.SelectedIndices[0] != m_lvView.Items.Count - 1);
 						// Paste accepts only the string[] format that m_miCopy_Click puts on the
 						// clipboard.
-						m_miPaste.Enabled = (CanAddRecipients && Clipboard.GetDataObject().GetDataPresent(typeof(string[])));
+						m_miPaste.Enabled = (CanAddRecipients && Clipboard.ContainsData(typeof(string[]).FullName));
 
 						if (! m_bInWizard)
 						{
@@ -776,7 +776,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
           {
             if (null == ECommand || null == ECommand.Command || ECommand.Command.IsClosed)
 	            return false;
-            return ECommand.Command.Container.pAuthor.IsPermitted (ECommand.RightsGroup, RightsFieldID.RecipientEnablingBlock, true, false);
+            return ECommand.Command.Container.pAuthor.IsPermitted (ECommand.RightsGroup, RightsFieldID.ADD_RECIPIENTS, true, false);
           }
         }
 
@@ -786,7 +786,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
           {
             if (null == ECommand || null == ECommand.Command || ECommand.Command.IsClosed)
 	            return false;
-            return ECommand.Command.Container.pAuthor.IsPermitted (ECommand.RightsGroup, RightsFieldID.NewRightsRoleID, true, false);
+            return ECommand.Command.Container.pAuthor.IsPermitted (ECommand.RightsGroup, RightsFieldID.DELETE_RECIPIENTS, true, false);
           }
         }
         #region CommandEvent_OnReadOnlyChanged

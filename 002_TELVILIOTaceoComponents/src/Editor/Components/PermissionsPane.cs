@@ -7,10 +7,11 @@ namespace TELVILIO.Taceo.Components.Editor.Components
     using System.Drawing;
     using System.Windows.Forms;
 
+    using ZalraRio;
+
     using TELVILIO.Taceo.Core;
 
     using TELVILIO.Taceo.Components.Editor.Controls;
-    using TELVILIO.Taceo.Components.Editor.Components.Properties;
 
     using TELVILIO.Taceo.Controls;
 

@@ -11,7 +11,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 		private System.Windows.Forms.SplitContainer m_scContainer2;
 		private MembersPane m_MembersPane;
 		private PermissionsPane m_PermissionsPane;
-		private TimelinePane m_TimelinePane;
+		private TELVILIO.Taceo.Components.Editor.Controls.LODTimelinePanel m_TimelinePane;
 
 
 		/// <summary> 
@@ -40,7 +40,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
             this.m_scContainer2 = new System.Windows.Forms.SplitContainer();
             this.m_MembersPane = new TELVILIO.Taceo.Components.Editor.Components.MembersPane();
             this.m_PermissionsPane = new TELVILIO.Taceo.Components.Editor.Components.PermissionsPane();
-            this.m_TimelinePane = new TELVILIO.Taceo.Components.Editor.Components.TimelinePane();
+            this.m_TimelinePane = new TELVILIO.Taceo.Components.Editor.Controls.LODTimelinePanel();
             this.m_msMenuBar = new TELVILIO.Taceo.Controls.PaneLabel();
             this.m_scContainer1.Panel1.SuspendLayout();
             this.m_scContainer1.Panel2.SuspendLayout();

@@ -9,6 +9,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 	public partial class SettingsPanel : System.Windows.Forms.UserControl
 	{
 		private EditorCommand m_objECommand = null;
+		private CryptoCommand m_objCommand = null;
 
 
 		#region Properties
@@ -30,7 +31,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 				m_objECommand = value;
 				// The panes get the new command, even null, before the header text and Enabled
 				// change.
-				m_TimelinePane.ECommand = this.ECommand;
+				m_TimelinePane.pEditorCmd = this.ECommand;
 				m_PermissionsPane.ECommand = this.ECommand;
 				m_MembersPane.ECommand = this.ECommand;
 
@@ -42,17 +43,35 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 			}
 		}
 
+		/// <summary>
+		/// The editor hands the panel its command; the panel then edits the command's selected
+		/// rights group, in a new EditorCommand each time another group is selected.
+		/// </summary>
+		internal CryptoCommand Command
+		{
+			get { return m_objCommand; }
+			set
+			{
+				if (m_objCommand != null)
+					m_objCommand.SelectedRightsGroupChanged -= new EventHandler(Command_OnSelectedRightsGroupChanged);
+				m_objCommand = value;
+				if (m_objCommand != null)
+					m_objCommand.SelectedRightsGroupChanged += new EventHandler(Command_OnSelectedRightsGroupChanged);
+				Command_OnSelectedRightsGroupChanged(null, EventArgs.Empty);
+			}
+		}
+
 		internal int SelectedPermissionIndex
 		{ get { return m_PermissionsPane.Panels.SelectedIndex; } set { m_PermissionsPane.Panels.SelectedIndex = value; this.m_PermissionsPane.UpdateNodes(); } }
 
-		internal float TimeOffset { get { return m_TimelinePane.TimeOffset; } set { m_TimelinePane.TimeOffset = value; } }
-		internal float TimeZoom { get { return m_TimelinePane.TimeZoomFactor; } set { m_TimelinePane.TimeZoomFactor = value; } }
+		internal float TimeOffset { get { return m_TimelinePane.pZoomOffset; } set { m_TimelinePane.Offset(value - m_TimelinePane.pZoomOffset); } }
+		internal float TimeZoom { get { return m_TimelinePane.pZoomFactor; } set { m_TimelinePane.Zoom(value); } }
 
 		/// <summary>
 		/// Handlers attach straight to the panes, so sender is the pane, not this panel.
 		/// </summary>
 		internal event EventHandler TimeChanged
-		{add { m_TimelinePane.TimeChanged += value; }remove { m_TimelinePane.TimeChanged -= value; }}
+		{add { m_TimelinePane.TimelineScrolled += value; }remove { m_TimelinePane.TimelineScrolled -= value; }}
 		internal event EventHandler PermissionIndexChanged
 		{add { m_PermissionsPane.Panels.SelectedIndexChanged += value; }remove { m_PermissionsPane.Panels.SelectedIndexChanged -= value; }}
 
@@ -66,7 +85,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 		internal TELVILIO.Taceo.Controls.PaneLabel MenuBar { get { return m_msMenuBar; } }
 		internal MembersPane MembersPane { get { return m_MembersPane; } }
 		internal PermissionsPane PermissionsPane { get { return m_PermissionsPane; } }
-		internal TimelinePane TimelinePane { get { return m_TimelinePane; } }
+		internal TELVILIO.Taceo.Components.Editor.Controls.LODTimelinePanel TimelinePane { get { return m_TimelinePane; } }
 
 		/// <summary>
 		/// the splitter on the left side between members and permissions
@@ -101,6 +120,13 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 
 
 		#region Events
+		private void Command_OnSelectedRightsGroupChanged(object sender, EventArgs e)
+		{
+			if (Command == null || Command.IsClosed || Command.SelectedRightsGroup == null)
+				ECommand = null;
+			else if (ECommand == null || ECommand.RightsGroup != Command.SelectedRightsGroup)
+				ECommand = new EditorCommand(Command, Command.SelectedRightsGroup);
+		}
 		private void Command_DropDownOpening(object sender, EventArgs e) { }
 		private void Command_Click(object sender, EventArgs e) { }
 		#endregion

@@ -7,9 +7,6 @@ namespace TELVILIO.Taceo.Components.Editor.Components {
   using TELVILIO.Taceo.Core;
 
   using ZalraRio;
-  using Cytara.Crypto.RMC;
-  using Cytara.Security.Validation;
-  using Cytara.Security.sigline;
 
   public class SignaturesPane: System.Windows.Forms.UserControl {
     /// <summary>

@@ -105,9 +105,13 @@ namespace TELVILIO.Taceo.Components.Editor.Controls
 
             base.SetDataGridInColumn(value);
 
-            // Assumes the table style is attached to a grid by now; a null grid here would throw.
-            DataGridTableStyle.DataGrid.MouseDown += new MouseEventHandler(DataGrid_MouseDown);
-            DataGridTableStyle.DataGrid.MouseUp += new MouseEventHandler(DataGrid_MouseUp);
+            // The grid is the one passed in: Mono passes none while the column joins a table style
+            // that is not on a grid yet.
+            if (value != null)
+            {
+                value.MouseDown += new MouseEventHandler(DataGrid_MouseDown);
+                value.MouseUp += new MouseEventHandler(DataGrid_MouseUp);
+            }
         }
 
         /// <summary>

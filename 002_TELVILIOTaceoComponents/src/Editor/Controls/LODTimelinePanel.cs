@@ -864,7 +864,7 @@ namespace TELVILIO.Taceo.Components.Editor.Controls
 			return mEditorCmd.Command.Container.pAuthor.IsPermitted
 			(
 				mEditorCmd.RightsGroup, 
-				ZalraRio.RightsFieldID.RIGHTS_FIELD_TIMELINE_TIMEMARKER,
+				ZalraRio.RightsFieldID.ADD_KEYFRAMES,
 				true,
                 false
 			); 
@@ -883,7 +883,7 @@ namespace TELVILIO.Taceo.Components.Editor.Controls
 			return mEditorCmd.Command.Container.pAuthor.IsPermitted
 			(
 				mEditorCmd.RightsGroup, 
-				ZalraRio.RightsFieldID.RIGHTS_FIELD_GENERAL_REMOVE,
+				ZalraRio.RightsFieldID.DELETE_KEYFRAMES,
 				true,
                 false
 			); 

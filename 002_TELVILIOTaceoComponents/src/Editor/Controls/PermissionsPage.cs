@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using TELVILIO.Taceo.Objects;
 using TELVILIO.Taceo.Helpers;
 
 namespace TELVILIO.Taceo.Components.Editor.Controls

@@ -7,17 +7,7 @@ using System.Windows.Forms;
 
 // TELVILIO
 using TELVILIO;
-using TELVILIO.FileFormat;
-using TELVILIO.RightsMetaData;
-using TELVILIO.RightsMetaData.TimeLine;
-using TELVILIO.RightsManagedContainer;
-using TELVILIO.RightsManagedContainer.Command;
-using TELVILIO.RightsManagedContainer.Element;
-using TELVILIO.RightsManagedContainer.Groups;
 using TELVILIO.Security;
-using TELVILIO.Util;
-using TELVILIO.Util.Logging;
-using TELVILIO.Util.UI;
 #endregion
 
 namespace TELVILIO.Taceo.Components.Viewer.Components
@@ -481,7 +471,7 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 
 			// first acquire container we are working on
 			//
-			TELVILIO.RightsManagedContainer.RMContainer container = Taceo.Command.Container;
+			RMContainer container = Taceo.Command.Container;
 			if (container == null) 
 			{
 				return startDateString;
@@ -516,7 +506,7 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 
 			// first acquire container we are working on
 			//
-			TELVILIO.RightsManagedContainer.RMContainer container = Taceo.Command.Container;
+			RMContainer container = Taceo.Command.Container;
 			if (container == null) 
 			{
 				return endDateString;

@@ -187,7 +187,7 @@ namespace TELVILIO.Taceo.Components.Viewer.Controls
 
 		private bool _overlayAccessible = true;
 		private int _overlayWidth = TaceoPrefs.pSingle.OverlayWidth;
-		private int _overlayHeight = TaceoPrefs.pSingle.OverlayWidth;
+		private int _overlayHeight = TaceoPrefs.pSingle.OverlayHeight;
 		private Size _overlayMaxSize = new Size();
 		private float _documentXScale = 1f;
 		private float _documentYScale = 1f;

@@ -28,7 +28,7 @@ namespace TELVILIO.Taceo.Components.Viewer.Controls
         private System.Drawing.Point _initMousePoint = System.Drawing.Point.Empty;     // Mouse position prior to dragging the document
         private bool _overlayAccessible = true; // True if overlay is actually in use or not
         private int _overlayWidth = ZalraRio.TaceoPrefs.pSingle.OverlayWidth;
-        private int _overlayHeight = ZalraRio.TaceoPrefs.pSingle.OverlayWidth;
+        private int _overlayHeight = ZalraRio.TaceoPrefs.pSingle.OverlayHeight;
         private System.Drawing.Size _overlayMaxSize = new System.Drawing.Size();
         private float _documentXScale = 1.0F;
         private float _documentYScale = 1.0F;
