@@ -85,8 +85,10 @@ namespace ZalraRio
 				RMCThreadingNode thread = null;
 				// An element that is neither a single nor a multi file node leaves thread null,
 				// which is then passed to AddChild.
+				// A body that was not rendered has no rendered path, and so no rendered pages.
 				if( null != file)
-					thread = new RMCThreadingNode(html, oldThread, file.pFilePath, new string[]{file.pRenderedPath}, file.pName, file.pFileSize);
+					thread = new RMCThreadingNode(html, oldThread, file.pFilePath,
+						null == file.pRenderedPath ? null : new string[]{file.pRenderedPath}, file.pName, file.pFileSize);
 				else if (null != multi)
 					thread = new RMCThreadingNode(html, oldThread, multi.pFilePath, multi.pRenderedPaths, multi.pName, multi.pFileSize);
 				mContainer.pAPIs.pFileAPI.GetRoot().AddChild(thread);
