@@ -74,16 +74,7 @@ namespace TELVILIO.Taceo.Components.CommandBars.Controls
 
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			if (e.KeyCode == Keys.Enter)
-			{
-				Commit();
-				e.Handled = true;
-				e.SuppressKeyPress = true;
-			}
-			else if (e.KeyCode == Keys.Escape)
-			{
-				UpdateText();
-			}
+			PageValueComboBox.HandleKey(e, Commit, UpdateText);
 			base.OnKeyDown(e);
 		}
 
