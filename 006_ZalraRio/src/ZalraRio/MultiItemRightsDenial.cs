@@ -8,74 +8,24 @@ namespace ZalraRio
 	/// A rights denial over several items: the picture of the denied right, the message, the list
 	/// of items, and an OK button.
 	/// </summary>
-	public class MultiItemRightsDenial : System.Windows.Forms.Form
+	public class MultiItemRightsDenial : DialogForm
 	{
-		private System.Windows.Forms.PictureBox m_picDenied;
-		private System.Windows.Forms.Label m_lblMessage;
-		private System.Windows.Forms.ListBox m_lstItems;
-		private System.Windows.Forms.Button m_btnOK;
+		private System.Windows.Forms.PictureBox m_picDenied = DeniedPicture();
+		private System.Windows.Forms.ListBox m_lstItems = ItemList("m_lstItems", 84);
 
 		public MultiItemRightsDenial()
 		{
-			InitializeComponent();
-			m_btnOK.Text = Blather.String("OKButton");
+			Frame("MultiItemRightsDenial", 400, 235, true, m_picDenied, MessageLabel(88, 300, 64), m_lstItems, OkButton(313, 200));
 		}
-
-		#region Windows Form Designer generated code
-		private void InitializeComponent()
-		{
-			this.m_picDenied = new System.Windows.Forms.PictureBox();
-			this.m_lblMessage = new System.Windows.Forms.Label();
-			this.m_lstItems = new System.Windows.Forms.ListBox();
-			this.m_btnOK = new System.Windows.Forms.Button();
-			((System.ComponentModel.ISupportInitialize)(this.m_picDenied)).BeginInit();
-			this.SuspendLayout();
-			this.m_picDenied.Location = new System.Drawing.Point(12, 12);
-			this.m_picDenied.Name = "m_picDenied";
-			this.m_picDenied.Size = new System.Drawing.Size(64, 64);
-			this.m_picDenied.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-			this.m_lblMessage.Location = new System.Drawing.Point(88, 12);
-			this.m_lblMessage.Name = "m_lblMessage";
-			this.m_lblMessage.Size = new System.Drawing.Size(300, 64);
-			this.m_lstItems.HorizontalScrollbar = true;
-			this.m_lstItems.Location = new System.Drawing.Point(12, 84);
-			this.m_lstItems.Name = "m_lstItems";
-			this.m_lstItems.Size = new System.Drawing.Size(376, 108);
-			this.m_lstItems.TabIndex = 1;
-			this.m_btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.m_btnOK.Location = new System.Drawing.Point(313, 200);
-			this.m_btnOK.Name = "m_btnOK";
-			this.m_btnOK.Size = new System.Drawing.Size(75, 23);
-			this.m_btnOK.TabIndex = 0;
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-			this.AcceptButton = this.m_btnOK;
-			this.CancelButton = this.m_btnOK;
-			this.ClientSize = new System.Drawing.Size(400, 235);
-			this.Controls.Add(this.m_picDenied);
-			this.Controls.Add(this.m_lblMessage);
-			this.Controls.Add(this.m_lstItems);
-			this.Controls.Add(this.m_btnOK);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.Name = "MultiItemRightsDenial";
-			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			((System.ComponentModel.ISupportInitialize)(this.m_picDenied)).EndInit();
-			this.ResumeLayout(false);
-		}
-		#endregion
 
 		/// <summary>
 		/// image may be null (ImageManager returns null when the picture cannot be loaded).
 		/// </summary>
 		public void ShowLargeDenied(IWin32Window owner, Image image, string caption, string message, string[] errInfo)
 		{
-			Text = caption;
 			m_picDenied.Image = image;
-			m_lblMessage.Text = message;
 			m_lstItems.Items.AddRange(errInfo);
-			ShowDialog(owner);
+			ShowMessage(owner, caption, message);
 		}
 	}
 }

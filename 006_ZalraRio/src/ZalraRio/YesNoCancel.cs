@@ -8,16 +8,10 @@ namespace ZalraRio
 	/// </summary>
 	public class YesNoCancel : YesNoConfirmation
 	{
-		private System.Windows.Forms.Button m_btnCancel;
+		private System.Windows.Forms.Button m_btnCancel = NewButton("m_btnCancel", "", DialogResult.Cancel, 314, 116, 2);
 
 		public YesNoCancel()
 		{
-			this.m_btnCancel = new System.Windows.Forms.Button();
-			this.m_btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.m_btnCancel.Location = new System.Drawing.Point(314, 116);
-			this.m_btnCancel.Name = "m_btnCancel";
-			this.m_btnCancel.Size = new System.Drawing.Size(75, 23);
-			this.m_btnCancel.TabIndex = 2;
 			this.m_btnYes.Location = new System.Drawing.Point(152, 116);
 			this.m_btnNo.Location = new System.Drawing.Point(233, 116);
 			this.Controls.Add(this.m_btnCancel);
