@@ -8,12 +8,11 @@ namespace ZalraRio
 	/// Modeless progress meter: shown when created, it follows ProgressMgr's work and closes
 	/// itself when the work finishes. Creating a new one closes the one before.
 	/// </summary>
-	public class ProgressDialog : System.Windows.Forms.Form
+	public class ProgressDialog : DialogForm
 	{
 		private static ProgressDialog mCurrent = null;
 
-		private System.Windows.Forms.Label m_lblMessage;
-		private System.Windows.Forms.ProgressBar m_pbProgress;
+		private System.Windows.Forms.ProgressBar m_pbProgress = Place(new ProgressBar(), "m_pbProgress", 12, 52, 296, 20);
 
 		/// <summary>
 		/// Only a window of this program can own the dialog; over another program's window
@@ -33,35 +32,10 @@ namespace ZalraRio
 
 		private ProgressDialog(string caption, string message)
 		{
-			InitializeComponent();
+			Frame("ProgressDialog", 320, 84, false, MessageLabel(12, 296, 32), m_pbProgress);
 			Text = caption;
 			m_lblMessage.Text = message;
 		}
-
-		#region Windows Form Designer generated code
-		private void InitializeComponent()
-		{
-			this.m_lblMessage = new System.Windows.Forms.Label();
-			this.m_pbProgress = new System.Windows.Forms.ProgressBar();
-			this.SuspendLayout();
-			this.m_lblMessage.Location = new System.Drawing.Point(12, 12);
-			this.m_lblMessage.Name = "m_lblMessage";
-			this.m_lblMessage.Size = new System.Drawing.Size(296, 32);
-			this.m_pbProgress.Location = new System.Drawing.Point(12, 52);
-			this.m_pbProgress.Name = "m_pbProgress";
-			this.m_pbProgress.Size = new System.Drawing.Size(296, 20);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-			this.ClientSize = new System.Drawing.Size(320, 84);
-			this.ControlBox = false;
-			this.Controls.Add(this.m_lblMessage);
-			this.Controls.Add(this.m_pbProgress);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.Name = "ProgressDialog";
-			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.ResumeLayout(false);
-		}
-		#endregion
 
 		private void Open(Control owner)
 		{
