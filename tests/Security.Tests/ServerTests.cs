@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Web.Services.Protocols;
+using Servers;
+using TELVILIO;
+using ZalraRio;
+using Xunit;
+
+namespace Security.Tests
+{
+	/// <summary>
+	/// The library's calls to its servers, answered by the stand-in (stubs/Servers) on a free
+	/// loopback port. The library takes its service URLs from Blather (127.0.0.1:8731) and sets
+	/// them on each proxy itself, so no setting it reads can name another port: requests to that
+	/// address are sent to this test's port through System.Net's own per-prefix request
+	/// creators, and pass through unchanged when no stand-in runs.
+	/// </summary>
+	[Collection("Licence client")]
+	public class ServerTests : LicenceClientState, IDisposable
+	{
+		class ToStandIn : IWebRequestCreate
+		{
+			public WebRequest Create(Uri uri)
+			{
+				if (sPort == 0)
+					return WebRequest.CreateDefault(uri);
+				UriBuilder moved = new UriBuilder(uri);
+				moved.Port = sPort;
+				return WebRequest.CreateDefault(moved.Uri);
+			}
+		}
+
+		static int sPort;
+
+		static ServerTests()
+		{
+			WebRequest.RegisterPrefix(new Uri(ServerURL.GetKeyServerURL()).GetLeftPart(UriPartial.Authority) + "/", new ToStandIn());
+		}
+
+		readonly StandInServer mServer;
+		readonly UserEmailAlias mAuthor, mBob;
+		readonly string mDir;
+
+		public ServerTests()
+		{
+			LicenseMachine();
+			mAuthor = MakeAlias("author@example.com");
+			mBob = MakeAlias("bob@example.com");
+			mDir = NewTempDir();
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			mServer = new StandInServer(port, mDir);
+			mServer.Start();
+			sPort = port;
+		}
+
+		public void Dispose()
+		{
+			sPort = 0;
+			mServer.Stop();
+		}
+
+		[Fact]
+		public void InternetTimeIsTheTimeServersTime()
+		{
+			Assert.InRange(RMCTimeMgr.pSingle.GetInternetTime(), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+		}
+
+		[Fact]
+		public void ContainerWithNoLocalKeyHolderEndsInDecryptErrorFromTheKeyServer()
+		{
+			UseAliases(mAuthor);
+			CertBundle.ImportCert(mBob.pCertifiedUser);
+			RMContainer container = RMContainer.CreateNewContainer("author@example.com");
+			container.pPartitions.pRights.AffirmRightsGroup("Viewers").AddRecipient("bob@example.com", false);
+			string ecc = Path.Combine(mDir, "out.ecc");
+			container.WriteToFile(ecc, true);
+
+			UseAliases(MakeAlias("dave@example.com"));	// a machine that is not a recipient's
+			ErrEnum e = Assert.Throws<ErrEnum>(() => RMContainer.ReadFromFile(ecc));
+
+			Assert.Equal(ErrEnum.eType.DECRYPT_ERROR, e.pType);
+		}
+
+		[Fact]
+		public void LicensingServerRefusesLoginAndAliasStatus()
+		{
+			LicenseRegistrationClient client = new LicenseRegistrationClient();
+			AsymmetricKeyPairRSA keys = new AsymmetricKeyPairRSA();
+
+			SoapException login = Assert.Throws<SoapException>(() => client.Login("bob@example.com", "hash", keys));
+			SoapException status = Assert.Throws<SoapException>(() => client.CheckAliasStatus(mBob.pCertifiedUser, keys));
+
+			Assert.Equal("The licensing server refuses this request.", login.Message);
+			Assert.Equal(login.Message, status.Message);
+		}
+	}
+}
