@@ -9,7 +9,6 @@ using System.Reflection;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using TELVILIO.Interop.Win32;
-using TELVILIO.Parsers;
 
 namespace TaceoAddin
 {

@@ -18,6 +18,8 @@ using Redemption;
 
 using ZalraRio;
 
+using TaceoAddin12;
+
 using Thread = System.Threading.Thread;
 
 namespace TaceoAddin
@@ -326,7 +328,7 @@ namespace TaceoAddin
 			{
 				try
 				{
-					InspectorAddinEvents.Singleton.ActiveMailItem = this;
+					OutlookState.Singleton.CurrentOLInspector = this as OutlookInspector;
 
 					if(!mFinishedInitialize)
 					{
@@ -358,14 +360,14 @@ namespace TaceoAddin
 		{
 			try
 			{
-				if (InspectorAddinEvents.Singleton.ActiveMailItem != null)
-					InspectorAddinEvents.Singleton.ReplyToMailItem = InspectorAddinEvents.Singleton.ActiveMailItem.MailItem;
-				else if (AddinModule.Singleton.Application.ActiveExplorer().Selection.Count == 1)
-					InspectorAddinEvents.Singleton.ReplyToMailItem = AddinModule.Singleton.Application.ActiveExplorer().Selection[1] as MailItem;
+				if (OutlookState.Singleton.CurrentOLInspector != null)
+					OutlookState.Singleton.ReplyToItem = OutlookState.Singleton.CurrentOLInspector.MailItem;
+				else if (OutlookState.Singleton.Application.ActiveExplorer().Selection.Count == 1)
+					OutlookState.Singleton.ReplyToItem = OutlookState.Singleton.Application.ActiveExplorer().Selection[1] as MailItem;
 				else
-					InspectorAddinEvents.Singleton.ReplyToMailItem = null;
+					OutlookState.Singleton.ReplyToItem = null;
 
-				InspectorAddinEvents.Singleton.IsForward = true;
+				OutlookState.Singleton.IsForward = true;
 			}
 			catch
 			{
@@ -376,14 +378,14 @@ namespace TaceoAddin
 		{
 			try
 			{
-				if (InspectorAddinEvents.Singleton.ActiveMailItem != null)
-					InspectorAddinEvents.Singleton.ReplyToMailItem = InspectorAddinEvents.Singleton.ActiveMailItem.MailItem;
-				else if (AddinModule.Singleton.Application.ActiveExplorer().Selection.Count == 1)
-					InspectorAddinEvents.Singleton.ReplyToMailItem = AddinModule.Singleton.Application.ActiveExplorer().Selection[1] as MailItem;
+				if (OutlookState.Singleton.CurrentOLInspector != null)
+					OutlookState.Singleton.ReplyToItem = OutlookState.Singleton.CurrentOLInspector.MailItem;
+				else if (OutlookState.Singleton.Application.ActiveExplorer().Selection.Count == 1)
+					OutlookState.Singleton.ReplyToItem = OutlookState.Singleton.Application.ActiveExplorer().Selection[1] as MailItem;
 				else
-					InspectorAddinEvents.Singleton.ReplyToMailItem = null;
+					OutlookState.Singleton.ReplyToItem = null;
 
-				InspectorAddinEvents.Singleton.IsForward = false;
+				OutlookState.Singleton.IsForward = false;
 			}
 			catch
 			{
@@ -1001,7 +1003,7 @@ namespace TaceoAddin
 			// Write the ECC file.
 			DebugLog.WriteLine ("Saving RMC: {0}", eccPath);
 
-			MessageManager.startProgressMeter(this.mParentWindow.Handle);
+			MessageManager.StartProgressMeter(this.mParentWindow.Handle, "DefaultProgressMessage");
 			int SavedRMC = 0;
 			// On each failed save, a fresh timestamped path is built and the save is retried up to
 			// five more times before the exception is rethrown. Paths built within the same second
@@ -1226,7 +1228,7 @@ namespace TaceoAddin
 		{
 			bool success = false;
 
-			MailItem replyToMailItem = InspectorAddinEvents.Singleton.ReplyToMailItem;
+			MailItem replyToMailItem = OutlookState.Singleton.ReplyToItem;
 
 			if (replyToMailItem != null)
 			{
@@ -1274,7 +1276,7 @@ namespace TaceoAddin
 							// is deleted, and the break stops after one successful delete.
 							// FixAttachments then adds the extracted files that are not yet
 							// attached.
-							if (InspectorAddinEvents.Singleton.IsForward)
+							if (OutlookState.Singleton.IsForward)
 							{
 								// If this is a forward, we need to remove the old attachments.
 								ArrayList deletables = new ArrayList();
@@ -1305,7 +1307,7 @@ namespace TaceoAddin
 					}
 				}
 				// Finally clear the reply property
-				InspectorAddinEvents.Singleton.ReplyToMailItem = null;
+				OutlookState.Singleton.ReplyToItem = null;
 			}
 			return success;
 		}

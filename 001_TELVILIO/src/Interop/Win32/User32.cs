@@ -10,5 +10,8 @@ namespace TELVILIO.Interop.Win32
 	{
 		[DllImport("user32.dll")]
 		public static extern bool DestroyIcon(IntPtr hIcon);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr GetForegroundWindow();
 	}
 }
