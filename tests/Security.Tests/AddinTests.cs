@@ -1,0 +1,203 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Extensibility;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Outlook;
+using TaceoAddin12;
+using TELVILIO;
+using ZalraRio;
+using Xunit;
+
+namespace Security.Tests
+{
+	/// <summary>
+	/// The Outlook add-in as Outlook drives it (the stand-in Outlook, Connect loaded as the host
+	/// example loads it).
+	/// </summary>
+	[Collection("Licence client")]
+	public class AddinTests : LicenceClientState, IDisposable
+	{
+		static readonly string[] RibbonCallbackAttributes = { "onLoad", "loadImage", "getLabel", "getSupertip", "getDescription", "getVisible", "getEnabled", "getPressed", "onAction" };
+
+		readonly Application mOutlook = new Application("Author", "author@example.com");
+		readonly Connect mAddin = new Connect();
+		readonly string mDir = NewTempDir();
+		Array mCustom = new object[0];
+		readonly string mExtracted = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + Path.DirectorySeparatorChar + "DortalixMails";
+		readonly string[] mExtractedBefore;
+
+		public AddinTests()
+		{
+			mAddin.OnConnection(mOutlook, ext_ConnectMode.ext_cm_Startup, new COMAddIn("TaceoAddin12.Connect"), ref mCustom);
+			mAddin.OnStartupComplete(ref mCustom);
+			mExtractedBefore = Directory.Exists(mExtracted) ? Directory.GetDirectories(mExtracted) : null;
+		}
+
+		public void Dispose()
+		{
+			mAddin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref mCustom);
+			mOutlook.Quit();
+			// a container's files are extracted under the Internet cache, which Mono puts at the root
+			if (Directory.Exists(mExtracted))
+				foreach (string extracted in mExtractedBefore == null ? new[] { mExtracted } : Directory.GetDirectories(mExtracted).Except(mExtractedBefore))
+					Directory.Delete(extracted, true);
+		}
+
+		string WriteFile(string name, string text)
+		{
+			string path = Path.Combine(mDir, name);
+			File.WriteAllText(path, text);
+			return path;
+		}
+
+		static object Field(object target, string name)
+		{
+			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		static IDictionary Inspectors()
+		{
+			Type state = typeof(Connect).Assembly.GetType("TaceoAddin12.OutlookState");
+			object single = state.GetProperty("Singleton").GetValue(null);
+			return (IDictionary)state.GetField("InspectorDictionary").GetValue(single);
+		}
+
+		MailItem Compose(string to, string subject, string body)
+		{
+			MailItem mail = (MailItem)mOutlook.CreateItem(OlItemType.olMailItem);
+			mail.To = to;
+			mail.Subject = subject;
+			mail.Body = body;
+			return mail;
+		}
+
+		/// <summary>
+		/// The mail Send Secure makes of a body and two attachments for bob, with print denied and
+		/// export allowed, as bob's Outlook receives it. It is made here behind the licence check:
+		/// the container is built as ProcessSendSecure builds it, with a blank page standing in for
+		/// the body's page, which the virtual printer prints.
+		/// </summary>
+		MailItem ReceivedProtectedMail()
+		{
+			LicenseMachine();
+			UserEmailAlias author = MakeAlias("author@example.com"), bob = MakeAlias("bob@example.com");
+			UseAliases(author);
+			CertBundle.ImportCert(bob.pCertifiedUser);
+			RMCCustomTemplate template = new RMCCustomTemplate();
+			template.CreateRMC("author@example.com", "Authors", "Recipients");
+			template.AddRecipients(new ArrayList { "bob@example.com" }, new ArrayList());
+			// AddMainMessage: the body and its printed page, which needs the virtual printer, made here
+			string body = WriteFile("Message.htm", "<html><body><p>Secret body</p></body></html>"), page = Path.Combine(mDir, "page1.png");
+			using (Bitmap blank = new Bitmap(8, 8))
+				blank.Save(page, ImageFormat.Png);
+			template.pContainer.pFileAPI.GetRoot().AddChild(new RMCThreadingNode(aRMCTemplate.TrimOutBodyText(File.ReadAllText(body)),
+				new ArrayList(), body, new[] { page }, "Message.htm", new FileInfo(body).Length));
+			template.AddAttachments("Attachments", new ArrayList { WriteFile("a.txt", "first"), WriteFile("b.txt", "second") }, null);
+			template.SetTimingRights(DateTime.MinValue, DateTime.MaxValue, "No Rights", "View, Export", "No Rights");
+			template.SetRights(true, false, true);
+			string ecc = Path.Combine(mDir, "Mail.ecc");
+			template.SaveRMC(ecc, true);
+
+			MailItem mail = Compose("Bob <bob@example.com>", "Plans", "notice");
+			mail.Attachments.Add(ecc, Missing.Value, Missing.Value, Missing.Value);
+			mail.Send();
+			UseAliases(bob);	// bob's machine
+			return mail;
+		}
+
+		static string[] AttachmentNames(MailItem mail)
+		{
+			return mail.Attachments.Cast<Attachment>().Select(a => a.FileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+		}
+
+		[Fact]
+		public void ConnectionSharesOutlookAndTheRibbonNamesConnectsCallbacks()
+		{
+			Assert.Same(mOutlook, Field(mAddin, "Application"));
+			Assert.Same(mOutlook.Session, Field(mAddin, "Session"));
+
+			XDocument ribbon = XDocument.Parse(mAddin.GetCustomUI("Microsoft.Outlook.Mail.Compose"));
+			HashSet<string> named = new HashSet<string>(ribbon.Descendants().SelectMany(e => e.Attributes())
+				.Where(a => RibbonCallbackAttributes.Contains(a.Name.LocalName)).Select(a => a.Value));
+			HashSet<string> implemented = new HashSet<string>(typeof(Connect).GetMethods()
+				.Where(m => m.GetParameters().Length > 0 && (m.GetParameters()[0].ParameterType == typeof(IRibbonControl)
+					|| m.GetParameters()[0].ParameterType == typeof(IRibbonUI) || m.ReturnType == typeof(stdole.IPictureDisp)))
+				.Select(m => m.Name));
+			Assert.Equal(implemented.OrderBy(n => n), named.OrderBy(n => n));
+			foreach (XAttribute image in ribbon.Descendants().Attributes("image"))
+				Assert.NotNull(mAddin.GetImage(image.Value));
+			Assert.Equal(string.Empty, mAddin.GetCustomUI("Microsoft.Outlook.Mail.Read"));
+		}
+
+		[Fact]
+		public void NewComposeWindowGetsItsRibbonFace()
+		{
+			Compose("bob@example.com", "Hi", "text").Display(false);
+			Inspector inspector = mOutlook.ActiveInspector();
+
+			Assert.Equal("OutlookInspector", Inspectors()[inspector].GetType().Name);
+			Assert.False(mAddin.ToolbarComponentPressed(new RibbonControl("SendSecure", inspector, string.Empty)));
+		}
+
+		[Fact]
+		public void DisconnectionSavesThePreferences()
+		{
+			TaceoPrefs.pSingle.ViewerZoom = "75%";
+
+			mAddin.OnDisconnection(ext_DisconnectMode.ext_dm_UserClosed, ref mCustom);
+			PrefMgr.ReloadPrefs();
+			TaceoPrefs.Reset();
+
+			Assert.Equal("75%", TaceoPrefs.pSingle.ViewerZoom);
+		}
+
+		[Fact]
+		public void ReceivedProtectedMailOpensToItsBodyAndAttachments()
+		{
+			MailItem mail = ReceivedProtectedMail();
+
+			mail.Display(false);
+
+			Assert.Contains("Secret body", mail.HTMLBody);
+			Assert.Equal(new[] { "Mail.ecc", "a.txt", "b.txt" }, AttachmentNames(mail));
+			string saved = Path.Combine(mDir, "saved.txt");
+			mail.Attachments.Cast<Attachment>().Single(a => a.FileName == "b.txt").SaveAsFile(saved);
+			Assert.Equal("second", File.ReadAllText(saved));
+		}
+
+		[Fact]
+		public void ProtectedMailOpenedByOtherThanARecipientShowsNothingOfIt()
+		{
+			MailItem mail = ReceivedProtectedMail();
+			UseAliases(MakeAlias("carol@example.com"));	// carol's machine
+
+			mail.Display(false);
+
+			Assert.DoesNotContain("Secret body", mail.HTMLBody);
+			Assert.Contains("OLAddinThreadFailMessage", mail.HTMLBody);
+			Assert.Equal(new[] { "Mail.ecc" }, AttachmentNames(mail));
+		}
+
+		[Fact]
+		public void ReplyToAProtectedMailCarriesItsThread()
+		{
+			MailItem mail = ReceivedProtectedMail();
+			mail.Display(false);
+
+			MailItem reply = mail.Reply();
+			reply.Display(false);
+
+			Assert.Equal("RE: Plans", reply.Subject);
+			Assert.Contains("Original Taceo Mail", reply.HTMLBody);
+			Assert.Contains("<b>From:</b> Author", reply.HTMLBody);
+			Assert.Contains("Secret body", reply.HTMLBody);
+		}
+	}
+}
