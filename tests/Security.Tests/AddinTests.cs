@@ -186,18 +186,24 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void ReplyToAProtectedMailCarriesItsThread()
+		public void ReplyAndForwardOfAProtectedMailCarryItsThread()
 		{
 			MailItem mail = ReceivedProtectedMail();
 			mail.Display(false);
 
 			MailItem reply = mail.Reply();
 			reply.Display(false);
+			mail.Display(false);	// the mail's window comes to the front again
+			MailItem forward = mail.Forward();
+			forward.Display(false);
 
 			Assert.Equal("RE: Plans", reply.Subject);
 			Assert.Contains("Original Taceo Mail", reply.HTMLBody);
 			Assert.Contains("<b>From:</b> Author", reply.HTMLBody);
 			Assert.Contains("Secret body", reply.HTMLBody);
+			Assert.Contains("Secret body", forward.HTMLBody);
+			// a forward passes on the files it may export, not the container
+			Assert.Equal(new[] { "a.txt", "b.txt" }, AttachmentNames(forward));
 		}
 	}
 }
