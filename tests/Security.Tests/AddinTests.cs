@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -81,8 +79,8 @@ namespace Security.Tests
 		/// <summary>
 		/// The mail Send Secure makes of a body and two attachments for bob, with print denied and
 		/// export allowed, as bob's Outlook receives it. It is made here behind the licence check:
-		/// the container is built as ProcessSendSecure builds it, with a blank page standing in for
-		/// the body's page, which the virtual printer prints.
+		/// the container is built as ProcessSendSecure builds it, from a text copy of the body (the
+		/// saved HTML body is printed into pages through the virtual printer).
 		/// </summary>
 		MailItem ReceivedProtectedMail()
 		{
@@ -93,12 +91,7 @@ namespace Security.Tests
 			RMCCustomTemplate template = new RMCCustomTemplate();
 			template.CreateRMC("author@example.com", "Authors", "Recipients");
 			template.AddRecipients(new ArrayList { "bob@example.com" }, new ArrayList());
-			// AddMainMessage: the body and its printed page, which needs the virtual printer, made here
-			string body = WriteFile("Message.htm", "<html><body><p>Secret body</p></body></html>"), page = Path.Combine(mDir, "page1.png");
-			using (Bitmap blank = new Bitmap(8, 8))
-				blank.Save(page, ImageFormat.Png);
-			template.pContainer.pFileAPI.GetRoot().AddChild(new RMCThreadingNode(aRMCTemplate.TrimOutBodyText(File.ReadAllText(body)),
-				new ArrayList(), body, new[] { page }, "Message.htm", new FileInfo(body).Length));
+			template.AddMainMessage(WriteFile("Message.txt", "Secret body"), "<html><body><p>Secret body</p></body></html>", new ArrayList());
 			template.AddAttachments("Attachments", new ArrayList { WriteFile("a.txt", "first"), WriteFile("b.txt", "second") }, null);
 			template.SetTimingRights(DateTime.MinValue, DateTime.MaxValue, "No Rights", "View, Export", "No Rights");
 			template.SetRights(true, false, true);
