@@ -198,5 +198,19 @@ namespace Security.Tests
 			// a forward passes on the files it may export, not the container
 			Assert.Equal(new[] { "a.txt", "b.txt" }, AttachmentNames(forward));
 		}
+
+		[Fact]
+		public void ReplyFromTheExplorerCarriesTheThread()
+		{
+			MailItem mail = ReceivedProtectedMail();
+			Explorer explorer = mOutlook.ActiveExplorer();
+			explorer.AddToSelection(mail);
+
+			((CommandBarButton)explorer.CommandBars.FindControl(Missing.Value, 354, Missing.Value, Missing.Value)).Execute();
+
+			MailItem reply = (MailItem)mOutlook.ActiveInspector().CurrentItem;
+			Assert.Equal("RE: Plans", reply.Subject);
+			Assert.Contains("Secret body", reply.HTMLBody);
+		}
 	}
 }
