@@ -30,6 +30,10 @@ namespace TELVILIO.Taceo
 		private TaceoDisplayMode m_eDisplayMode = TaceoDisplayMode.Editor;
 		private RMCElement m_objActiveDocument;
 		private PageSettings m_objPageSettings = new PageSettings();
+		/// <summary>
+		/// The window's size in the editor and viewer, given back when the wizard (640 x 480) leaves.
+		/// </summary>
+		private Size m_szContent;
 
 		/// <summary>
 		/// True while the window changes modes; the menu bar refuses file commands meanwhile.
@@ -545,9 +549,13 @@ namespace TELVILIO.Taceo
 		{
 			_switchingModes = true;
 			SuspendLayout();
+			bool wizard = mode == TaceoDisplayMode.Wizard;
+			if (wizard && m_eDisplayMode != TaceoDisplayMode.Wizard)
+				m_szContent = ClientSize;
+			else if (!wizard && m_eDisplayMode == TaceoDisplayMode.Wizard && !m_szContent.IsEmpty)
+				ClientSize = m_szContent;
 			m_eDisplayMode = mode;
 
-			bool wizard = mode == TaceoDisplayMode.Wizard;
 			m_TaceoWizard.Visible = wizard;
 			m_ContentPanel.Visible = !wizard;
 			if (wizard)
