@@ -1,9 +1,0 @@
-namespace TELVILIO.essfanout {
-    using System.Web.Services;
-    using System.Web.Services.Protocols;
-    using System.Xml.Serialization;
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
-    public delegate void FanOutCompletedEventHandler(object sender, FanOutCompletedEventArgs e);
-}
