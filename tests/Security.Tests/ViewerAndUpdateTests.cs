@@ -67,7 +67,7 @@ namespace Security.Tests
 		/// <summary>
 		/// A PDF of the given number of US Letter pages, each with a blue square.
 		/// </summary>
-		private static byte[] MakePdf(int pages)
+		internal static byte[] MakePdf(int pages)
 		{
 			StringBuilder sb = new StringBuilder("%PDF-1.4\n");
 			int[] offsets = new int[2 + 2 * pages];
