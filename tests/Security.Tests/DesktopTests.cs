@@ -58,7 +58,7 @@ namespace Security.Tests
 		/// Answers the next dialog of type T to show with the result; the returned flag tells
 		/// whether it showed.
 		/// </summary>
-		static bool[] Answer<T>(DialogResult result) where T : Form
+		internal static bool[] Answer<T>(DialogResult result) where T : Form
 		{
 			bool[] shown = new bool[1];
 			Timer timer = new Timer();

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using TELVILIO;
+using TELVILIO.Taceo;
+using TELVILIO.Taceo.Components.Editor.Components;
+using TELVILIO.Taceo.Components.Wizard;
+using TELVILIO.Taceo.Components.Wizard.Components;
+using ZalraRio;
+using Xunit;
+
+namespace Security.Tests
+{
+	/// <summary>
+	/// The Basic-mode wizard as the main window starts it (preferred mode Wizard): a new container
+	/// for the author's alias with a "Recipients" group, walked Start -> Files -> Recipients ->
+	/// Rights -> Finish with the wizard's own Next.
+	/// </summary>
+	[Collection("Licence client")]
+	public class WizardTests : LicenceClientState, IDisposable
+	{
+		readonly UserEmailAlias mBob, mCarol;
+		readonly string mDir;
+		Taceo mTaceo;
+		TaceoWizard mWizard;
+
+		public WizardTests()
+		{
+			TaceoInit.Init();
+			TaceoCommandLibInit.Init();
+			LicenseMachine();
+			mBob = MakeAlias("bob@example.com");
+			mCarol = MakeAlias("carol@example.com");
+			UseAliases(MakeAlias("author@example.com"));
+			CertBundle.ImportCert(mBob.pCertifiedUser);
+			CertBundle.ImportCert(mCarol.pCertifiedUser);
+			mDir = NewTempDir();
+
+			TaceoPrefs.pSingle.WizardMode = true;
+			TaceoPrefs.pSingle.ViewerMode = false;
+			mTaceo = new Taceo();
+			mTaceo.Show();
+			Application.DoEvents();
+			mWizard = mTaceo.Wizard;
+		}
+
+		public void Dispose()
+		{
+			if (!mTaceo.IsDisposed)
+			{
+				mTaceo.Command.CleanContainer();
+				mTaceo.Dispose();
+			}
+		}
+
+		static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		TaceoWizard.WizardStep Step { get { return Field<TaceoWizard.WizardStep>(mWizard, "m_eStep"); } }
+
+		/// <summary>Clicks Next, past the gate that drops a click within double-click time of the last.</summary>
+		void Next()
+		{
+			typeof(TaceoWizard).GetField("m_bIgnoreClick", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mWizard, false);
+			typeof(TaceoWizard).GetMethod("m_btnNext_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mWizard, new object[] { null, EventArgs.Empty });
+		}
+
+		string WriteFile(string name)
+		{
+			string path = Path.Combine(mDir, name);
+			File.WriteAllText(path, name);
+			return path;
+		}
+
+		[Fact]
+		public void FinishGivesTheRecipientsTheChosenRightsUntilTheEndDateAndSaves()
+		{
+			Assert.Equal(TaceoDisplayMode.Wizard, mTaceo.DisplayMode);
+			string ecc = Path.Combine(mDir, "wizard.ecc");
+			mTaceo.Command.Container.pOriginalFileName = ecc;
+			Assert.Equal(TaceoWizard.WizardStep.Start, Step);
+
+			Next();
+			Assert.Equal(TaceoWizard.WizardStep.Files, Step);
+			Field<FilesPanel>(mWizard, "m_FilesPanel").AddFiles(new string[] { WriteFile("a.txt"), WriteFile("b.txt") });
+			Assert.NotNull(Field<AddFilesPanel>(mWizard, "m_AddFilesPanel"));
+			Assert.Equal(TaceoWizard.WizardStep.Files, Step);
+
+			Next();
+			Assert.Equal(TaceoWizard.WizardStep.Recipients, Step);
+			MembersPane members = Field<MembersPane>(Field<RecipientsPanel>(mWizard, "m_RecipientsPanel"), "m_MembersPane");
+			members.ECommand.RightsGroup.AddRecipient("bob@example.com", false);
+			members.ECommand.RightsGroup.AddRecipient("carol@example.com", false);
+			mTaceo.Command.DirtyContainer();
+
+			Next();
+			Assert.Equal(TaceoWizard.WizardStep.Rights, Step);
+			RightsPanel rights = Field<RightsPanel>(mWizard, "m_RightsPanel");
+			Field<CheckBox>(rights, "m_cbPrintRights").Checked = true;
+			Field<CheckBox>(rights, "m_cbAccessEnds").Checked = true;
+			DateTime end = DateTime.Today.AddDays(10);
+			Field<DateTimePicker>(rights, "m_dtEndDate").Value = end;
+			Assert.True(rights.ValidateAccess());
+
+			Next();
+			Assert.Equal(TaceoWizard.WizardStep.Finish, Step);
+			Next();
+
+			Assert.True(mTaceo.IsDisposed);
+			UseAliases(mBob);	// bob's machine
+			RMContainer read = RMContainer.ReadFromFile(ecc);
+			RMCRightsGroupNode recipients = read.pPartitions.pRights.FindRightsGroup("Recipients", true);
+			Assert.True(recipients.ContainsRecipient("bob@example.com") && recipients.ContainsRecipient("carol@example.com"));
+			RMCFileNode b = read.pFileAPI.GetFile("b.txt");
+			Assert.NotNull(read.pFileAPI.GetFile("a.txt"));
+			Assert.True(read.pAuthor.IsPermitted(b, RightsFieldID.VIEWABLE, true, false));
+			Assert.True(read.pAuthor.IsPermitted(b, RightsFieldID.PRINT, true, false));
+			Assert.False(read.pAuthor.IsPermitted(b, RightsFieldID.EXPORT, true, false));
+			RightsTimeline.TimeMarker last = recipients.GetFinalTimeMarker();
+			Assert.Equal(end, read.pTimeCreated.Add(last.pTime));
+			Assert.Equal("No Rights", last.pName);
+			Assert.False(recipients.GetRightsFilter(read.pPartitions.pFiles, last.pTime).IsPermitted(RightsFieldID.RMC_ACCESSIBLE, true));
+		}
+
+		[Fact]
+		public void FinishWithNoRecipientAsksAndGoesBackToRecipientsWithoutSaving()
+		{
+			string ecc = Path.Combine(mDir, "none.ecc");
+			mTaceo.Command.Container.pOriginalFileName = ecc;
+			for (int i = 0; i < 4; i++)
+				Next();
+			Assert.Equal(TaceoWizard.WizardStep.Finish, Step);
+
+			bool[] asked = DesktopTests.Answer<YesNoConfirmation>(DialogResult.Yes);
+			Next();
+
+			Assert.True(asked[0]);
+			Assert.Equal(TaceoWizard.WizardStep.Recipients, Step);
+			Assert.Equal(TaceoWizard.WizardState.Running, mWizard.State);
+			Assert.False(mTaceo.IsDisposed);
+			Assert.False(File.Exists(ecc));
+		}
+
+		[Fact]
+		public void RightsPanelRefusesAnEndBeforeTheBegin()
+		{
+			for (int i = 0; i < 3; i++)
+				Next();
+			RightsPanel rights = Field<RightsPanel>(mWizard, "m_RightsPanel");
+			Field<CheckBox>(rights, "m_cbAccessBegins").Checked = true;
+			Field<CheckBox>(rights, "m_cbAccessEnds").Checked = true;
+			DateTimePicker begin = Field<DateTimePicker>(rights, "m_dtBeginDate");
+			begin.Value = DateTime.Today.AddDays(1);
+			Assert.True(rights.ValidateAccess());
+
+			// past the pickers' own guard (end MinDate and pull-forward), as a begin set directly
+			begin.ValueChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), rights, "m_dtBeginDate_ValueChanged");
+			begin.Value = Field<DateTimePicker>(rights, "m_dtEndDate").Value.AddDays(1);
+			bool[] told = DesktopTests.Answer<UserError>(DialogResult.OK);
+
+			Assert.False(rights.ValidateAccess());
+			Assert.True(told[0]);
+		}
+	}
+}
