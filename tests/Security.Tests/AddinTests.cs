@@ -60,6 +60,11 @@ namespace Security.Tests
 			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
+		static FieldInfo MailWork(string name)
+		{
+			return typeof(TaceoAddin.AddinMailItem).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+		}
+
 		static IDictionary Inspectors()
 		{
 			Type state = typeof(Connect).Assembly.GetType("TaceoAddin12.OutlookState");
@@ -197,6 +202,46 @@ namespace Security.Tests
 			Assert.Contains("Secret body", forward.HTMLBody);
 			// a forward passes on the files it may export, not the container
 			Assert.Equal(new[] { "a.txt", "b.txt" }, AttachmentNames(forward));
+		}
+
+		/// <summary>
+		/// The protect-and-send job of a compose window, behind BeginSendSecure's licence checks
+		/// (it reloads the licence from disk). The options are set as the buttons set them; their
+		/// handlers first take the window in front through user32, which Mono has not: none here.
+		/// </summary>
+		[Fact]
+		public void SendSecureOfAttachmentsOnlyPacksTheAttachmentsWithPrintDenied()
+		{
+			LicenseMachine();
+			UserEmailAlias bob = MakeAlias("bob@example.com"), carol = MakeAlias("carol@example.com");
+			UseAliases(MakeVerifiedAlias("author@example.com"));
+			CertBundle.ImportCert(bob.pCertifiedUser);
+			CertBundle.ImportCert(carol.pCertifiedUser);
+			MailItem mail = Compose("Bob <bob@example.com>; Carol <carol@example.com>", "Plans", "Plain body");
+			mail.Attachments.Add(WriteFile("a.txt", "first"), Missing.Value, Missing.Value, Missing.Value);
+			mail.Attachments.Add(WriteFile("b.txt", "second"), Missing.Value, Missing.Value, Missing.Value);
+			mail.Display(false);
+			object window = Inspectors()[mOutlook.ActiveInspector()];
+			Hashtable options = (Hashtable)MailWork("mProperties").GetValue(window);
+			options["EncryptMessageBody"] = false;	// attachments only
+			options["PrintRights"] = false;
+			MailWork("mSendSecure").SetValue(window, true);
+			MailWork("mParentWindow").SetValue(window, new Win32Window(IntPtr.Zero));
+
+			typeof(TaceoAddin.AddinMailItem).GetMethod("ProcessSendSecure", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+
+			Attachment ecc = Assert.Single(mail.Attachments.Cast<Attachment>());
+			Assert.EndsWith(".ecc", ecc.FileName);
+			Assert.Equal("Plain body" + Environment.NewLine + Environment.NewLine + "OLAddinGetTaceoHere OLAddinGetTaceoLink", mail.Body);
+			string saved = Path.Combine(mDir, "sent.ecc");
+			ecc.SaveAsFile(saved);
+			UseAliases(carol);	// carol's machine
+			RMCEditor editor = aRMCTemplate.GetECCFromString(saved);
+			RMCFolderNode attachments = editor.pContainer.pFileAPI.GetFolder("OLAddinAttachmentsFolder");
+			Assert.Equal(new[] { "a.txt", "b.txt" }, attachments.Cast<RMCElement>().Select(f => f.pName).OrderBy(n => n, StringComparer.Ordinal));
+			RMCFileNode b = editor.pContainer.pFileAPI.GetFile(attachments, "b.txt");
+			Assert.True(editor.pContainer.pAuthor.IsPermitted(b, RightsFieldID.VIEWABLE, true, false));
+			Assert.False(editor.pContainer.pAuthor.IsPermitted(b, RightsFieldID.PRINT, true, false));
 		}
 
 		[Fact]

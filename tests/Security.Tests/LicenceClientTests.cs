@@ -42,6 +42,22 @@ namespace Security.Tests
 			public override bool Verify(iPublicKey serverKey) { return base.Verify(mTestServerKey); }
 		}
 
+		/// <summary>Stands in for an alias verification the licence server signed, as ServerSignedUser.</summary>
+		[Serializable]
+		class ServerSignedVerification : AliasVerification
+		{
+			iPublicKey mTestServerKey;
+
+			public ServerSignedVerification(UserEmailAlias alias, iAsymmetricKeyPair testServerKey)
+				: base(alias.pEmailAddress, alias.pCertifiedUser.pHardwareID, alias.pCertifiedUser.pPublicKey, DateTime.Now, string.Empty)
+			{
+				Sign(CryptTypeID.eSpecies.SHA1, testServerKey);
+				mTestServerKey = testServerKey.CreatePublicKey();
+			}
+
+			public override bool Verify(iPublicKey serverKey) { return base.Verify(mTestServerKey); }
+		}
+
 		static readonly iAsymmetricKeyPair sTestServerKey = CryptoMgr.pSingle.CreateAsymmetricKeyPair(CryptTypeID.eSpecies.RSA);
 		static readonly string sHome = Path.Combine(Path.GetTempPath(), "security-tests-" + Guid.NewGuid().ToString("N"));
 
@@ -77,6 +93,14 @@ namespace Security.Tests
 		{
 			UserEmailAlias alias = new UserEmailAlias(1, email, HWFingerprint.pSingle.pStr);
 			alias.Activate(new ServerSignedUser(alias.pCertifiedUser, sTestServerKey));
+			return alias;
+		}
+
+		/// <summary>An alias as the (test) server's verification leaves it, for 12 hours.</summary>
+		protected static UserEmailAlias MakeVerifiedAlias(string email)
+		{
+			UserEmailAlias alias = MakeAlias(email);
+			alias.Verify(new ServerSignedVerification(alias, sTestServerKey));
 			return alias;
 		}
 
