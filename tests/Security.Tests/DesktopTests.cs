@@ -13,18 +13,16 @@ using Xunit;
 namespace Security.Tests
 {
 	/// <summary>
-	/// The desktop program's main window as Main creates it (after the same inits), and the
-	/// editor panes as the window joins them over its command. Containers are made behind the
-	/// licence check, with aliases the tests make.
+	/// The desktop program's main window as Main creates it (after the same inits), for the tests
+	/// that drive it. Containers are made behind the licence check, with aliases the tests make.
 	/// </summary>
-	[Collection("Licence client")]
-	public class DesktopTests : LicenceClientState, IDisposable
+	public abstract class DesktopState : LicenceClientState, IDisposable
 	{
-		readonly UserEmailAlias mAuthor, mBob;
-		readonly string mDir;
+		protected readonly UserEmailAlias mAuthor, mBob;
+		protected readonly string mDir;
 		Taceo mTaceo;
 
-		public DesktopTests()
+		protected DesktopState()
 		{
 			TaceoInit.Init();
 			TaceoCommandLibInit.Init();
@@ -44,7 +42,7 @@ namespace Security.Tests
 			}
 		}
 
-		Taceo Start(TaceoDisplayMode mode)
+		protected Taceo Start(TaceoDisplayMode mode)
 		{
 			TaceoPrefs.pSingle.WizardMode = mode == TaceoDisplayMode.Wizard;
 			TaceoPrefs.pSingle.ViewerMode = mode == TaceoDisplayMode.Viewer;
@@ -58,7 +56,15 @@ namespace Security.Tests
 		/// Answers the next dialog of type T to show with the result; the returned flag tells
 		/// whether it showed.
 		/// </summary>
-		static bool[] Answer<T>(DialogResult result) where T : Form
+		protected static bool[] Answer<T>(DialogResult result) where T : Form
+		{
+			return Answer<T>(delegate(T form) { form.DialogResult = result; });
+		}
+
+		/// <summary>
+		/// Answers the next dialog of type T to show by acting on it.
+		/// </summary>
+		protected static bool[] Answer<T>(Action<T> answer) where T : Form
 		{
 			bool[] shown = new bool[1];
 			Timer timer = new Timer();
@@ -71,7 +77,7 @@ namespace Security.Tests
 					{
 						timer.Dispose();
 						shown[0] = true;
-						form.DialogResult = result;
+						answer((T)form);
 						return;
 					}
 				}
@@ -80,7 +86,7 @@ namespace Security.Tests
 			return shown;
 		}
 
-		RMContainer NewContainer(params string[] files)
+		protected RMContainer NewContainer(params string[] files)
 		{
 			RMContainer container = RMContainer.CreateNewContainer("author@example.com");
 			foreach (string name in files)
@@ -91,7 +97,14 @@ namespace Security.Tests
 			}
 			return container;
 		}
+	}
 
+	/// <summary>
+	/// The main window, and the editor panes as the window joins them over its command.
+	/// </summary>
+	[Collection("Licence client")]
+	public class DesktopTests : DesktopState
+	{
 		[Fact]
 		public void OpensInThePreferredModeWithMenuToolAndStatusBars()
 		{

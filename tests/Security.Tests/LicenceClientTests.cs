@@ -99,7 +99,7 @@ namespace Security.Tests
 			}
 		}
 
-		static void SetField(object target, string name, object value)
+		protected static void SetField(object target, string name, object value)
 		{
 			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 		}
