@@ -59,6 +59,14 @@ namespace Security.Tests
 		/// </summary>
 		internal static bool[] Answer<T>(DialogResult result) where T : Form
 		{
+			return Answer<T>(delegate(T form) { form.DialogResult = result; });
+		}
+
+		/// <summary>
+		/// Answers the next dialog of type T to show by acting on it.
+		/// </summary>
+		internal static bool[] Answer<T>(Action<T> answer) where T : Form
+		{
 			bool[] shown = new bool[1];
 			Timer timer = new Timer();
 			timer.Interval = 50;
@@ -70,7 +78,7 @@ namespace Security.Tests
 					{
 						timer.Dispose();
 						shown[0] = true;
-						form.DialogResult = result;
+						answer((T)form);
 						return;
 					}
 				}
@@ -98,7 +106,6 @@ namespace Security.Tests
 	[Collection("Licence client")]
 	public class DesktopTests : DesktopState
 	{
-
 		[Fact]
 		public void OpensInThePreferredModeWithMenuToolAndStatusBars()
 		{
