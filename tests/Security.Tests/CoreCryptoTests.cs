@@ -125,10 +125,10 @@ namespace Security.Tests
 		{
 			DebugLog.Open();
 			DebugLog.WriteLine("secret line {0}", 42);
+			FileInfo log = new DirectoryInfo(DebugLog.pLogFilePath).GetFiles("*" + DebugLog.pLogFileExt)
+				.Single(f => { try { f.OpenRead().Close(); return false; } catch (IOException) { return true; } });
 			DebugLog.Close();
 
-			FileInfo log = new DirectoryInfo(DebugLog.pLogFilePath).GetFiles("*" + DebugLog.pLogFileExt)
-				.OrderByDescending(f => f.LastWriteTimeUtc).First();
 			using (Stream stream = log.OpenRead())
 			{
 				Assert.IsType<EncryptedSessionKey>(SerialMgr.SerialFromStream(stream));
