@@ -55,7 +55,6 @@ namespace TELVILIO.Interop.Win32
 			public const uint PRINTER_CHANGE_DELETE_JOB = 0x00000400;
 			public const uint PRINTER_CHANGE_WRITE_JOB = 0x00000800;
 			public const uint PRINTER_CHANGE_JOB = 0x0000FF00;
-			public const uint PRINTER_NOTIFY_INFO_DISCARDED = 0x01;
 		}
 	}
 }
