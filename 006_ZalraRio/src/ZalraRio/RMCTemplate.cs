@@ -286,7 +286,7 @@ namespace ZalraRio
 						if( null != thread )
 						{
 							// Only the first threading node is examined; if its contents may not
-							// be modified the loop stops without looking further.
+							// be exported the loop stops without looking further.
 							if( editor.pContainer.pAuthor.IsPermitted( thread,
 								RightsFieldID.EXPORT, true, false ))
 								return thread.pThread;
