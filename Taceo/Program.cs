@@ -19,11 +19,9 @@ namespace TaceoProgram
 		{
 			Application.EnableVisualStyles();
 
-			Form splash = new Form();
+			// A dialog shown during the inits hides the splash first (SplashScreen.HideNow).
+			SplashScreen splash = new SplashScreen();
 			TaceoSplash splashControl = new TaceoSplash();
-			splash.FormBorderStyle = FormBorderStyle.None;
-			splash.StartPosition = FormStartPosition.CenterScreen;
-			splash.ShowInTaskbar = false;
 			splash.ClientSize = splashControl.Size;
 			splashControl.Dock = DockStyle.Fill;
 			splash.Controls.Add(splashControl);

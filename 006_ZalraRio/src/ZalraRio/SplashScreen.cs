@@ -4,8 +4,8 @@ using System.Windows.Forms;
 namespace ZalraRio
 {
 	/// <summary>
-	/// Base of the program's splash window. The one on screen is remembered, so that any dialog
-	/// can hide it first with HideNow and is not covered by it.
+	/// The program's splash window (Main puts TaceoSplash in it). The one on screen is
+	/// remembered, so that any dialog can hide it first with HideNow and is not covered by it.
 	/// </summary>
 	public class SplashScreen : System.Windows.Forms.Form
 	{
