@@ -46,8 +46,6 @@ namespace OutlookHost
 			Application outlook = new Application(at > 0 ? from.Substring(0, at).Trim() : from, at >= 0 ? from.Substring(at + 1).TrimEnd('>', ' ') : from);
 			TaceoAddin12.Connect addin = new TaceoAddin12.Connect();
 			COMAddIn addInInst = new COMAddIn("TaceoAddin12.Connect");
-			addInInst.Object = addin;
-			addInInst.Connect = true;
 			Array custom = new object[0];
 			addin.OnConnection(outlook, ext_ConnectMode.ext_cm_Startup, addInInst, ref custom);
 			addin.OnStartupComplete(ref custom);

@@ -5,8 +5,6 @@ namespace Microsoft.Office.Core
 	public class COMAddIn
 	{
 		private string mProgId;
-		private object mObject;
-		private bool mConnect;
 
 		public COMAddIn(string progId)
 		{
@@ -16,24 +14,6 @@ namespace Microsoft.Office.Core
 		public string ProgId
 		{
 			get { return mProgId; }
-		}
-
-		/// <summary>
-		/// The add-in object the host created from the ProgId.
-		/// </summary>
-		public object Object
-		{
-			get { return mObject; }
-			set { mObject = value; }
-		}
-
-		/// <summary>
-		/// True while the add-in is loaded.
-		/// </summary>
-		public bool Connect
-		{
-			get { return mConnect; }
-			set { mConnect = value; }
 		}
 	}
 }

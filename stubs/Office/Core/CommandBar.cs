@@ -6,28 +6,19 @@ namespace Microsoft.Office.Core
 	{
 		private CommandBars mParent;
 		private string mName;
-		private MsoBarPosition mPosition;
 		private bool mVisible;
 		private bool mEnabled = true;
 		private CommandBarControls mControls = new CommandBarControls();
 
-		internal CommandBar(CommandBars parent, string name, MsoBarPosition position)
+		internal CommandBar(CommandBars parent, string name)
 		{
 			mParent = parent;
 			mName = name;
-			mPosition = position;
 		}
 
 		public string Name
 		{
 			get { return mName; }
-			set { mName = value; }
-		}
-
-		public MsoBarPosition Position
-		{
-			get { return mPosition; }
-			set { mPosition = value; }
 		}
 
 		public bool Visible

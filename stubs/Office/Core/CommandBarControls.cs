@@ -15,11 +15,6 @@ namespace Microsoft.Office.Core
 		{
 		}
 
-		public int Count
-		{
-			get { return mControls.Count; }
-		}
-
 		/// <summary>
 		/// Adds a control of the given type (a button when none is given), before the 1-based
 		/// position Before or at the end. Id names a built-in control; a custom control has Id 1.

@@ -14,11 +14,6 @@ namespace Microsoft.Office.Core
 		{
 		}
 
-		public int Count
-		{
-			get { return mBars.Count; }
-		}
-
 		/// <summary>
 		/// Adds a bar; as in Office, a second bar of the same name is refused. The bar starts
 		/// hidden and enabled.
@@ -33,8 +28,7 @@ namespace Microsoft.Office.Core
 					throw new ArgumentException("A command bar named " + name + " already exists");
 				}
 			}
-			MsoBarPosition position = CommandBarControls.IsGiven(Position) ? (MsoBarPosition)Position : MsoBarPosition.msoBarFloating;
-			CommandBar added = new CommandBar(this, name, position);
+			CommandBar added = new CommandBar(this, name);
 			mBars.Add(added);
 			return added;
 		}

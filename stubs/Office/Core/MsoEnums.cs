@@ -11,11 +11,7 @@ namespace Microsoft.Office.Core
 
 	public enum MsoBarPosition
 	{
-		msoBarLeft = 0,
-		msoBarTop = 1,
-		msoBarRight = 2,
-		msoBarBottom = 3,
-		msoBarFloating = 4
+		msoBarTop = 1
 	}
 
 	public enum MsoButtonStyle

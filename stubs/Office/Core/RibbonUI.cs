@@ -1,22 +1,12 @@
-// Stand-in for the Office shared interop assembly (office.dll): the host's side of IRibbonUI. It
-// records each control the add-in invalidates, in order, so the host knows which controls to read
-// again.
-using System.Collections.Generic;
-
+// Stand-in for the Office shared interop assembly (office.dll): the host's side of IRibbonUI. The
+// stand-in host reads a control's state through its callbacks each time it shows it, so an
+// invalidated control has nothing to redo.
 namespace Microsoft.Office.Core
 {
 	public class RibbonUI : IRibbonUI
 	{
-		private List<string> mInvalidatedControls = new List<string>();
-
 		public void InvalidateControl(string ControlID)
 		{
-			mInvalidatedControls.Add(ControlID);
-		}
-
-		public IList<string> InvalidatedControls
-		{
-			get { return mInvalidatedControls; }
 		}
 	}
 }
