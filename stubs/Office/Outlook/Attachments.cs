@@ -61,7 +61,6 @@ namespace Microsoft.Office.Interop.Outlook
 			}
 			Attachment attachment = new Attachment(this, type, path, displayName);
 			mAttachments.Add(attachment);
-			mParent.Changed();
 			return attachment;
 		}
 
@@ -73,7 +72,6 @@ namespace Microsoft.Office.Interop.Outlook
 		internal void Remove(Attachment attachment)
 		{
 			mAttachments.Remove(attachment);
-			mParent.Changed();
 		}
 
 		/// <summary>

@@ -45,11 +45,6 @@ namespace Microsoft.Office.Interop.Outlook
 			}
 		}
 
-		public void ClearSelection()
-		{
-			mSelection.Clear();
-		}
-
 		private void AddResponseButton(CommandBar bar, int id, string caption, Func<MailItem, MailItem> respond)
 		{
 			CommandBarButton button = (CommandBarButton)bar.Controls.Add(MsoControlType.msoControlButton, id, Missing.Value, Missing.Value, false);

@@ -37,11 +37,6 @@ namespace Microsoft.Office.Interop.Outlook
 			get { return mCommandBars; }
 		}
 
-		public OlEditorType EditorType
-		{
-			get { return mEditorType; }
-		}
-
 		/// <summary>
 		/// The Word document of a Word-edited mail; null otherwise.
 		/// </summary>
@@ -68,15 +63,10 @@ namespace Microsoft.Office.Interop.Outlook
 		}
 
 		/// <summary>
-		/// Closes the window, saving the mail unless told to discard; raises Close. This Outlook
-		/// cannot prompt, so olPromptForSave saves.
+		/// Closes the window, the mail as it is (the add-in closes with olDiscard); raises Close.
 		/// </summary>
 		public void Close(OlInspectorClose SaveMode)
 		{
-			if (SaveMode != OlInspectorClose.olDiscard)
-			{
-				mItem.Save();
-			}
 			if (mClose != null)
 			{
 				mClose();

@@ -17,11 +17,6 @@ namespace Microsoft.Office.Interop.Outlook
 			mApplication = application;
 		}
 
-		public int Count
-		{
-			get { return mInspectors.Count; }
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return new List<Inspector>(mInspectors).GetEnumerator();

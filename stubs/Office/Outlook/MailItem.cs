@@ -30,7 +30,6 @@ namespace Microsoft.Office.Interop.Outlook
 		private DateTime mSentOn = NoDate;
 		private string mSenderName = string.Empty;
 		private string mSenderEmailAddress = string.Empty;
-		private bool mSaved;
 		private Inspector mInspector;
 
 		private ItemEvents_10_SendEventHandler mSend;
@@ -41,7 +40,7 @@ namespace Microsoft.Office.Interop.Outlook
 		internal MailItem(Application application)
 		{
 			mApplication = application;
-			mRecipients = new Recipients(this);
+			mRecipients = new Recipients();
 			mAttachments = new Attachments(this);
 			mSendUsingAccount = application.Session.DefaultAccount;
 		}
@@ -59,7 +58,6 @@ namespace Microsoft.Office.Interop.Outlook
 			set
 			{
 				mSubject = value;
-				Changed();
 			}
 		}
 
@@ -73,7 +71,6 @@ namespace Microsoft.Office.Interop.Outlook
 			{
 				mBody = value ?? string.Empty;
 				mHTMLBody = "<html><body>" + WebUtility.HtmlEncode(mBody).Replace("\r\n", "\n").Replace("\n", "<br>\r\n") + "</body></html>";
-				Changed();
 			}
 		}
 
@@ -87,7 +84,6 @@ namespace Microsoft.Office.Interop.Outlook
 			{
 				mHTMLBody = value ?? string.Empty;
 				mBody = HtmlToText(mHTMLBody);
-				Changed();
 			}
 		}
 
@@ -130,11 +126,6 @@ namespace Microsoft.Office.Interop.Outlook
 		public Account SendUsingAccount
 		{
 			get { return mSendUsingAccount; }
-			set
-			{
-				mSendUsingAccount = value;
-				Changed();
-			}
 		}
 
 		public bool Sent
@@ -155,19 +146,6 @@ namespace Microsoft.Office.Interop.Outlook
 			get { return mSenderName; }
 		}
 
-		public string SenderEmailAddress
-		{
-			get { return mSenderEmailAddress; }
-		}
-
-		/// <summary>
-		/// True from Save until the next change.
-		/// </summary>
-		public bool Saved
-		{
-			get { return mSaved; }
-		}
-
 		internal Application Application
 		{
 			get { return mApplication; }
@@ -178,11 +156,10 @@ namespace Microsoft.Office.Interop.Outlook
 		#region Methods
 
 		/// <summary>
-		/// Stores the mail as it is now.
+		/// This Outlook keeps the mail in memory only, as it is: there is nothing more to store.
 		/// </summary>
 		public void Save()
 		{
-			mSaved = true;
 		}
 
 		/// <summary>
@@ -235,7 +212,6 @@ namespace Microsoft.Office.Interop.Outlook
 			mSentOn = DateTime.Now;
 			mSenderName = mSendUsingAccount.UserName;
 			mSenderEmailAddress = mSendUsingAccount.SmtpAddress;
-			mSaved = true;
 			if (mInspector != null)
 			{
 				mInspector.Close(OlInspectorClose.olDiscard);
@@ -345,11 +321,6 @@ namespace Microsoft.Office.Interop.Outlook
 		#endregion Events
 
 		#region Internal
-
-		internal void Changed()
-		{
-			mSaved = false;
-		}
 
 		internal void InspectorClosed()
 		{

@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Outlook
 		internal NameSpace(Account account)
 		{
 			mDefaultAccount = account;
-			mCurrentUser = new Recipient(null, account.UserName + " <" + account.SmtpAddress + ">");
+			mCurrentUser = new Recipient(account.UserName + " <" + account.SmtpAddress + ">");
 			mCurrentUser.Resolve();
 		}
 

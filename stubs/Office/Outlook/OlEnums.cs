@@ -14,7 +14,6 @@ namespace Microsoft.Office.Interop.Outlook
 
 	public enum OlMailRecipientType
 	{
-		olOriginator = 0,
 		olTo = 1,
 		olCC = 2,
 		olBCC = 3
@@ -41,16 +40,12 @@ namespace Microsoft.Office.Interop.Outlook
 
 	public enum OlInspectorClose
 	{
-		olSave = 0,
-		olDiscard = 1,
-		olPromptForSave = 2
+		olDiscard = 1
 	}
 
 	public enum OlEditorType
 	{
-		olEditorText = 1,
 		olEditorHTML = 2,
-		olEditorRTF = 3,
 		olEditorWord = 4
 	}
 }

@@ -7,14 +7,12 @@ namespace Microsoft.Office.Interop.Outlook
 {
 	public class Recipient
 	{
-		private Recipients mParent;
 		private string mName;
 		private int mType = (int)OlMailRecipientType.olTo;
 		private AddressEntry mAddressEntry;
 
-		internal Recipient(Recipients parent, string name)
+		internal Recipient(string name)
 		{
-			mParent = parent;
 			mName = name;
 		}
 
@@ -48,16 +46,7 @@ namespace Microsoft.Office.Interop.Outlook
 		public int Type
 		{
 			get { return mType; }
-			set
-			{
-				mType = value;
-				Changed();
-			}
-		}
-
-		public bool Resolved
-		{
-			get { return mAddressEntry != null; }
+			set { mType = value; }
 		}
 
 		public bool Resolve()
@@ -85,16 +74,7 @@ namespace Microsoft.Office.Interop.Outlook
 			}
 			mName = display;
 			mAddressEntry = new AddressEntry(display, address);
-			Changed();
 			return true;
-		}
-
-		private void Changed()
-		{
-			if (mParent != null)
-			{
-				mParent.Changed();
-			}
 		}
 	}
 }

@@ -7,12 +7,10 @@ namespace Microsoft.Office.Interop.Outlook
 {
 	public class Recipients : IEnumerable
 	{
-		private MailItem mParent;
 		private List<Recipient> mRecipients = new List<Recipient>();
 
-		internal Recipients(MailItem parent)
+		internal Recipients()
 		{
-			mParent = parent;
 		}
 
 		public int Count
@@ -25,9 +23,8 @@ namespace Microsoft.Office.Interop.Outlook
 		/// </summary>
 		public Recipient Add(string Name)
 		{
-			Recipient recipient = new Recipient(this, Name);
+			Recipient recipient = new Recipient(Name);
 			mRecipients.Add(recipient);
-			Changed();
 			return recipient;
 		}
 
@@ -52,12 +49,6 @@ namespace Microsoft.Office.Interop.Outlook
 		internal void Remove(Recipient recipient)
 		{
 			mRecipients.Remove(recipient);
-			Changed();
-		}
-
-		internal void Changed()
-		{
-			mParent.Changed();
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace Microsoft.Office.Interop.Outlook
 	public interface _MailItem
 	{
 		Recipients Recipients { get; }
-		Account SendUsingAccount { get; set; }
+		Account SendUsingAccount { get; }
 		void SaveAs(string Path, object Type);
 	}
 }
