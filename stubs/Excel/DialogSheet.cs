@@ -3,6 +3,6 @@ namespace Excel
 {
 	public class DialogSheet
 	{
-		public XlSheetVisibility Visible { get; set; } = XlSheetVisibility.xlSheetVisible;
+		public XlSheetVisibility Visible { get; } = XlSheetVisibility.xlSheetVisible;
 	}
 }

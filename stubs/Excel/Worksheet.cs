@@ -13,7 +13,7 @@ namespace Excel
 			mCells = new Range(this, 1, 1);
 		}
 
-		public XlSheetVisibility Visible { get; set; } = XlSheetVisibility.xlSheetVisible;
+		public XlSheetVisibility Visible { get; } = XlSheetVisibility.xlSheetVisible;
 
 		public Range Cells
 		{

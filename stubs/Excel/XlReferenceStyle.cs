@@ -3,7 +3,6 @@ namespace Excel
 {
 	public enum XlReferenceStyle
 	{
-		xlA1 = 1,
-		xlR1C1 = -4150
+		xlA1 = 1
 	}
 }

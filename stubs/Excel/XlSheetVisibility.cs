@@ -3,8 +3,6 @@ namespace Excel
 {
 	public enum XlSheetVisibility
 	{
-		xlSheetVisible = -1,
-		xlSheetHidden = 0,
-		xlSheetVeryHidden = 2
+		xlSheetVisible = -1
 	}
 }

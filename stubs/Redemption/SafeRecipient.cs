@@ -21,11 +21,6 @@ namespace Redemption
 			get { return mRecipient.Type; }
 		}
 
-		public string Name
-		{
-			get { return mRecipient.Name; }
-		}
-
 		/// <summary>
 		/// Null while the recipient is unresolved.
 		/// </summary>

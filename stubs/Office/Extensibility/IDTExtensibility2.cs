@@ -1,5 +1,6 @@
 // Stand-in for the add-in extensibility interop assembly (Extensibility.dll): the interface an
-// Office host calls on a COM add-in as it loads, starts, and unloads it.
+// Office host calls on a COM add-in as it loads, starts, and unloads it (the calls the stand-in
+// host makes).
 using System;
 
 namespace Extensibility
@@ -8,8 +9,6 @@ namespace Extensibility
 	{
 		void OnConnection(object Application, ext_ConnectMode ConnectMode, object AddInInst, ref Array custom);
 		void OnDisconnection(ext_DisconnectMode RemoveMode, ref Array custom);
-		void OnAddInsUpdate(ref Array custom);
 		void OnStartupComplete(ref Array custom);
-		void OnBeginShutdown(ref Array custom);
 	}
 }
