@@ -39,10 +39,7 @@ namespace TELVILIO.Interop.Wrappers.Printing
 				IntPtr hPrinter = Open();
 				try
 				{
-					IntPtr buffer = GetInfo5(hPrinter);
-					PRINTER_INFO_5 info = (PRINTER_INFO_5)Marshal.PtrToStructure(buffer, typeof(PRINTER_INFO_5));
-					Marshal.FreeHGlobal(buffer);
-					return info.pPortName;
+					return GetInfo5(hPrinter).pPortName;
 				}
 				finally
 				{
@@ -54,9 +51,7 @@ namespace TELVILIO.Interop.Wrappers.Printing
 				IntPtr hPrinter = Open();
 				try
 				{
-					IntPtr buffer = GetInfo5(hPrinter);
-					PRINTER_INFO_5 info = (PRINTER_INFO_5)Marshal.PtrToStructure(buffer, typeof(PRINTER_INFO_5));
-					Marshal.FreeHGlobal(buffer);
+					PRINTER_INFO_5 info = GetInfo5(hPrinter);
 					info.pPortName = value;
 					IntPtr pInfo = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(PRINTER_INFO_5)));
 					Marshal.StructureToPtr(info, pInfo, false);
@@ -110,20 +105,25 @@ namespace TELVILIO.Interop.Wrappers.Printing
 		}
 
 		/// <summary>
-		/// The caller frees the returned buffer with Marshal.FreeHGlobal.
+		/// The printer's level 5 information, copied out of the spooler's buffer.
 		/// </summary>
-		private static IntPtr GetInfo5(IntPtr hPrinter)
+		private static PRINTER_INFO_5 GetInfo5(IntPtr hPrinter)
 		{
 			uint needed = 0;
 			WinSpool.GetPrinter(hPrinter, 5, IntPtr.Zero, 0, ref needed);
 			IntPtr buffer = Marshal.AllocHGlobal((int)needed);
-			if (!WinSpool.GetPrinter(hPrinter, 5, buffer, needed, ref needed))
+			try
 			{
-				int err = Marshal.GetLastWin32Error();
-				Marshal.FreeHGlobal(buffer);
-				throw new Win32Exception(err, "GetPrinter failed.");
+				if (!WinSpool.GetPrinter(hPrinter, 5, buffer, needed, ref needed))
+				{
+					throw new Win32Exception(Marshal.GetLastWin32Error(), "GetPrinter failed.");
+				}
+				return (PRINTER_INFO_5)Marshal.PtrToStructure(buffer, typeof(PRINTER_INFO_5));
 			}
-			return buffer;
+			finally
+			{
+				Marshal.FreeHGlobal(buffer);
+			}
 		}
 
 		/// <summary>
