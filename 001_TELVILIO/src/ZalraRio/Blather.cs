@@ -26,12 +26,12 @@ namespace ZalraRio
 		}
 
 		/// <summary>
-		/// A list entry holds its items separated by ';'.
+		/// A list entry holds its items separated by ';' (a key the resource does not hold is
+		/// itself the one item, as in String).
 		/// </summary>
 		public static string[] StringArray(string key)
 		{
-			string value = mResources.GetString(key);
-			return value == null ? new string[0] : value.Split(';');
+			return String(key).Split(';');
 		}
 	}
 }
