@@ -26,7 +26,6 @@ namespace Security.Tests
 
 		readonly Application mOutlook = new Application("Author", "author@example.com");
 		readonly Connect mAddin = new Connect();
-		readonly string mDir = NewTempDir();
 		Array mCustom = new object[0];
 		readonly string mExtracted = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache) + Path.DirectorySeparatorChar + "DortalixMails";
 		readonly string[] mExtractedBefore;
@@ -46,18 +45,6 @@ namespace Security.Tests
 			if (Directory.Exists(mExtracted))
 				foreach (string extracted in mExtractedBefore == null ? new[] { mExtracted } : Directory.GetDirectories(mExtracted).Except(mExtractedBefore))
 					Directory.Delete(extracted, true);
-		}
-
-		string WriteFile(string name, string text)
-		{
-			string path = Path.Combine(mDir, name);
-			File.WriteAllText(path, text);
-			return path;
-		}
-
-		static object Field(object target, string name)
-		{
-			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
 		static FieldInfo MailWork(string name)
@@ -118,8 +105,8 @@ namespace Security.Tests
 		[Fact]
 		public void ConnectionSharesOutlookAndTheRibbonNamesConnectsCallbacks()
 		{
-			Assert.Same(mOutlook, Field(mAddin, "Application"));
-			Assert.Same(mOutlook.Session, Field(mAddin, "Session"));
+			Assert.Same(mOutlook, GetField<object>(mAddin, "Application"));
+			Assert.Same(mOutlook.Session, GetField<object>(mAddin, "Session"));
 
 			XDocument ribbon = XDocument.Parse(mAddin.GetCustomUI("Microsoft.Outlook.Mail.Compose"));
 			HashSet<string> named = new HashSet<string>(ribbon.Descendants().SelectMany(e => e.Attributes())

@@ -15,7 +15,6 @@ namespace Security.Tests
 	public class CommandLibTests : LicenceClientState
 	{
 		readonly UserEmailAlias mAuthor, mBob, mCarol;
-		readonly string mDir;
 
 		public CommandLibTests()
 		{
@@ -23,15 +22,7 @@ namespace Security.Tests
 			mAuthor = MakeAlias("author@example.com");
 			mBob = MakeAlias("bob@example.com");
 			mCarol = MakeAlias("carol@example.com");
-			mDir = NewTempDir();
 			TaceoCommandLibInit.Init();
-		}
-
-		string WriteFile(string name, string text)
-		{
-			string path = Path.Combine(mDir, name);
-			File.WriteAllText(path, text);
-			return path;
 		}
 
 		/// <summary>The add-in's steps on the author's machine: a mail to bob and carol with a body and two attachments.</summary>

@@ -11,7 +11,6 @@ namespace Security.Tests
 	public class ContainerTests : LicenceClientState
 	{
 		readonly UserEmailAlias mAuthor, mBob, mCarol;
-		readonly string mDir;
 
 		public ContainerTests()
 		{
@@ -19,14 +18,6 @@ namespace Security.Tests
 			mAuthor = MakeAlias("author@example.com");
 			mBob = MakeAlias("bob@example.com");
 			mCarol = MakeAlias("carol@example.com");
-			mDir = NewTempDir();
-		}
-
-		string WriteFile(string name, string text)
-		{
-			string path = Path.Combine(mDir, name);
-			File.WriteAllText(path, text);
-			return path;
 		}
 
 		static string ReadAll(Stream stream)

@@ -20,7 +20,6 @@ namespace Security.Tests
 	public abstract class DesktopState : LicenceClientState, IDisposable
 	{
 		protected readonly UserEmailAlias mAuthor, mBob;
-		protected readonly string mDir;
 		Taceo mTaceo;
 
 		protected DesktopState()
@@ -31,7 +30,6 @@ namespace Security.Tests
 			mAuthor = MakeAlias("author@example.com");
 			mBob = MakeAlias("bob@example.com");
 			UseAliases(mAuthor);
-			mDir = NewTempDir();
 		}
 
 		public void Dispose()
@@ -87,16 +85,40 @@ namespace Security.Tests
 			return shown;
 		}
 
+		/// <summary>
+		/// A container made on the author's machine outside the window, holding the named files.
+		/// </summary>
 		protected RMContainer NewContainer(params string[] files)
 		{
-			RMContainer container = RMContainer.CreateNewContainer("author@example.com");
+			return Import(RMContainer.CreateNewContainer("author@example.com"), files);
+		}
+
+		/// <summary>
+		/// File > New in the window (the author's alias is the machine's only one), then the named
+		/// files put in the new container.
+		/// </summary>
+		protected RMContainer New(Taceo taceo, params string[] files)
+		{
+			taceo.TaceoMenuBar.File_New.PerformClick();
+			return Import(taceo.Command.Container, files);
+		}
+
+		RMContainer Import(RMContainer container, string[] files)
+		{
 			foreach (string name in files)
-			{
-				string path = Path.Combine(mDir, name);
-				File.WriteAllText(path, name);
-				container.pFileAPI.Import(path, RMCFilesAPI.eFileFlags.ORIGINAL, null, null);
-			}
+				container.pFileAPI.Import(WriteFile(name, name), RMCFilesAPI.eFileFlags.ORIGINAL, null, null);
 			return container;
+		}
+
+		/// <summary>
+		/// A new container in the editor, with a "Readers" group selected in the groups pane.
+		/// </summary>
+		protected RMCRightsGroupNode SelectNewReadersGroup(Taceo taceo)
+		{
+			New(taceo);
+			RMCRightsGroupNode readers = taceo.Command.AddRightsGroup(taceo.Command.RootRightsGroup, "Readers");
+			taceo.Command.SelectRightsGroup(readers);
+			return readers;
 		}
 	}
 
@@ -138,8 +160,7 @@ namespace Security.Tests
 		public void SwitchingEditorToViewerAndBackKeepsTheOpenContainer()
 		{
 			Taceo taceo = Start(TaceoDisplayMode.Editor);
-			taceo.TaceoMenuBar.File_New.PerformClick();
-			RMContainer container = taceo.Command.Container;
+			RMContainer container = New(taceo);
 			Assert.NotNull(container);
 
 			taceo.TaceoMenuBar.SwitchMode.PerformClick();
@@ -155,17 +176,18 @@ namespace Security.Tests
 		[Fact]
 		public void SavedContainerOpensWithItsDocumentsInTheViewer()
 		{
-			Taceo taceo = Start(TaceoDisplayMode.Viewer);
-			RMContainer container = NewContainer("a.txt", "b.txt");
+			// made in the editor: the viewer has no New
+			Taceo taceo = Start(TaceoDisplayMode.Editor);
+			RMContainer container = New(taceo, "a.txt", "b.txt");
 			string ecc = Path.Combine(mDir, "saved.ecc");
 			container.pOriginalFileName = ecc;
-			taceo.Command.OpenContainer(container);
 			taceo.Command.DirtyContainer();
 
 			taceo.TaceoMenuBar.File_Save.PerformClick();
 			Assert.False(taceo.Command.IsDirty);
 			taceo.TaceoMenuBar.File_Close.PerformClick();
 			Assert.True(taceo.Command.IsClosed);
+			taceo.TaceoMenuBar.SwitchMode.PerformClick();
 			Assert.Equal(0, taceo.Viewer.DocumentsPane.View.Items.Count);
 			taceo.OpenEnvelope(ecc);
 
@@ -180,8 +202,7 @@ namespace Security.Tests
 		public void ExitWithUnsavedChangesAsksToSave()
 		{
 			Taceo taceo = Start(TaceoDisplayMode.Editor);
-			taceo.Command.OpenContainer(NewContainer());
-			taceo.Command.AddRightsGroup(taceo.Command.RootRightsGroup, "Readers");
+			SelectNewReadersGroup(taceo);
 
 			bool[] asked = Answer<YesNoCancel>(DialogResult.Cancel);
 			taceo.TaceoMenuBar.File_Exit.PerformClick();
@@ -198,8 +219,7 @@ namespace Security.Tests
 		public void GroupsPaneAddsRenamesAndRemovesARightsGroup()
 		{
 			Taceo taceo = Start(TaceoDisplayMode.Editor);
-			RMContainer container = NewContainer();
-			taceo.Command.OpenContainer(container);
+			RMContainer container = New(taceo);
 			GroupsPane groups = taceo.Editor.GroupsPane;
 			groups.View.SelectedNode = groups.View.Nodes[0];
 
@@ -240,9 +260,7 @@ namespace Security.Tests
 		public void MembersPaneAddsRecipientsAndABlindCopyAndRefusesWhatIsNotAnAddress()
 		{
 			Taceo taceo = Start(TaceoDisplayMode.Editor);
-			taceo.Command.OpenContainer(NewContainer());
-			RMCRightsGroupNode readers = taceo.Command.AddRightsGroup(taceo.Command.RootRightsGroup, "Readers");
-			taceo.Command.SelectRightsGroup(readers);
+			RMCRightsGroupNode readers = SelectNewReadersGroup(taceo);
 			MembersPane members = taceo.Editor.SettingsPane.MembersPane;
 			Assert.Same(readers, members.ECommand.RightsGroup);
 
@@ -265,11 +283,10 @@ namespace Security.Tests
 		public void PermissionsPaneSetAllForPrintChangesWhatTheAuthorIsPermitted()
 		{
 			Taceo taceo = Start(TaceoDisplayMode.Editor);
-			RMContainer container = NewContainer("a.txt");
+			RMContainer container = New(taceo, "a.txt");
 			RMCElement file = container.pFileAPI.GetFile("a.txt");
 			RMCRightsGroupNode printers = container.pPartitions.pRights.AffirmRightsGroup("Printers");
 			printers.AddRecipient("bob@example.com", false);
-			taceo.Command.OpenContainer(container);
 			taceo.Command.SelectRightsGroup(printers);
 			UseAliases(mAuthor, mBob);
 			RMCAuthor bob = new RMCAuthor(container, mBob.pCertifiedUser);

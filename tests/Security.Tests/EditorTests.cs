@@ -26,9 +26,7 @@ namespace Security.Tests
 		public void TimelinePaneAddsAMarkerThatStartsASecondPeriod()
 		{
 			Taceo taceo = Start(TaceoDisplayMode.Editor);
-			taceo.Command.OpenContainer(NewContainer());
-			RMCRightsGroupNode readers = taceo.Command.AddRightsGroup(taceo.Command.RootRightsGroup, "Readers");
-			taceo.Command.SelectRightsGroup(readers);
+			RMCRightsGroupNode readers = SelectNewReadersGroup(taceo);
 			LODTimelinePanel timeline = taceo.Editor.SettingsPane.TimelinePane;
 			Assert.Same(readers, timeline.pEditorCmd.RightsGroup);
 			Assert.Single(readers.pTimeMarkers);
@@ -65,9 +63,7 @@ namespace Security.Tests
 		{
 			Taceo taceo = Start(TaceoDisplayMode.Editor);
 			// a type no document viewer shows: the viewer keeps the stream of a shown file open
-			RMContainer container = NewContainer("a.dat");
-			RMCElement file = container.pFileAPI.GetFile("a.dat");
-			taceo.Command.OpenContainer(container);
+			RMCElement file = New(taceo, "a.dat").pFileAPI.GetFile("a.dat");
 			SignaturesPane signatures = taceo.Editor.SignaturesPane;
 
 			bool[] asked = Answer<Sig>(delegate(Sig sig) { Click(sig, 1); });

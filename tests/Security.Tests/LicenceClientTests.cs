@@ -63,6 +63,9 @@ namespace Security.Tests
 
 		protected static LicenseClientAPI Api { get { return LicenseClientAPI.pSingle; } }
 
+		/// <summary>This test's own folder, under the temporary directory.</summary>
+		protected readonly string mDir = Directory.CreateDirectory(Path.Combine(sHome, Guid.NewGuid().ToString("N"))).FullName;
+
 		protected LicenceClientState()
 		{
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(sHome, "config"));
@@ -72,11 +75,12 @@ namespace Security.Tests
 			SetField(Api, "mHWLicense", null);
 		}
 
-		protected static string NewTempDir()
+		/// <summary>Writes the text to the named file in the test's folder.</summary>
+		protected string WriteFile(string name, string text)
 		{
-			string dir = Path.Combine(sHome, Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			return dir;
+			string path = Path.Combine(mDir, name);
+			File.WriteAllText(path, text);
+			return path;
 		}
 
 		/// <summary>The state UpdateHWLicense leaves once it has accepted this machine's licence.</summary>
@@ -126,6 +130,11 @@ namespace Security.Tests
 		protected static void SetField(object target, string name, object value)
 		{
 			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		protected static T GetField<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
 		static void SetStaticField(Type type, string name, object value)

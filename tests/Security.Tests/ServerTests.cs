@@ -41,14 +41,12 @@ namespace Security.Tests
 
 		readonly StandInServer mServer;
 		readonly UserEmailAlias mAuthor, mBob;
-		readonly string mDir;
 
 		public ServerTests()
 		{
 			LicenseMachine();
 			mAuthor = MakeAlias("author@example.com");
 			mBob = MakeAlias("bob@example.com");
-			mDir = NewTempDir();
 			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 			free.Start();
 			int port = ((IPEndPoint)free.LocalEndpoint).Port;

@@ -18,15 +18,18 @@ namespace Security.Tests
 	[Collection("Licence client")]
 	public class ViewerTests : DesktopState
 	{
-		/// <summary>The viewer showing a container that holds a two-page PDF.</summary>
+		/// <summary>The viewer showing a saved container that holds a two-page PDF.</summary>
 		Taceo OpenTwoPages()
 		{
-			Taceo taceo = Start(TaceoDisplayMode.Viewer);
 			RMContainer container = NewContainer();
 			string pdf = Path.Combine(mDir, "two.pdf");
 			File.WriteAllBytes(pdf, ViewerAndUpdateTests.MakePdf(2));
 			container.pFileAPI.Import(pdf, RMCFilesAPI.eFileFlags.ORIGINAL, null, null);
-			taceo.Command.OpenContainer(container);
+			string ecc = Path.Combine(mDir, "two.ecc");
+			container.WriteToFile(ecc, true);
+
+			Taceo taceo = Start(TaceoDisplayMode.Viewer);
+			taceo.OpenEnvelope(ecc);
 			return taceo;
 		}
 
@@ -115,8 +118,7 @@ namespace Security.Tests
 
 			RightsPane rights = taceo.Viewer.DocumentsPane.RightsPane;
 			Assert.Equal("a.txt", taceo.Viewer.DocumentsPane.ActiveDocument.pName);
-			Func<string, object> shown = name => typeof(RightsPane).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(rights);
-			Assert.Equal(new object[] { true, false, false }, new object[] { shown("m_bPermitView"), shown("m_bPermitPrint"), shown("m_bPermitExport") });
+			Assert.Equal(new bool[] { true, false, false }, Array.ConvertAll(new string[] { "m_bPermitView", "m_bPermitPrint", "m_bPermitExport" }, name => GetField<bool>(rights, name)));
 			DateTime ends = taceo.Command.Container.pTimeCreated + TimeSpan.FromDays(30);
 			Assert.Equal(ends.ToShortDateString() + " " + ends.ToShortTimeString(), rights.GetPeriodEndString());
 		}

@@ -18,61 +18,28 @@ namespace Security.Tests
 	/// Rights -> Finish with the wizard's own Next.
 	/// </summary>
 	[Collection("Licence client")]
-	public class WizardTests : LicenceClientState, IDisposable
+	public class WizardTests : DesktopState
 	{
-		readonly UserEmailAlias mBob, mCarol;
-		readonly string mDir;
-		Taceo mTaceo;
-		TaceoWizard mWizard;
+		readonly UserEmailAlias mCarol;
+		readonly Taceo mTaceo;
+		readonly TaceoWizard mWizard;
 
 		public WizardTests()
 		{
-			TaceoInit.Init();
-			TaceoCommandLibInit.Init();
-			LicenseMachine();
-			mBob = MakeAlias("bob@example.com");
 			mCarol = MakeAlias("carol@example.com");
-			UseAliases(MakeAlias("author@example.com"));
 			CertBundle.ImportCert(mBob.pCertifiedUser);
 			CertBundle.ImportCert(mCarol.pCertifiedUser);
-			mDir = NewTempDir();
-
-			TaceoPrefs.pSingle.WizardMode = true;
-			TaceoPrefs.pSingle.ViewerMode = false;
-			mTaceo = new Taceo();
-			mTaceo.Show();
-			Application.DoEvents();
+			mTaceo = Start(TaceoDisplayMode.Wizard);
 			mWizard = mTaceo.Wizard;
 		}
 
-		public void Dispose()
-		{
-			if (!mTaceo.IsDisposed)
-			{
-				mTaceo.Command.CleanContainer();
-				mTaceo.Dispose();
-			}
-		}
-
-		static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-		}
-
-		TaceoWizard.WizardStep Step { get { return Field<TaceoWizard.WizardStep>(mWizard, "m_eStep"); } }
+		TaceoWizard.WizardStep Step { get { return GetField<TaceoWizard.WizardStep>(mWizard, "m_eStep"); } }
 
 		/// <summary>Clicks Next, past the gate that drops a click within double-click time of the last.</summary>
 		void Next()
 		{
-			typeof(TaceoWizard).GetField("m_bIgnoreClick", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mWizard, false);
+			SetField(mWizard, "m_bIgnoreClick", false);
 			typeof(TaceoWizard).GetMethod("m_btnNext_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mWizard, new object[] { null, EventArgs.Empty });
-		}
-
-		string WriteFile(string name)
-		{
-			string path = Path.Combine(mDir, name);
-			File.WriteAllText(path, name);
-			return path;
 		}
 
 		[Fact]
@@ -85,24 +52,24 @@ namespace Security.Tests
 
 			Next();
 			Assert.Equal(TaceoWizard.WizardStep.Files, Step);
-			Field<FilesPanel>(mWizard, "m_FilesPanel").AddFiles(new string[] { WriteFile("a.txt"), WriteFile("b.txt") });
-			Assert.NotNull(Field<AddFilesPanel>(mWizard, "m_AddFilesPanel"));
+			GetField<FilesPanel>(mWizard, "m_FilesPanel").AddFiles(new string[] { WriteFile("a.txt", "a.txt"), WriteFile("b.txt", "b.txt") });
+			Assert.NotNull(GetField<AddFilesPanel>(mWizard, "m_AddFilesPanel"));
 			Assert.Equal(TaceoWizard.WizardStep.Files, Step);
 
 			Next();
 			Assert.Equal(TaceoWizard.WizardStep.Recipients, Step);
-			MembersPane members = Field<MembersPane>(Field<RecipientsPanel>(mWizard, "m_RecipientsPanel"), "m_MembersPane");
+			MembersPane members = GetField<MembersPane>(GetField<RecipientsPanel>(mWizard, "m_RecipientsPanel"), "m_MembersPane");
 			members.ECommand.RightsGroup.AddRecipient("bob@example.com", false);
 			members.ECommand.RightsGroup.AddRecipient("carol@example.com", false);
 			mTaceo.Command.DirtyContainer();
 
 			Next();
 			Assert.Equal(TaceoWizard.WizardStep.Rights, Step);
-			RightsPanel rights = Field<RightsPanel>(mWizard, "m_RightsPanel");
-			Field<CheckBox>(rights, "m_cbPrintRights").Checked = true;
-			Field<CheckBox>(rights, "m_cbAccessEnds").Checked = true;
+			RightsPanel rights = GetField<RightsPanel>(mWizard, "m_RightsPanel");
+			GetField<CheckBox>(rights, "m_cbPrintRights").Checked = true;
+			GetField<CheckBox>(rights, "m_cbAccessEnds").Checked = true;
 			DateTime end = DateTime.Today.AddDays(10);
-			Field<DateTimePicker>(rights, "m_dtEndDate").Value = end;
+			GetField<DateTimePicker>(rights, "m_dtEndDate").Value = end;
 			Assert.True(rights.ValidateAccess());
 
 			Next();
@@ -149,16 +116,16 @@ namespace Security.Tests
 		{
 			for (int i = 0; i < 3; i++)
 				Next();
-			RightsPanel rights = Field<RightsPanel>(mWizard, "m_RightsPanel");
-			Field<CheckBox>(rights, "m_cbAccessBegins").Checked = true;
-			Field<CheckBox>(rights, "m_cbAccessEnds").Checked = true;
-			DateTimePicker begin = Field<DateTimePicker>(rights, "m_dtBeginDate");
+			RightsPanel rights = GetField<RightsPanel>(mWizard, "m_RightsPanel");
+			GetField<CheckBox>(rights, "m_cbAccessBegins").Checked = true;
+			GetField<CheckBox>(rights, "m_cbAccessEnds").Checked = true;
+			DateTimePicker begin = GetField<DateTimePicker>(rights, "m_dtBeginDate");
 			begin.Value = DateTime.Today.AddDays(1);
 			Assert.True(rights.ValidateAccess());
 
 			// past the pickers' own guard (end MinDate and pull-forward), as a begin set directly
 			begin.ValueChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), rights, "m_dtBeginDate_ValueChanged");
-			begin.Value = Field<DateTimePicker>(rights, "m_dtEndDate").Value.AddDays(1);
+			begin.Value = GetField<DateTimePicker>(rights, "m_dtEndDate").Value.AddDays(1);
 			bool[] told = DesktopState.Answer<UserError>(DialogResult.OK);
 
 			Assert.False(rights.ValidateAccess());

@@ -130,12 +130,6 @@ namespace TELVILIO.Taceo.Core
 			OnOpened();
 		}
 
-		public void OpenContainer(RMContainer container)
-		{
-			m_objEditor.OpenContainer(container);
-			OnOpened();
-		}
-
 		public void CloseContainer()
 		{
 			m_objEditor = new RMCEditor();
