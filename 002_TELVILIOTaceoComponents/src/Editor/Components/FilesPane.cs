@@ -366,21 +366,9 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 				return;
 			}
 
-			RemoveSubTree(element);
+			Command.RemoveElementTree(element);
 			Command.DirtyContainer();
 			RefreshView();
-		}
-
-		private void RemoveSubTree(RMCElement element)
-		{
-			ArrayList children = new ArrayList();
-			foreach (RMCElement child in element)
-				children.Add(child);
-
-			foreach (RMCElement child in children)
-				RemoveSubTree(child);
-
-			Command.Container.RemoveElement(element);
 		}
 
 		#region Event Handlers

@@ -280,7 +280,10 @@ namespace TELVILIO.Taceo.Core
 				RightsGroupUpdated(this, e);
 		}
 
-		private void RemoveElementTree(RMCElement element)
+		/// <summary>
+		/// Removes the element and everything beneath it from the container, deepest first.
+		/// </summary>
+		internal void RemoveElementTree(RMCElement element)
 		{
 			ArrayList children = new ArrayList();
 			foreach (RMCElement child in element)
