@@ -208,7 +208,7 @@ namespace TELVILIO.Taceo.Components.Wizard.Components
 				return;
 
 			foreach (ListViewItem item in m_lvFiles.SelectedItems)
-				m_objCommand.Container.RemoveElement((RMCElement)item.Tag);
+				m_objCommand.RemoveElementTree((RMCElement)item.Tag);
 
 			m_objCommand.DirtyContainer();
 			RefreshView();
