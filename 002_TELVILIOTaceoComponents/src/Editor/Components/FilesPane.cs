@@ -261,23 +261,6 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 		}
 
 		/// <summary>
-		/// The import flags follow the files preferences: keeping the original asks for it, keeping
-		/// the rendered version asks for rendering.
-		/// </summary>
-		private RMCFilesAPI.eFileFlags ImportFlags
-		{
-			get
-			{
-				RMCFilesAPI.eFileFlags flags = RMCFilesAPI.eFileFlags.NULL;
-				if (TaceoPrefs.pSingle.KeepOriginal)
-					flags |= RMCFilesAPI.eFileFlags.ORIGINAL;
-				if (TaceoPrefs.pSingle.KeepRendered)
-					flags |= RMCFilesAPI.eFileFlags.PREFER_RENDERED;
-				return (flags == RMCFilesAPI.eFileFlags.NULL) ? RMCFilesAPI.eFileFlags.DEFAULT : flags;
-			}
-		}
-
-		/// <summary>
 		/// Imports each path (a file, or a folder with its contents) under cursor, then marks the
 		/// container dirty. Files that could not be imported are listed to the user afterwards.
 		/// </summary>
@@ -289,7 +272,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
 			try
 			{
 				foreach (string path in paths)
-					Command.Container.pAPIs.pFileAPI.Import(cursor, path, ImportFlags, errors, null, ModalPrintProgress.ConstructFromTaceo(this));
+					Command.Container.pAPIs.pFileAPI.Import(cursor, path, CryptoCommand.ImportFlags, errors, null, ModalPrintProgress.ConstructFromTaceo(this));
 			}
 			catch (Exception ex)
 			{

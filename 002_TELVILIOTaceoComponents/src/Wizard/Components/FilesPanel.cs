@@ -114,7 +114,7 @@ namespace TELVILIO.Taceo.Components.Wizard.Components
 			try
 			{
 				foreach (string fileName in fileNames)
-					added |= null != m_objCommand.Container.pAPIs.pFileAPI.Import(fileName, ImportFlags, errors, null, null);
+					added |= null != m_objCommand.Container.pAPIs.pFileAPI.Import(fileName, CryptoCommand.ImportFlags, errors, null, null);
 			}
 			finally
 			{
@@ -133,25 +133,6 @@ namespace TELVILIO.Taceo.Components.Wizard.Components
 					failed[i] = ((RMCFilesAPI.ImportException)errors[i]).pFileName;
 				MessageManager.LargeError(TopLevelControl, Blather.String("Wizard_SelectFilesPage_ImportError_Caption"),
 					Blather.String("Wizard_SelectFilesPage_ImportError"), failed);
-			}
-		}
-
-		/// <summary>
-		/// The Files preferences decide what an imported file keeps: original and rendered pages
-		/// (rendering when it can), rendered pages only (a file that cannot be rendered is
-		/// refused), or the original only.
-		/// </summary>
-		private RMCFilesAPI.eFileFlags ImportFlags
-		{
-			get
-			{
-				TaceoPrefs prefs = TaceoPrefs.pSingle;
-
-				if (!prefs.KeepRendered)
-					return RMCFilesAPI.eFileFlags.ORIGINAL;
-				if (!prefs.KeepOriginal)
-					return RMCFilesAPI.eFileFlags.FORCE_RENDERED;
-				return RMCFilesAPI.eFileFlags.DEFAULT;
 			}
 		}
 

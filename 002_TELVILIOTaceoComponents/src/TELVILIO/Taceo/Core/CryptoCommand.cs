@@ -114,6 +114,23 @@ namespace TELVILIO.Taceo.Core
 			get { return IsClosed ? null : Container.pAuthor.pEmailAddress; }
 		}
 
+		/// <summary>
+		/// What a file imported in the editor or the wizard keeps, as the Files preferences say:
+		/// original and rendered pages (rendering when it can), rendered pages only (a file that
+		/// cannot be rendered is refused), or the original only.
+		/// </summary>
+		internal static RMCFilesAPI.eFileFlags ImportFlags
+		{
+			get
+			{
+				if (!TaceoPrefs.pSingle.KeepRendered)
+					return RMCFilesAPI.eFileFlags.ORIGINAL;
+				if (!TaceoPrefs.pSingle.KeepOriginal)
+					return RMCFilesAPI.eFileFlags.FORCE_RENDERED;
+				return RMCFilesAPI.eFileFlags.DEFAULT;
+			}
+		}
+
 		#endregion
 
 		#region Container
