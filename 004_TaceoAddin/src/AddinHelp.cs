@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Microsoft.Office.Core;
 
-using TELVILIO;
 using ZalraRio;
 
 namespace TaceoAddin
@@ -41,8 +40,7 @@ namespace TaceoAddin
 			AddButton("ReleaseNotes", Blather.String("MenuReleaseNotes"), new MenuAction(mHelp.MenuReleaseNotes));
 			AddButton("MyAccount", Blather.String("MenuMyAccount"), new MenuAction(mHelp.MenuMyAccount));
 			AddButton("NewAccount", Blather.String("MenuNewAccount"), new MenuAction(mHelp.MenuNewAccount));
-			HWLicense licence = LicenseClientAPI.pSingle.pHWLicense;
-			if (licence == null || !licence.pState.Equals(HWLicense.StateID.FULL))
+			if (!LicenseClientAPI.pSingle.IsFull())
 			{
 				AddButton("Purchase", Blather.String("MenuPurchase"), new MenuAction(mHelp.MenuPurchase));
 			}

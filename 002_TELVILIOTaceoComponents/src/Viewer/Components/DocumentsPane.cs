@@ -35,7 +35,6 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 		{
 			InitializeComponent();
 			InitializeResources();
-			InitializeEvents();
 			this.DoubleBuffered = true;
 		}
 
@@ -119,10 +118,6 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 			m_msMenuBar.Icon = TELVILIO.Taceo.Properties.Resources.Documents;
 			m_imgDocument = TELVILIO.Taceo.Properties.Resources.File;
 			m_lstImages.Images.Add(DOCUMENT_IMAGE_KEY, m_imgDocument);
-		}
-
-		private void InitializeEvents()
-		{
 		}
 
 		#region Properties

@@ -43,7 +43,6 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 		public PageViewPane()
 		{
 			InitializeComponent();
-			InitializeResources();
 			InitializeEvents();
 			this.DoubleBuffered = true;
 		}
@@ -87,10 +86,6 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 			this.ResumeLayout(false);
 		}
 		#endregion
-
-		private void InitializeResources()
-		{
-		}
 
 		private void InitializeEvents()
 		{

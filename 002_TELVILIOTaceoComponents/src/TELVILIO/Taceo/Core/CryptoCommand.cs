@@ -380,21 +380,20 @@ namespace TELVILIO.Taceo.Core
 		/// </summary>
 		public void Sign(string name, RMCElement[] elements, string qualification, string signer)
 		{
-			RMCSignatureNode signature = new RMCSignatureNode();
-			signature.Sign(signer, name, elements, qualification);
-			Container.pPartitions.pSignatures.AddChild(signature);
-			DirtyContainer();
-			OnSignature(Signature, new SignatureUpdatedEventArgs(null, signature, SignatureUpdatedAction.ADD));
+			Sign(null, name, elements, qualification, signer);
 		}
 
 		/// <summary>
-		/// Signs the elements as signer in answer to the request line.
+		/// Signs the elements as signer in answer to the request line (null: no request).
 		/// </summary>
 		public void Sign(RMCSiglineNode line, string name, RMCElement[] elements, string qualification, string signer)
 		{
 			RMCSignatureNode signature = new RMCSignatureNode();
 			signature.Sign(signer, name, elements, qualification);
-			line.AddChild(signature);
+			if (line == null)
+				Container.pPartitions.pSignatures.AddChild(signature);
+			else
+				line.AddChild(signature);
 			DirtyContainer();
 			OnSignature(Signature, new SignatureUpdatedEventArgs(line, signature, SignatureUpdatedAction.ADD));
 		}
