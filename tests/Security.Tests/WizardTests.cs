@@ -35,11 +35,16 @@ namespace Security.Tests
 
 		TaceoWizard.WizardStep Step { get { return GetField<TaceoWizard.WizardStep>(mWizard, "m_eStep"); } }
 
-		/// <summary>Clicks Next, past the gate that drops a click within double-click time of the last.</summary>
-		void Next()
+		/// <summary>Clicks a wizard button, past the gate that drops a click within double-click time of the last.</summary>
+		void Click(string button)
 		{
 			SetField(mWizard, "m_bIgnoreClick", false);
-			typeof(TaceoWizard).GetMethod("m_btnNext_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mWizard, new object[] { null, EventArgs.Empty });
+			typeof(TaceoWizard).GetMethod(button + "_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mWizard, new object[] { null, EventArgs.Empty });
+		}
+
+		void Next()
+		{
+			Click("m_btnNext");
 		}
 
 		[Fact]
@@ -101,7 +106,7 @@ namespace Security.Tests
 				Next();
 			Assert.Equal(TaceoWizard.WizardStep.Finish, Step);
 
-			bool[] asked = DesktopState.Answer<YesNoConfirmation>(DialogResult.Yes);
+			bool[] asked = Answer<YesNoConfirmation>(DialogResult.Yes);
 			Next();
 
 			Assert.True(asked[0]);
@@ -109,6 +114,21 @@ namespace Security.Tests
 			Assert.Equal(TaceoWizard.WizardState.Running, mWizard.State);
 			Assert.False(mTaceo.IsDisposed);
 			Assert.False(File.Exists(ecc));
+		}
+
+		[Fact]
+		public void WizardLaunchedAgainFromAdvancedModeAddsFilesToTheOpenContainer()
+		{
+			Next();
+			Click("m_btnSwitchMode");
+			Assert.Equal(TaceoDisplayMode.Editor, mTaceo.DisplayMode);
+
+			mTaceo.TaceoMenuBar.File.DropDownItems["m_miFile_LaunchWizard"].PerformClick();
+			Assert.Equal(TaceoDisplayMode.Wizard, mTaceo.DisplayMode);
+			Next();
+			GetField<FilesPanel>(mWizard, "m_FilesPanel").AddFiles(new string[] { WriteFile("a.txt", "a.txt") });
+
+			Assert.NotNull(mTaceo.Command.Container.pFileAPI.GetFile("a.txt"));
 		}
 
 		[Fact]
@@ -126,7 +146,7 @@ namespace Security.Tests
 			// past the pickers' own guard (end MinDate and pull-forward), as a begin set directly
 			begin.ValueChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), rights, "m_dtBeginDate_ValueChanged");
 			begin.Value = GetField<DateTimePicker>(rights, "m_dtEndDate").Value.AddDays(1);
-			bool[] told = DesktopState.Answer<UserError>(DialogResult.OK);
+			bool[] told = Answer<UserError>(DialogResult.OK);
 
 			Assert.False(rights.ValidateAccess());
 			Assert.True(told[0]);

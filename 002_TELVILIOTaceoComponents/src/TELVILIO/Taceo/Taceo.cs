@@ -62,7 +62,6 @@ namespace TELVILIO.Taceo
 
 			Editor.InitializeView();
 			Editor.Command = m_objCommand;
-			m_TaceoWizard.Command = m_objCommand;
 			Viewer.InitializeView();
 
 			if (Preferances.WizardMode)
@@ -561,6 +560,8 @@ namespace TELVILIO.Taceo
 			if (wizard)
 			{
 				ClientSize = new Size(640, 480);
+				// The wizard lets go of the command when it is left: it gets it back each time.
+				m_TaceoWizard.Command = m_objCommand;
 				m_TaceoWizard.Enabled = true;
 				m_TaceoWizard.MoveToStart();
 			}
