@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Net;
 using System.Reflection;
-using System.Windows.Forms;
 using TELVILIO;
-using TELVILIO.Licensing;
 using ZalraRio;
 using Xunit;
 
@@ -134,50 +131,6 @@ namespace Security.Tests
 			Assert.Equal("TipRightsFieldIDPRINT", LabelMoTron.GetToolTip(RightsFieldID.PRINT));
 			Assert.Contains((object)RightsFieldID.PRINT, LabelMoTron.GetFields(RightsSchemaID.FILE));
 			Assert.Equal("StateIDFULL", LabelMoTron.GetLicenseType(HWLicense.StateID.FULL));
-		}
-	}
-
-	/// <summary>A machine with no licence, and no licensing server at the address ServerURL gives.</summary>
-	[Collection("Licence client")]
-	public class LicenceRegistrationTests : LicenceClientState
-	{
-		[Fact]
-		public void LoginWithNoServerFailsWithTheRefusedConnection()
-		{
-			Exception e = Record.Exception(() => new LicenseRegistrationClient().Login("bob@example.com", "hash", new AsymmetricKeyPairRSA()));
-
-			Assert.Equal(WebExceptionStatus.ConnectFailure, Assert.IsType<WebException>(e).Status);
-			Assert.Equal(-1, new LicenseRegistrationClient().Test());
-		}
-
-		[Fact]
-		public void WithoutALicenceTheLoginIsShownAndCancellingItFailsTheCheck()
-		{
-			Form shown = null;
-			EventHandler cancel = delegate
-			{
-				foreach (Form form in Application.OpenForms)
-				{
-					if (form is NewLogin && shown == null)
-					{
-						shown = form;
-						((Button)form.CancelButton).PerformClick();
-						break;
-					}
-				}
-			};
-			Application.Idle += cancel;
-			try
-			{
-				Assert.False(AliasValidator.AffirmHardwareLicense());
-			}
-			finally
-			{
-				Application.Idle -= cancel;
-				if (shown != null)
-					shown.Dispose();
-			}
-			Assert.IsType<NewLogin>(shown);
 		}
 	}
 }

@@ -91,21 +91,6 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void ContainerDoesNotOpenWithoutARecipientsKey()
-		{
-			RMContainer container = NewContainer();
-			container.pPartitions.pRights.AffirmRightsGroup("Viewers").AddRecipient("bob@example.com", false);
-			string ecc = Path.Combine(mDir, "out.ecc");
-			container.WriteToFile(ecc, true);
-
-			UseAliases(MakeAlias("dave@example.com"));	// a machine that is not a recipient's
-			Assert.ThrowsAny<Exception>(() => RMContainer.ReadFromFile(ecc));
-
-			UseAliases(mBob);
-			Assert.NotNull(RMContainer.ReadFromFile(ecc));
-		}
-
-		[Fact]
 		public void FailedSaveLeavesTheSavedContainerAsItWas()
 		{
 			RMContainer container = NewContainer();

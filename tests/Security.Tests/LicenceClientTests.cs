@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using TELVILIO;
 using ZalraRio;
 using Xunit;
@@ -187,6 +188,36 @@ namespace Security.Tests
 
 			Assert.Equal("150%", TaceoPrefs.pSingle.ViewerZoom);
 			Assert.Equal(AutoUpdater.UpdateRate.EveryXDays, TaceoPrefs.pSingle.UpdateRate);
+		}
+
+		[Fact]
+		public void WithoutALicenceTheLoginIsShownAndCancellingItFailsTheCheck()
+		{
+			Form shown = null;
+			EventHandler cancel = delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is NewLogin && shown == null)
+					{
+						shown = form;
+						((Button)form.CancelButton).PerformClick();
+						break;
+					}
+				}
+			};
+			Application.Idle += cancel;
+			try
+			{
+				Assert.False(TELVILIO.Licensing.AliasValidator.AffirmHardwareLicense());
+			}
+			finally
+			{
+				Application.Idle -= cancel;
+				if (shown != null)
+					shown.Dispose();
+			}
+			Assert.IsType<NewLogin>(shown);
 		}
 	}
 }

@@ -96,5 +96,16 @@ namespace Security.Tests
 			Assert.Equal("The licensing server refuses this request.", login.Message);
 			Assert.Equal(login.Message, status.Message);
 		}
+
+		[Fact]
+		public void LoginWithTheServerDownFailsWithTheRefusedConnection()
+		{
+			mServer.Stop();	// nothing answers at the server's address now
+
+			Exception e = Record.Exception(() => new LicenseRegistrationClient().Login("bob@example.com", "hash", new AsymmetricKeyPairRSA()));
+
+			Assert.Equal(WebExceptionStatus.ConnectFailure, Assert.IsType<WebException>(e).Status);
+			Assert.Equal(-1, new LicenseRegistrationClient().Test());
+		}
 	}
 }
