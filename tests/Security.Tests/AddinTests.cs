@@ -205,8 +205,10 @@ namespace Security.Tests
 			CertBundle.ImportCert(bob.pCertifiedUser);
 			CertBundle.ImportCert(carol.pCertifiedUser);
 			MailItem mail = Compose("Bob <bob@example.com>; Carol <carol@example.com>", "Plans", "Plain body");
-			mail.Attachments.Add(WriteFile("a.txt", "first"), Missing.Value, Missing.Value, Missing.Value);
-			mail.Attachments.Add(WriteFile("b.txt", "second"), Missing.Value, Missing.Value, Missing.Value);
+			// names of this run's own: the send copies each attachment into the shared temp folder
+			string a = Guid.NewGuid().ToString("N") + "-a.txt", b = a.Replace("-a.txt", "-b.txt");
+			mail.Attachments.Add(WriteFile(a, "first"), Missing.Value, Missing.Value, Missing.Value);
+			mail.Attachments.Add(WriteFile(b, "second"), Missing.Value, Missing.Value, Missing.Value);
 			mail.Display(false);
 			object window = Inspectors()[mOutlook.ActiveInspector()];
 			Hashtable options = (Hashtable)MailWork("mProperties").GetValue(window);
@@ -214,21 +216,39 @@ namespace Security.Tests
 			options["PrintRights"] = false;
 			MailWork("mSendSecure").SetValue(window, true);
 			MailWork("mParentWindow").SetValue(window, new Win32Window(IntPtr.Zero));
-
-			typeof(TaceoAddin.AddinMailItem).GetMethod("ProcessSendSecure", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
-
-			Attachment ecc = Assert.Single(mail.Attachments.Cast<Attachment>());
-			Assert.EndsWith(".ecc", ecc.FileName);
-			Assert.Equal("Plain body" + Environment.NewLine + Environment.NewLine + "OLAddinGetTaceoHere OLAddinGetTaceoLink", mail.Body);
+			string temp = Path.GetTempPath(), eccFolder = temp + "TELVILIO\\";
+			bool hadEccFolder = Directory.Exists(eccFolder);
+			string[] before = Directory.GetFiles(temp);
 			string saved = Path.Combine(mDir, "sent.ecc");
-			ecc.SaveAsFile(saved);
-			UseAliases(carol);	// carol's machine
-			RMCEditor editor = aRMCTemplate.GetECCFromString(saved);
-			RMCFolderNode attachments = editor.pContainer.pFileAPI.GetFolder("OLAddinAttachmentsFolder");
-			Assert.Equal(new[] { "a.txt", "b.txt" }, attachments.Cast<RMCElement>().Select(f => f.pName).OrderBy(n => n, StringComparer.Ordinal));
-			RMCFileNode b = editor.pContainer.pFileAPI.GetFile(attachments, "b.txt");
-			Assert.True(editor.pContainer.pAuthor.IsPermitted(b, RightsFieldID.VIEWABLE, true, false));
-			Assert.False(editor.pContainer.pAuthor.IsPermitted(b, RightsFieldID.PRINT, true, false));
+
+			try
+			{
+				typeof(TaceoAddin.AddinMailItem).GetMethod("ProcessSendSecure", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+
+				Attachment ecc = Assert.Single(mail.Attachments.Cast<Attachment>());
+				Assert.EndsWith(".ecc", ecc.FileName);
+				Assert.Equal("Plain body" + Environment.NewLine + Environment.NewLine + "OLAddinGetTaceoHere OLAddinGetTaceoLink", mail.Body);
+				ecc.SaveAsFile(saved);
+				UseAliases(carol);	// carol's machine
+				RMCEditor editor = aRMCTemplate.GetECCFromString(saved);
+				RMCFolderNode attachments = editor.pContainer.pFileAPI.GetFolder("OLAddinAttachmentsFolder");
+				Assert.Equal(new[] { a, b }, attachments.Cast<RMCElement>().Select(f => f.pName).OrderBy(n => n, StringComparer.Ordinal));
+				RMCFileNode second = editor.pContainer.pFileAPI.GetFile(attachments, b);
+				Assert.True(editor.pContainer.pAuthor.IsPermitted(second, RightsFieldID.VIEWABLE, true, false));
+				Assert.False(editor.pContainer.pAuthor.IsPermitted(second, RightsFieldID.PRINT, true, false));
+			}
+			finally
+			{
+				// what the send left in the temp folder: the attachments' copies, and the container
+				// it attached (its name there begins with the folder's, backslash and all)
+				File.Delete(temp + a);
+				File.Delete(temp + b);
+				foreach (string left in Directory.GetFiles(temp).Except(before))
+					if (left.StartsWith(eccFolder) && File.Exists(saved) && File.ReadAllBytes(left).SequenceEqual(File.ReadAllBytes(saved)))
+						File.Delete(left);
+				if (!hadEccFolder && Directory.Exists(eccFolder) && Directory.GetFileSystemEntries(eccFolder).Length == 0)
+					Directory.Delete(eccFolder);
+			}
 		}
 
 		[Fact]

@@ -129,13 +129,20 @@ namespace Security.Tests
 				.Single(f => { try { f.OpenRead().Close(); return false; } catch (IOException) { return true; } });
 			DebugLog.Close();
 
-			using (Stream stream = log.OpenRead())
+			try
 			{
-				Assert.IsType<EncryptedSessionKey>(SerialMgr.SerialFromStream(stream));
-				byte[] rest = new byte[stream.Length - stream.Position];
-				stream.Read(rest, 0, rest.Length);
-				Assert.NotEmpty(rest);
-				Assert.DoesNotContain("secret line", Encoding.ASCII.GetString(rest));
+				using (Stream stream = log.OpenRead())
+				{
+					Assert.IsType<EncryptedSessionKey>(SerialMgr.SerialFromStream(stream));
+					byte[] rest = new byte[stream.Length - stream.Position];
+					stream.Read(rest, 0, rest.Length);
+					Assert.NotEmpty(rest);
+					Assert.DoesNotContain("secret line", Encoding.ASCII.GetString(rest));
+				}
+			}
+			finally
+			{
+				log.Delete();	// the log sits in the user's home folder
 			}
 		}
 	}
