@@ -21,6 +21,7 @@ namespace Security.Tests
 	{
 		protected readonly UserEmailAlias mAuthor, mBob;
 		Taceo mTaceo;
+		static readonly System.Collections.Generic.List<Timer> sAnswers = new System.Collections.Generic.List<Timer>();
 
 		protected DesktopState()
 		{
@@ -34,6 +35,10 @@ namespace Security.Tests
 
 		public void Dispose()
 		{
+			// an answer whose dialog never showed must not answer another test's
+			foreach (Timer timer in sAnswers)
+				timer.Dispose();
+			sAnswers.Clear();
 			if (mTaceo != null && !mTaceo.IsDisposed)
 			{
 				mTaceo.Command.CleanContainer();
@@ -55,7 +60,7 @@ namespace Security.Tests
 		/// Answers the next dialog of type T to show with the result; the returned flag tells
 		/// whether it showed.
 		/// </summary>
-		internal static bool[] Answer<T>(DialogResult result) where T : Form
+		protected static bool[] Answer<T>(DialogResult result) where T : Form
 		{
 			return Answer<T>(delegate(T form) { form.DialogResult = result; });
 		}
@@ -63,10 +68,11 @@ namespace Security.Tests
 		/// <summary>
 		/// Answers the next dialog of type T to show by acting on it.
 		/// </summary>
-		internal static bool[] Answer<T>(Action<T> answer) where T : Form
+		protected static bool[] Answer<T>(Action<T> answer) where T : Form
 		{
 			bool[] shown = new bool[1];
 			Timer timer = new Timer();
+			sAnswers.Add(timer);
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
