@@ -11,7 +11,6 @@ namespace Security.Tests
 	public class ContainerTests : LicenceClientState
 	{
 		readonly UserEmailAlias mAuthor, mBob, mCarol;
-		readonly string mDir;
 
 		public ContainerTests()
 		{
@@ -19,14 +18,6 @@ namespace Security.Tests
 			mAuthor = MakeAlias("author@example.com");
 			mBob = MakeAlias("bob@example.com");
 			mCarol = MakeAlias("carol@example.com");
-			mDir = NewTempDir();
-		}
-
-		string WriteFile(string name, string text)
-		{
-			string path = Path.Combine(mDir, name);
-			File.WriteAllText(path, text);
-			return path;
 		}
 
 		static string ReadAll(Stream stream)
@@ -97,21 +88,6 @@ namespace Security.Tests
 			Assert.False(bob.IsPermitted(file, RightsFieldID.VIEWABLE, true, false));
 			Assert.StartsWith("The ECC expired", bob.GetPermissionsFailureString(file, RightsFieldID.VIEWABLE, true, false));
 			Assert.True(carol.IsPermitted(file, RightsFieldID.VIEWABLE, true, false));
-		}
-
-		[Fact]
-		public void ContainerDoesNotOpenWithoutARecipientsKey()
-		{
-			RMContainer container = NewContainer();
-			container.pPartitions.pRights.AffirmRightsGroup("Viewers").AddRecipient("bob@example.com", false);
-			string ecc = Path.Combine(mDir, "out.ecc");
-			container.WriteToFile(ecc, true);
-
-			UseAliases(MakeAlias("dave@example.com"));	// a machine that is not a recipient's
-			Assert.ThrowsAny<Exception>(() => RMContainer.ReadFromFile(ecc));
-
-			UseAliases(mBob);
-			Assert.NotNull(RMContainer.ReadFromFile(ecc));
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using TELVILIO;
 using ZalraRio;
 using Xunit;
@@ -63,6 +64,9 @@ namespace Security.Tests
 
 		protected static LicenseClientAPI Api { get { return LicenseClientAPI.pSingle; } }
 
+		/// <summary>This test's own folder, under the temporary directory.</summary>
+		protected readonly string mDir = Directory.CreateDirectory(Path.Combine(sHome, Guid.NewGuid().ToString("N"))).FullName;
+
 		protected LicenceClientState()
 		{
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(sHome, "config"));
@@ -72,11 +76,12 @@ namespace Security.Tests
 			SetField(Api, "mHWLicense", null);
 		}
 
-		protected static string NewTempDir()
+		/// <summary>Writes the text to the named file in the test's folder.</summary>
+		protected string WriteFile(string name, string text)
 		{
-			string dir = Path.Combine(sHome, Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			return dir;
+			string path = Path.Combine(mDir, name);
+			File.WriteAllText(path, text);
+			return path;
 		}
 
 		/// <summary>The state UpdateHWLicense leaves once it has accepted this machine's licence.</summary>
@@ -126,6 +131,11 @@ namespace Security.Tests
 		protected static void SetField(object target, string name, object value)
 		{
 			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
+		protected static T GetField<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
 		static void SetStaticField(Type type, string name, object value)
@@ -178,6 +188,36 @@ namespace Security.Tests
 
 			Assert.Equal("150%", TaceoPrefs.pSingle.ViewerZoom);
 			Assert.Equal(AutoUpdater.UpdateRate.EveryXDays, TaceoPrefs.pSingle.UpdateRate);
+		}
+
+		[Fact]
+		public void WithoutALicenceTheLoginIsShownAndCancellingItFailsTheCheck()
+		{
+			Form shown = null;
+			EventHandler cancel = delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is NewLogin && shown == null)
+					{
+						shown = form;
+						((Button)form.CancelButton).PerformClick();
+						break;
+					}
+				}
+			};
+			Application.Idle += cancel;
+			try
+			{
+				Assert.False(TELVILIO.Licensing.AliasValidator.AffirmHardwareLicense());
+			}
+			finally
+			{
+				Application.Idle -= cancel;
+				if (shown != null)
+					shown.Dispose();
+			}
+			Assert.IsType<NewLogin>(shown);
 		}
 	}
 }

@@ -41,14 +41,12 @@ namespace Security.Tests
 
 		readonly StandInServer mServer;
 		readonly UserEmailAlias mAuthor, mBob;
-		readonly string mDir;
 
 		public ServerTests()
 		{
 			LicenseMachine();
 			mAuthor = MakeAlias("author@example.com");
 			mBob = MakeAlias("bob@example.com");
-			mDir = NewTempDir();
 			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 			free.Start();
 			int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -97,6 +95,17 @@ namespace Security.Tests
 
 			Assert.Equal("The licensing server refuses this request.", login.Message);
 			Assert.Equal(login.Message, status.Message);
+		}
+
+		[Fact]
+		public void LoginWithTheServerDownFailsWithTheRefusedConnection()
+		{
+			mServer.Stop();	// nothing answers at the server's address now
+
+			Exception e = Record.Exception(() => new LicenseRegistrationClient().Login("bob@example.com", "hash", new AsymmetricKeyPairRSA()));
+
+			Assert.Equal(WebExceptionStatus.ConnectFailure, Assert.IsType<WebException>(e).Status);
+			Assert.Equal(-1, new LicenseRegistrationClient().Test());
 		}
 	}
 }

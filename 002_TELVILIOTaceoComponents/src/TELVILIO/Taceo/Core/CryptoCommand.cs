@@ -114,6 +114,23 @@ namespace TELVILIO.Taceo.Core
 			get { return IsClosed ? null : Container.pAuthor.pEmailAddress; }
 		}
 
+		/// <summary>
+		/// What a file imported in the editor or the wizard keeps, as the Files preferences say:
+		/// original and rendered pages (rendering when it can), rendered pages only (a file that
+		/// cannot be rendered is refused), or the original only.
+		/// </summary>
+		internal static RMCFilesAPI.eFileFlags ImportFlags
+		{
+			get
+			{
+				if (!TaceoPrefs.pSingle.KeepRendered)
+					return RMCFilesAPI.eFileFlags.ORIGINAL;
+				if (!TaceoPrefs.pSingle.KeepOriginal)
+					return RMCFilesAPI.eFileFlags.FORCE_RENDERED;
+				return RMCFilesAPI.eFileFlags.DEFAULT;
+			}
+		}
+
 		#endregion
 
 		#region Container
@@ -127,12 +144,6 @@ namespace TELVILIO.Taceo.Core
 		public void OpenContainer(string fileName)
 		{
 			m_objEditor.OpenContainer(fileName);
-			OnOpened();
-		}
-
-		public void OpenContainer(RMContainer container)
-		{
-			m_objEditor.OpenContainer(container);
 			OnOpened();
 		}
 
@@ -286,7 +297,10 @@ namespace TELVILIO.Taceo.Core
 				RightsGroupUpdated(this, e);
 		}
 
-		private void RemoveElementTree(RMCElement element)
+		/// <summary>
+		/// Removes the element and everything beneath it from the container, deepest first.
+		/// </summary>
+		internal void RemoveElementTree(RMCElement element)
 		{
 			ArrayList children = new ArrayList();
 			foreach (RMCElement child in element)
@@ -366,21 +380,20 @@ namespace TELVILIO.Taceo.Core
 		/// </summary>
 		public void Sign(string name, RMCElement[] elements, string qualification, string signer)
 		{
-			RMCSignatureNode signature = new RMCSignatureNode();
-			signature.Sign(signer, name, elements, qualification);
-			Container.pPartitions.pSignatures.AddChild(signature);
-			DirtyContainer();
-			OnSignature(Signature, new SignatureUpdatedEventArgs(null, signature, SignatureUpdatedAction.ADD));
+			Sign(null, name, elements, qualification, signer);
 		}
 
 		/// <summary>
-		/// Signs the elements as signer in answer to the request line.
+		/// Signs the elements as signer in answer to the request line (null: no request).
 		/// </summary>
 		public void Sign(RMCSiglineNode line, string name, RMCElement[] elements, string qualification, string signer)
 		{
 			RMCSignatureNode signature = new RMCSignatureNode();
 			signature.Sign(signer, name, elements, qualification);
-			line.AddChild(signature);
+			if (line == null)
+				Container.pPartitions.pSignatures.AddChild(signature);
+			else
+				line.AddChild(signature);
 			DirtyContainer();
 			OnSignature(Signature, new SignatureUpdatedEventArgs(line, signature, SignatureUpdatedAction.ADD));
 		}
