@@ -18,7 +18,7 @@ namespace Security.Tests
 	/// </summary>
 	public abstract class LicenceClientState
 	{
-		/// <summary>Stands in for the machine's WMI fingerprint, which Mono cannot read.</summary>
+		/// <summary>A fixed machine, so that what a test builds for it does not depend on the machine it runs on.</summary>
 		class TestMachine : HWFingerprint
 		{
 			protected override string GetHardwareIDString() { return "test machine"; }
@@ -138,7 +138,7 @@ namespace Security.Tests
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
-		static void SetStaticField(Type type, string name, object value)
+		protected static void SetStaticField(Type type, string name, object value)
 		{
 			type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 		}

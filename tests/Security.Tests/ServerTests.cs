@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Web.Services.Protocols;
+using System.Windows.Forms;
 using Servers;
 using TELVILIO;
 using ZalraRio;
@@ -85,16 +85,33 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void LicensingServerRefusesLoginAndAliasStatus()
+		public void RegistrationWithThisMachinesFingerprintIsRefusedByTheLicensingServer()
 		{
-			LicenseRegistrationClient client = new LicenseRegistrationClient();
-			AsymmetricKeyPairRSA keys = new AsymmetricKeyPairRSA();
+			SetStaticField(typeof(HWFingerprint), "mSingle", null);	// read afresh from this machine
+			TextWriter console = Console.Out;
+			StringWriter serverLog = new StringWriter();
+			Console.SetOut(serverLog);
+			DialogResult result;
+			try
+			{
+				using (CreateAliasForm form = new CreateAliasForm())
+				{
+					form.Shown += delegate
+					{
+						form.Controls.Find("m_txtEmail", true)[0].Text = "bob@example.com";
+						form.Controls.Find("m_txtPassword", true)[0].Text = "password";
+						((Button)form.AcceptButton).PerformClick();
+					};
+					result = form.ShowDialog();
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
 
-			SoapException login = Assert.Throws<SoapException>(() => client.Login("bob@example.com", "hash", keys));
-			SoapException status = Assert.Throws<SoapException>(() => client.CheckAliasStatus(mBob.pCertifiedUser, keys));
-
-			Assert.Equal("The licensing server refuses this request.", login.Message);
-			Assert.Equal(login.Message, status.Message);
+			Assert.Equal(DialogResult.Abort, result);
+			Assert.Contains("POST /TELVILIOLicensingService.asmx", serverLog.ToString());
 		}
 
 		[Fact]
