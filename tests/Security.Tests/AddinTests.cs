@@ -47,11 +47,6 @@ namespace Security.Tests
 					Directory.Delete(extracted, true);
 		}
 
-		static FieldInfo MailWork(string name)
-		{
-			return typeof(TaceoAddin.AddinMailItem).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-		}
-
 		static IDictionary Inspectors()
 		{
 			Type state = typeof(Connect).Assembly.GetType("TaceoAddin12.OutlookState");
@@ -121,14 +116,73 @@ namespace Security.Tests
 			Assert.Equal(string.Empty, mAddin.GetCustomUI("Microsoft.Outlook.Mail.Read"));
 		}
 
+		/// <summary>The ribbon control with the id in the window in front, as Office hands it to the callbacks.</summary>
+		RibbonControl Control(string id)
+		{
+			return new RibbonControl(id, mOutlook.ActiveInspector(), string.Empty);
+		}
+
 		[Fact]
-		public void NewComposeWindowGetsItsRibbonFace()
+		public void SendSecureTogglesItsLabel()
 		{
 			Compose("bob@example.com", "Hi", "text").Display(false);
-			Inspector inspector = mOutlook.ActiveInspector();
 
-			Assert.Equal("OutlookInspector", Inspectors()[inspector].GetType().Name);
-			Assert.False(mAddin.ToolbarComponentPressed(new RibbonControl("SendSecure", inspector, string.Empty)));
+			mAddin.ToolbarComponentAction(Control("SendSecure"), true);
+			Assert.Equal("Send Secure - ON ", mAddin.ToolbarComponentLabel(Control("SendSecure")));
+			mAddin.ToolbarComponentAction(Control("SendSecure"), false);
+			Assert.Equal("Send Secure - OFF", mAddin.ToolbarComponentLabel(Control("SendSecure")));
+		}
+
+		[Fact]
+		public void SendSecureWithoutALicenceShowsTheLoginAndCancelledLeavesTheMailUnsent()
+		{
+			MailItem mail = Compose("bob@example.com", "Hi", "text");
+			mail.Display(false);
+			mAddin.ToolbarComponentAction(Control("SendSecure"), true);
+			bool[] login = Answer<NewLogin>(System.Windows.Forms.DialogResult.Cancel);
+
+			mail.Send();
+
+			Assert.True(login[0]);
+			Assert.False(mail.Sent);
+		}
+
+		[Fact]
+		public void TimingRightsShowTheChosenEndDateInTheirLabel()
+		{
+			Compose("bob@example.com", "Hi", "text").Display(false);
+			DateTime end = DateTime.Today.AddDays(30);
+			Answer<TaceoAddin.TemplateDialog>(delegate(TaceoAddin.TemplateDialog dialog)
+			{
+				dialog.Update(false, DateTime.Now, true, end);
+				dialog.DialogResult = System.Windows.Forms.DialogResult.OK;
+			});
+
+			mAddin.ToolbarButtonAction(Control("TimingRights"));
+
+			Assert.Equal("End: " + end.ToShortDateString(), mAddin.ToolbarComponentLabel(Control("TimingRights")));
+		}
+
+		[Fact]
+		public void HelpLinkReachesTheCommandShell()
+		{
+			string log = Path.Combine(mDir, "tools.log");
+			Environment.SetEnvironmentVariable("COMSPEC", Path.Combine(CustomActionTests.WindowsTools, "cmd.exe"));
+			Environment.SetEnvironmentVariable("WINDOWS_TOOLS_LOG", log);
+			Compose("bob@example.com", "Hi", "text").Display(false);
+
+			try
+			{
+				mAddin.ToolbarButtonAction(Control("ContactUs"));
+				for (int i = 0; i < 100 && (!File.Exists(log) || !File.ReadAllText(log).EndsWith("\n")); i++)
+					System.Threading.Thread.Sleep(50);
+				Assert.Equal("cmd.exe /C START  " + Blather.String("TELVILIOContactURL") + "\n", File.ReadAllText(log));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("COMSPEC", null);
+				Environment.SetEnvironmentVariable("WINDOWS_TOOLS_LOG", null);
+			}
 		}
 
 		[Fact]
@@ -193,8 +247,7 @@ namespace Security.Tests
 
 		/// <summary>
 		/// The protect-and-send job of a compose window, behind BeginSendSecure's licence checks
-		/// (it reloads the licence from disk). The options are set as the buttons set them; their
-		/// handlers first take the window in front through user32, which Mono has not: none here.
+		/// (it reloads the licence from disk). The options are set through the window's ribbon.
 		/// </summary>
 		[Fact]
 		public void SendSecureOfAttachmentsOnlyPacksTheAttachmentsWithPrintDenied()
@@ -210,12 +263,9 @@ namespace Security.Tests
 			mail.Attachments.Add(WriteFile(a, "first"), Missing.Value, Missing.Value, Missing.Value);
 			mail.Attachments.Add(WriteFile(b, "second"), Missing.Value, Missing.Value, Missing.Value);
 			mail.Display(false);
-			object window = Inspectors()[mOutlook.ActiveInspector()];
-			Hashtable options = (Hashtable)MailWork("mProperties").GetValue(window);
-			options["EncryptMessageBody"] = false;	// attachments only
-			options["PrintRights"] = false;
-			MailWork("mSendSecure").SetValue(window, true);
-			MailWork("mParentWindow").SetValue(window, new Win32Window(IntPtr.Zero));
+			mAddin.ToolbarComponentAction(Control("SendSecure"), true);
+			mAddin.ToolbarComponentAction(Control("AttachmentsOnly"), true);
+			mAddin.ToolbarComponentAction(Control("PrintRights"), false);
 			string temp = Path.GetTempPath(), eccFolder = temp + "TELVILIO\\";
 			bool hadEccFolder = Directory.Exists(eccFolder);
 			string[] before = Directory.GetFiles(temp);
@@ -223,7 +273,7 @@ namespace Security.Tests
 
 			try
 			{
-				typeof(TaceoAddin.AddinMailItem).GetMethod("ProcessSendSecure", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, null);
+				typeof(TaceoAddin.AddinMailItem).GetMethod("ProcessSendSecure", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Inspectors()[mOutlook.ActiveInspector()], null);
 
 				Attachment ecc = Assert.Single(mail.Attachments.Cast<Attachment>());
 				Assert.EndsWith(".ecc", ecc.FileName);

@@ -12,6 +12,18 @@ namespace Security.Tests
 	// /usr/share) is a private overlay on /usr, so nothing lands in the real /usr.
 	public class CustomActionTests
 	{
+		/// <summary>The Windows tool stand-ins' folder, in the repository above the test's output folder.</summary>
+		internal static string WindowsTools
+		{
+			get
+			{
+				string repo = AppDomain.CurrentDomain.BaseDirectory;
+				while (!File.Exists(Path.Combine(repo, "Security.sln")))
+					repo = Path.GetDirectoryName(repo.TrimEnd('/'));
+				return Path.Combine(repo, "stubs", "WindowsTools");
+			}
+		}
+
 		class Sandbox : IDisposable
 		{
 			public readonly string Root = Path.Combine(Path.GetTempPath(), "ca-" + Guid.NewGuid().ToString("N"));
@@ -34,15 +46,12 @@ namespace Security.Tests
 			public int Run(string program, params string[] args)
 			{
 				string bin = AppDomain.CurrentDomain.BaseDirectory;
-				string repo = bin;
-				while (!File.Exists(Path.Combine(repo, "Security.sln")))
-					repo = Path.GetDirectoryName(repo.TrimEnd('/'));
 				ProcessStartInfo psi = new ProcessStartInfo("unshare");
 				psi.Arguments = "-m sh -c 'mount -t overlay overlay -o lowerdir=/usr,upperdir=$CA_ROOT/usr,workdir=$CA_ROOT/work /usr && exec mono \"$0\" \"$@\"' "
 					+ Path.Combine(bin, program) + " " + string.Join(" ", args);
 				psi.UseShellExecute = false;
 				psi.EnvironmentVariables["CA_ROOT"] = Root;
-				psi.EnvironmentVariables["PATH"] = Path.Combine(repo, "stubs", "WindowsTools") + ":" + Environment.GetEnvironmentVariable("PATH");
+				psi.EnvironmentVariables["PATH"] = WindowsTools + ":" + Environment.GetEnvironmentVariable("PATH");
 				psi.EnvironmentVariables["WINDOWS_TOOLS_LOG"] = ToolsLog;
 				psi.EnvironmentVariables["MONO_IOMAP"] = "all";
 				// Mono then names no runtime folder, so "<runtime folder>ngen.exe" is ngen.exe on PATH

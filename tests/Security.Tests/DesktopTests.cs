@@ -21,7 +21,6 @@ namespace Security.Tests
 	{
 		protected readonly UserEmailAlias mAuthor, mBob;
 		Taceo mTaceo;
-		static readonly System.Collections.Generic.List<Timer> sAnswers = new System.Collections.Generic.List<Timer>();
 
 		protected DesktopState()
 		{
@@ -35,10 +34,6 @@ namespace Security.Tests
 
 		public void Dispose()
 		{
-			// an answer whose dialog never showed must not answer another test's
-			foreach (Timer timer in sAnswers)
-				timer.Dispose();
-			sAnswers.Clear();
 			if (mTaceo != null && !mTaceo.IsDisposed)
 			{
 				mTaceo.Command.CleanContainer();
@@ -54,41 +49,6 @@ namespace Security.Tests
 			mTaceo.Show();
 			Application.DoEvents();
 			return mTaceo;
-		}
-
-		/// <summary>
-		/// Answers the next dialog of type T to show with the result; the returned flag tells
-		/// whether it showed.
-		/// </summary>
-		protected static bool[] Answer<T>(DialogResult result) where T : Form
-		{
-			return Answer<T>(delegate(T form) { form.DialogResult = result; });
-		}
-
-		/// <summary>
-		/// Answers the next dialog of type T to show by acting on it.
-		/// </summary>
-		protected static bool[] Answer<T>(Action<T> answer) where T : Form
-		{
-			bool[] shown = new bool[1];
-			Timer timer = new Timer();
-			sAnswers.Add(timer);
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-				{
-					if (form is T && form.Visible)
-					{
-						timer.Dispose();
-						shown[0] = true;
-						answer((T)form);
-						return;
-					}
-				}
-			};
-			timer.Start();
-			return shown;
 		}
 
 		/// <summary>

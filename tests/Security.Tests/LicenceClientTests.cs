@@ -62,6 +62,8 @@ namespace Security.Tests
 		static readonly iAsymmetricKeyPair sTestServerKey = CryptoMgr.pSingle.CreateAsymmetricKeyPair(CryptTypeID.eSpecies.RSA);
 		static readonly string sHome = Path.Combine(Path.GetTempPath(), "security-tests-" + Guid.NewGuid().ToString("N"));
 
+		static readonly System.Collections.Generic.List<Timer> sAnswers = new System.Collections.Generic.List<Timer>();
+
 		protected static LicenseClientAPI Api { get { return LicenseClientAPI.pSingle; } }
 
 		/// <summary>This test's own folder, under the temporary directory.</summary>
@@ -69,6 +71,10 @@ namespace Security.Tests
 
 		protected LicenceClientState()
 		{
+			// an answer whose dialog never showed must not answer this test's
+			foreach (Timer timer in sAnswers)
+				timer.Dispose();
+			sAnswers.Clear();
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(sHome, "config"));
 			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(sHome, "data"));
 			PortisLibInit.Init();
@@ -82,6 +88,41 @@ namespace Security.Tests
 			string path = Path.Combine(mDir, name);
 			File.WriteAllText(path, text);
 			return path;
+		}
+
+		/// <summary>
+		/// Answers the next dialog of type T to show with the result; the returned flag tells
+		/// whether it showed.
+		/// </summary>
+		protected static bool[] Answer<T>(DialogResult result) where T : Form
+		{
+			return Answer<T>(delegate(T form) { form.DialogResult = result; });
+		}
+
+		/// <summary>
+		/// Answers the next dialog of type T to show by acting on it.
+		/// </summary>
+		protected static bool[] Answer<T>(Action<T> answer) where T : Form
+		{
+			bool[] shown = new bool[1];
+			Timer timer = new Timer();
+			sAnswers.Add(timer);
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is T && form.Visible)
+					{
+						timer.Dispose();
+						shown[0] = true;
+						answer((T)form);
+						return;
+					}
+				}
+			};
+			timer.Start();
+			return shown;
 		}
 
 		/// <summary>The state UpdateHWLicense leaves once it has accepted this machine's licence.</summary>
@@ -188,36 +229,6 @@ namespace Security.Tests
 
 			Assert.Equal("150%", TaceoPrefs.pSingle.ViewerZoom);
 			Assert.Equal(AutoUpdater.UpdateRate.EveryXDays, TaceoPrefs.pSingle.UpdateRate);
-		}
-
-		[Fact]
-		public void WithoutALicenceTheLoginIsShownAndCancellingItFailsTheCheck()
-		{
-			Form shown = null;
-			EventHandler cancel = delegate
-			{
-				foreach (Form form in Application.OpenForms)
-				{
-					if (form is NewLogin && shown == null)
-					{
-						shown = form;
-						((Button)form.CancelButton).PerformClick();
-						break;
-					}
-				}
-			};
-			Application.Idle += cancel;
-			try
-			{
-				Assert.False(TELVILIO.Licensing.AliasValidator.AffirmHardwareLicense());
-			}
-			finally
-			{
-				Application.Idle -= cancel;
-				if (shown != null)
-					shown.Dispose();
-			}
-			Assert.IsType<NewLogin>(shown);
 		}
 	}
 }
