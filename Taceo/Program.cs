@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using TELVILIO;
+using TELVILIO.Licensing;
 using TELVILIO.Taceo.Components.Splash;
 using ZalraRio;
 
@@ -11,8 +12,9 @@ namespace TaceoProgram
 	static class Program
 	{
 		/// <summary>
-		/// Starts the desktop program: the libraries' initialisation behind the splash, then the
-		/// main window, which opens a container file named on the command line.
+		/// Starts the desktop program: the libraries' initialisation and the update check behind the
+		/// splash, then, behind the alias check, the main window, which opens a container file named
+		/// on the command line.
 		/// </summary>
 		[STAThread]
 		static void Main(string[] args)
@@ -34,11 +36,22 @@ namespace TaceoProgram
 			DebugLog.Open();
 			LicenseClientAPI.pSingle.Init();
 
-			using (TELVILIO.Taceo.Taceo taceo = new TELVILIO.Taceo.Taceo())
-			{
-				splashControl.Stop();
-				splash.Dispose();
+			// An update needs no alias: it is looked for, as the preferences say, before the alias check.
+			TaceoPrefs prefs = TaceoPrefs.pSingle;
+			AutoUpdater.Rate = prefs.UpdateRate;
+			AutoUpdater.CheckUpdatesEveryXDays = prefs.UpdateDays;
+			AutoUpdater.LastUpdateCheck = prefs.LastUpdateCheck;
+			AutoUpdater.CurrentlyRunningBitJob = prefs.CurrentBitJob;
+			AutoUpdater.UpdateFound += delegate { AutoUpdater.StartDownload(); };
+			AutoUpdater.InstallDownloaded += delegate { AutoUpdater.StartInstall(); };
+			AutoUpdater.StartupUpdateCheck();
 
+			// Without a usable alias the program ends; with one, the check has started their validation.
+			TELVILIO.Taceo.Taceo taceo = AliasValidator.AffirmUsableAliases() ? new TELVILIO.Taceo.Taceo() : null;
+			splashControl.Stop();
+			splash.Dispose();
+			if (taceo != null)
+			{
 				taceo.Shown += delegate
 				{
 					if (args.Length == 1 && File.Exists(args[0]))
@@ -47,8 +60,14 @@ namespace TaceoProgram
 						MessageManager.CommandLineHelp(taceo);
 				};
 				Application.Run(taceo);
+				taceo.Dispose();
 			}
+			AliasValidator.EndValidation();
 
+			prefs.UpdateRate = AutoUpdater.Rate;
+			prefs.UpdateDays = AutoUpdater.CheckUpdatesEveryXDays;
+			prefs.LastUpdateCheck = AutoUpdater.LastUpdateCheck;
+			prefs.CurrentBitJob = AutoUpdater.CurrentlyRunningBitJob;
 			PrefMgr.pSingle.SavePrefs();
 			DebugLog.Close();
 		}

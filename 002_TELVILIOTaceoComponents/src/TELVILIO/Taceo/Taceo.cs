@@ -8,6 +8,7 @@ namespace TELVILIO.Taceo
 
 	using ZalraRio;
 
+	using TELVILIO.Licensing;
 	using TELVILIO.Taceo.Core;
 	using TELVILIO.Taceo.Components;
 	using TELVILIO.Taceo.Components.CommandBars;
@@ -286,15 +287,15 @@ namespace TELVILIO.Taceo
 		#region Container
 
 		/// <summary>
-		/// A new container needs an author: one of this machine's aliases. With none, the user is
-		/// asked to register one.
+		/// A new container needs an author: one of this machine's aliases, which the alias check
+		/// affirms.
 		/// </summary>
 		internal void NewEnvelope()
 		{
-			if (!CloseEnvelope())
+			if (!CloseEnvelope() || !AliasValidator.AffirmUsableAliases(this))
 				return;
 
-			IList aliases = AffirmAliases();
+			IList aliases = LicenseClientAPI.pSingle.pValidAliasNames;
 			string author = null;
 			if (aliases.Count == 1)
 				author = (string)aliases[0];
@@ -313,23 +314,6 @@ namespace TELVILIO.Taceo
 			}
 		}
 
-		/// <summary>
-		/// This machine's valid aliases, after offering to register one when there is none.
-		/// </summary>
-		private IList AffirmAliases()
-		{
-			LicenseClientAPI api = LicenseClientAPI.pSingle;
-			if (api.pValidAliasNames.Count == 0)
-			{
-				using (CreateAliasForm dlg = new CreateAliasForm())
-				{
-					if (dlg.ShowDialog(this) == DialogResult.OK)
-						api.UpdateAliases();
-				}
-			}
-			return api.pValidAliasNames;
-		}
-
 		internal void OpenEnvelope()
 		{
 			using (OpenFileDialog dlg = new OpenFileDialog())
@@ -346,9 +330,7 @@ namespace TELVILIO.Taceo
 		/// </summary>
 		public void OpenEnvelope(string fileName)
 		{
-			if (!CloseEnvelope())
-				return;
-			if (AffirmAliases().Count == 0)
+			if (!CloseEnvelope() || !AliasValidator.AffirmUsableAliases(this))
 				return;
 
 			try
