@@ -1,8 +1,11 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using TELVILIO;
+using TELVILIO.Licensing;
 using TELVILIO.Taceo;
 using TELVILIO.Taceo.Components.Dialogs;
 using TELVILIO.Taceo.Components.Editor.Components;
@@ -39,6 +42,7 @@ namespace Security.Tests
 			foreach (Timer timer in sAnswers)
 				timer.Dispose();
 			sAnswers.Clear();
+			AliasValidator.EndValidation();	// started by the alias check of New, Open or Main
 			if (mTaceo != null && !mTaceo.IsDisposed)
 			{
 				mTaceo.Command.CleanContainer();
@@ -54,6 +58,22 @@ namespace Security.Tests
 			mTaceo.Show();
 			Application.DoEvents();
 			return mTaceo;
+		}
+
+		/// <summary>
+		/// Runs the desktop program's Main, without arguments, with the update check at the rate given;
+		/// the window, if it opens, opens in the editor, which a test closes without a question.
+		/// </summary>
+		protected static void RunMain(AutoUpdater.UpdateRate rate)
+		{
+			TaceoPrefs.pSingle.UpdateRate = rate;
+			TaceoPrefs.pSingle.WizardMode = TaceoPrefs.pSingle.ViewerMode = false;
+			Type.GetType("TaceoProgram.Program, Taceo").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+			// what Main subscribed and the log it wrote are the run's, not the next test's
+			SetStaticField(typeof(AutoUpdater), "UpdateFound", null);
+			SetStaticField(typeof(AutoUpdater), "InstallDownloaded", null);
+			foreach (FileInfo log in new DirectoryInfo(DebugLog.pLogFilePath).GetFiles("taceo*(" + Process.GetCurrentProcess().Id + ")" + DebugLog.pLogFileExt))
+				log.Delete();
 		}
 
 		/// <summary>
@@ -150,16 +170,89 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void NewWithoutAnAliasAsksForOneAndCancelledOpensNothing()
+		public void StartWithoutAnAliasAsksToRegisterOneAndCancelledEndsWithoutTheWindow()
 		{
 			UseAliases();
-			Taceo taceo = Start(TaceoDisplayMode.Editor);
-
 			bool[] asked = Answer<CreateAliasForm>(DialogResult.Cancel);
-			taceo.TaceoMenuBar.File_New.PerformClick();
+			bool[] opened = Answer<Taceo>(delegate(Taceo taceo) { taceo.Close(); });
+
+			RunMain(AutoUpdater.UpdateRate.Never);
 
 			Assert.True(asked[0]);
-			Assert.True(taceo.Command.IsClosed);
+			Assert.False(opened[0]);
+		}
+
+		[Fact]
+		public void StartWithAnAliasTheServerDoesNotActivateOffersOneAndQuitEndsWithoutTheWindow()
+		{
+			UseAliases();
+			Api.pUnactivatedAliases.Add(new UserEmailAlias(1, "bob@example.com", HWFingerprint.pSingle.pStr));
+			bool[] offered = Answer<YesNoConfirmation>(DialogResult.No);
+			bool[] opened = Answer<Taceo>(delegate(Taceo taceo) { taceo.Close(); });
+
+			using (new StandIn(mDir))	// the licensing service refuses the activation
+				RunMain(AutoUpdater.UpdateRate.Never);
+
+			Assert.True(offered[0]);
+			Assert.False(opened[0]);
+		}
+
+		[Fact]
+		public void StartWithAValidAliasOpensTheWindowWhileTheAliasesAreValidated()
+		{
+			System.Threading.Thread validation = null;
+			bool validating = false;
+			bool[] opened = Answer<Taceo>(delegate(Taceo taceo)
+			{
+				validation = (System.Threading.Thread)typeof(AliasValidator).GetField("t", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+				validating = validation != null && validation.IsAlive;
+				taceo.Close();
+			});
+
+			RunMain(AutoUpdater.UpdateRate.Never);
+
+			Assert.True(opened[0]);
+			Assert.True(validating);
+			Assert.True(validation.Join(5000));	// ended at exit
+		}
+
+		[Fact]
+		public void StartWithANewerUpdateOnTheServerDownloadsItsInstallerAndHandsItToTheBootstrapper()
+		{
+			string installer = WriteFile("setup.msi", new string('x', 200000));
+			string log = Path.Combine(mDir, "tools.log");
+			Environment.SetEnvironmentVariable("WINDOWS_TOOLS_LOG", log);
+			Answer<Taceo>(delegate(Taceo taceo)
+			{
+				for (int i = 0; i < 200 && !File.Exists(log); i++)
+					System.Threading.Thread.Sleep(100);
+				taceo.Close();
+			});
+
+			// The program's folder (Application.StartupPath) is the test host's here: the bootstrapper
+			// is the one the build put beside Taceo.exe.
+			FieldInfo bootstrapper = typeof(AutoUpdater).GetField("BootstrapLocation");
+			object shipped = bootstrapper.GetValue(null);
+			bootstrapper.SetValue(null, Path.Combine(Path.GetDirectoryName(System.Type.GetType("TaceoProgram.Program, Taceo").Assembly.Location), "TaceoHelper.exe"));
+			try
+			{
+				using (StandIn servers = new StandIn(mDir))
+				{
+					WriteFile("manifest.xml", "<Update V=\"1\"><Version>99.0.0.0</Version><Url>" + servers.Server.pBaseUrl + "Update/setup.msi" +
+						"</Url><Message>m</Message><JobTitle>Update</JobTitle><JobDescription>d</JobDescription></Update>");
+					RunMain(AutoUpdater.UpdateRate.Now);
+				}
+			}
+			finally
+			{
+				bootstrapper.SetValue(null, shipped);
+				Environment.SetEnvironmentVariable("WINDOWS_TOOLS_LOG", null);
+			}
+
+			Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(AutoUpdater.LocalInstallerLocation));
+			Assert.Equal("TaceoHelper.exe " + Process.GetCurrentProcess().Id + " " + AutoUpdater.LocalInstallerLocation + " " + Application.StartupPath + "\n", File.ReadAllText(log));
+			File.Delete(AutoUpdater.LocalInstallerLocation);
+			AutoUpdater.CleanUpFromUpdate();
 		}
 
 		[Fact]

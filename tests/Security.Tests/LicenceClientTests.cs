@@ -138,7 +138,7 @@ namespace Security.Tests
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
-		static void SetStaticField(Type type, string name, object value)
+		protected static void SetStaticField(Type type, string name, object value)
 		{
 			type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 		}

@@ -11,14 +11,13 @@ using Xunit;
 namespace Security.Tests
 {
 	/// <summary>
-	/// The library's calls to its servers, answered by the stand-in (stubs/Servers) on a free
-	/// loopback port. The library takes its service URLs from Blather (127.0.0.1:8731) and sets
-	/// them on each proxy itself, so no setting it reads can name another port: requests to that
-	/// address are sent to this test's port through System.Net's own per-prefix request
-	/// creators, and pass through unchanged when no stand-in runs.
+	/// The stand-in servers (stubs/Servers) on a free loopback port, serving a folder. The library
+	/// takes its service URLs from Blather (127.0.0.1:8731) and sets them on each proxy itself, so
+	/// no setting it reads can name another port: requests to that address are sent to this
+	/// stand-in's port through System.Net's own per-prefix request creators, and pass through
+	/// unchanged when no stand-in runs.
 	/// </summary>
-	[Collection("Licence client")]
-	public class ServerTests : LicenceClientState, IDisposable
+	sealed class StandIn : IDisposable
 	{
 		class ToStandIn : IWebRequestCreate
 		{
@@ -34,12 +33,38 @@ namespace Security.Tests
 
 		static int sPort;
 
-		static ServerTests()
+		static StandIn()
 		{
 			WebRequest.RegisterPrefix(new Uri(ServerURL.GetKeyServerURL()).GetLeftPart(UriPartial.Authority) + "/", new ToStandIn());
 		}
 
-		readonly StandInServer mServer;
+		internal readonly StandInServer Server;
+
+		public StandIn(string folder)
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Server = new StandInServer(port, folder);
+			Server.Start();
+			sPort = port;
+		}
+
+		public void Dispose()
+		{
+			sPort = 0;
+			Server.Stop();
+		}
+	}
+
+	/// <summary>
+	/// The library's calls to its servers, answered by the stand-in.
+	/// </summary>
+	[Collection("Licence client")]
+	public class ServerTests : LicenceClientState, IDisposable
+	{
+		readonly StandIn mServers;
 		readonly UserEmailAlias mAuthor, mBob;
 
 		public ServerTests()
@@ -47,19 +72,12 @@ namespace Security.Tests
 			LicenseMachine();
 			mAuthor = MakeAlias("author@example.com");
 			mBob = MakeAlias("bob@example.com");
-			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
-			mServer = new StandInServer(port, mDir);
-			mServer.Start();
-			sPort = port;
+			mServers = new StandIn(mDir);
 		}
 
 		public void Dispose()
 		{
-			sPort = 0;
-			mServer.Stop();
+			mServers.Dispose();
 		}
 
 		[Fact]
@@ -100,7 +118,7 @@ namespace Security.Tests
 		[Fact]
 		public void LoginWithTheServerDownFailsWithTheRefusedConnection()
 		{
-			mServer.Stop();	// nothing answers at the server's address now
+			mServers.Server.Stop();	// nothing answers at the server's address now
 
 			Exception e = Record.Exception(() => new LicenseRegistrationClient().Login("bob@example.com", "hash", new AsymmetricKeyPairRSA()));
 

@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Text;
-using System.Threading;
 using TELVILIO;
 using Xunit;
 
@@ -108,39 +106,6 @@ namespace Security.Tests
 			Assert.Equal(792, page.pHeight);
 			// The square stands 100 points in from the left and 100 up from the bottom.
 			Assert.Equal(Color.Blue.ToArgb(), DrawPage(page).GetPixel(200, 792 - 200).ToArgb());
-		}
-
-		[Fact]
-		public void UpdateCheckFindsNewerVersionAndDownloadsItsInstaller()
-		{
-			string installer = Path.Combine(mDir, "setup.msi");
-			File.WriteAllBytes(installer, new byte[200000]);
-			string manifest = Path.Combine(mDir, "manifest.xml");
-			File.WriteAllText(manifest, "<Update V=\"1\"><Version>99.0.0.0</Version><Url>" + new Uri(installer).AbsoluteUri +
-				"</Url><Message>m</Message><JobTitle>Update</JobTitle><JobDescription>d</JobDescription></Update>");
-			// The shipped setting points at the update server on 127.0.0.1; this check reads the folder.
-			FieldInfo location = typeof(AutoUpdater).GetField("ManifestFileLocation");
-			object shipped = location.GetValue(null);
-			location.SetValue(null, new Uri(manifest).AbsoluteUri);
-			ManualResetEvent downloaded = new ManualResetEvent(false);
-			EventHandler done = delegate { downloaded.Set(); };
-			AutoUpdater.InstallDownloaded += done;
-			try
-			{
-				Assert.Equal(AutoUpdater.UpdateResult.UpdateExists, AutoUpdater.CheckForUpdateNow());
-				Assert.Equal(new Version(99, 0, 0, 0), AutoUpdater.LatestVersion);
-
-				AutoUpdater.StartDownload();
-				Assert.True(downloaded.WaitOne(20000));
-			}
-			finally
-			{
-				AutoUpdater.InstallDownloaded -= done;
-				location.SetValue(null, shipped);
-			}
-			Assert.True(AutoUpdater.InstallAvailable);
-			Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(AutoUpdater.LocalInstallerLocation));
-			File.Delete(AutoUpdater.LocalInstallerLocation);
 		}
 
 		[Fact]
