@@ -36,7 +36,8 @@ namespace TaceoProgram
 			DebugLog.Open();
 			LicenseClientAPI.pSingle.Init();
 
-			// An update needs no alias: it is looked for, as the preferences say, before the alias check.
+			// An update needs no alias: the last one's bootstrapper is removed and a new one looked for, as the
+			// preferences say, before the alias check.
 			TaceoPrefs prefs = TaceoPrefs.pSingle;
 			AutoUpdater.Rate = prefs.UpdateRate;
 			AutoUpdater.CheckUpdatesEveryXDays = prefs.UpdateDays;
@@ -44,6 +45,7 @@ namespace TaceoProgram
 			AutoUpdater.CurrentlyRunningBitJob = prefs.CurrentBitJob;
 			AutoUpdater.UpdateFound += delegate { AutoUpdater.StartDownload(); };
 			AutoUpdater.InstallDownloaded += delegate { AutoUpdater.StartInstall(); };
+			AutoUpdater.CleanUpFromUpdate();
 			AutoUpdater.StartupUpdateCheck();
 
 			// Without a usable alias the program ends; with one, the check has started their validation.

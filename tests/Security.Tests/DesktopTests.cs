@@ -160,6 +160,7 @@ namespace Security.Tests
 		[Fact]
 		public void StartWithAValidAliasOpensTheWindowWhileTheAliasesAreValidated()
 		{
+			File.WriteAllText(AutoUpdater.TempBootstrapperLocation, "left by an update");
 			System.Threading.Thread validation = null;
 			bool validating = false;
 			bool[] opened = Answer<Taceo>(delegate(Taceo taceo)
@@ -174,6 +175,39 @@ namespace Security.Tests
 			Assert.True(opened[0]);
 			Assert.True(validating);
 			Assert.True(validation.Join(5000));	// ended at exit
+			Assert.False(File.Exists(AutoUpdater.TempBootstrapperLocation));
+		}
+
+		[Fact]
+		public void StartWithTheLicensingServerOutOfReachAsksForTheLicencePasswordAndCancelledClosesTheWindow()
+		{
+			// read by the start from their files: a licence with a password (Mono's machine-wide folder
+			// is /usr/share), the author's alias verified and Bob's left unvalidated
+			SerialMgr.SerialToFile(HWLicense.GetLicenseFileName(), new ServerSignedLicence("secret"));
+			MakeVerifiedAlias("author@example.com");
+			bool[] asked = { false };
+			bool lingered = false;
+			Timer late = new Timer();	// closes a window the validation leaves open
+			late.Interval = 10000;
+			bool[] opened = Answer<Taceo>(delegate(Taceo taceo)
+			{
+				asked = Answer<AliasPasswordForm>(DialogResult.Cancel);
+				late.Tick += delegate { late.Stop(); lingered = true; taceo.Close(); };
+				late.Start();
+			});
+			try
+			{
+				using (new StandIn(mDir))	// the licensing service refuses the test call, as one out of reach
+					RunMain(AutoUpdater.UpdateRate.Never);
+			}
+			finally
+			{
+				late.Dispose();
+				HWLicense.Delete();
+			}
+
+			Assert.True(opened[0] && asked[0]);
+			Assert.False(lingered);
 		}
 
 		[Fact]
@@ -212,7 +246,6 @@ namespace Security.Tests
 			Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(AutoUpdater.LocalInstallerLocation));
 			Assert.Equal("TaceoHelper.exe " + Process.GetCurrentProcess().Id + " " + AutoUpdater.LocalInstallerLocation + " " + Application.StartupPath + "\n", File.ReadAllText(log));
 			File.Delete(AutoUpdater.LocalInstallerLocation);
-			AutoUpdater.CleanUpFromUpdate();
 		}
 
 		[Fact]

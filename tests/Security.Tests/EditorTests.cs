@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -73,29 +72,13 @@ namespace Security.Tests
 			Assert.True(line.pRMCElementSelection.Contains(file));
 			Assert.True(taceo.Command.IsDirty);
 
-			// Signing for real stops at the licence check: Sign reloads the author's alias from its
-			// licence file and checks it against the licence server's key, which signed nothing here.
-			Exception refused = null;
+			// Sign As signs with the author's alias, reloaded from its file and checked against the
+			// (test) server's key
 			signatures.View.SelectedNode = signatures.View.Nodes[0];
-			asked = Answer<Sig>(delegate(Sig sig)
-			{
-				refused = Record.Exception(delegate { Click(sig, 0); });
-				sig.DialogResult = DialogResult.Cancel;
-			});
-			bool[] keep = Answer<YesNoCancel>(DialogResult.No);
+			asked = Answer<Sig>(delegate(Sig sig) { Click(sig, 0); });
 			signatures.SignRequest.PerformClick();
-			Assert.True(asked[0] && keep[0]);
-			Assert.IsType<ErrEnum>(Assert.IsType<TargetInvocationException>(refused).InnerException);
-			Assert.Empty(signatures.View.Nodes[0].Nodes);
-
-			// So the test signs as Sign does, with the keys of the author's alias it made.
-			RMCSignatureNode signature = new RMCSignatureNode();
-			SetField(signature, "mCertifiedUser", mAuthor.pCertifiedUser);
-			SetField(signature, "mQualification", string.Empty);
-			SetField(signature, "mRMCElemSigList", new ArrayList(new object[] { new RMCElemSig(file, mAuthor.pKeyPair) }));
-			Signature master = new Signature();
-			master.Sign(signature, TaceoLibPrefs.pSingle.pCryptoPrefs.pHashSpecies, mAuthor.pKeyPair);
-			SetField(signature, "mMasterSignature", master);
+			Assert.True(asked[0]);
+			RMCSignatureNode signature = (RMCSignatureNode)signatures.View.Nodes[0].Nodes[0].Tag;
 
 			Assert.Equal(new string[] { Blather.String("SignatureValidatorValid"), Blather.String("SignatureValidatorElementValid") }, Validate(signature));
 			File.WriteAllText(Path.Combine(mDir, "a.dat"), "changed after signing");

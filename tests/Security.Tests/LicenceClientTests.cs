@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using TELVILIO;
 using ZalraRio;
@@ -26,37 +27,64 @@ namespace Security.Tests
 
 		/// <summary>
 		/// Stands in for a certified user the licence server signed: signed with the test's own
-		/// "server" key, and checked against that key.
+		/// "server" key, and checked against that key. Under a serial name of its own, so that the
+		/// alias file it is saved in reads back with it.
 		/// </summary>
 		[Serializable]
 		class ServerSignedUser : CertifiedUser
 		{
-			iPublicKey mTestServerKey;
-
 			public ServerSignedUser(CertifiedUser user, iAsymmetricKeyPair testServerKey)
 				: base(user.pUserID, user.pEmailAddress, user.pHardwareID, user.pPublicKey)
 			{
 				Sign(CryptTypeID.eSpecies.SHA1, testServerKey);
-				mTestServerKey = testServerKey.CreatePublicKey();
+				SerialMgr.pBinder.RegisterTypeRemap(this);
 			}
 
-			public override bool Verify(iPublicKey serverKey) { return base.Verify(mTestServerKey); }
+			ServerSignedUser(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
+			public override string pSerialName { get { return "Security.Tests.ServerSignedUser"; } }
+
+			public override bool Verify(iPublicKey serverKey) { return base.Verify(sTestServerKey.CreatePublicKey()); }
 		}
 
 		/// <summary>Stands in for an alias verification the licence server signed, as ServerSignedUser.</summary>
 		[Serializable]
 		class ServerSignedVerification : AliasVerification
 		{
-			iPublicKey mTestServerKey;
-
 			public ServerSignedVerification(UserEmailAlias alias, iAsymmetricKeyPair testServerKey)
 				: base(alias.pEmailAddress, alias.pCertifiedUser.pHardwareID, alias.pCertifiedUser.pPublicKey, DateTime.Now, string.Empty)
 			{
 				Sign(CryptTypeID.eSpecies.SHA1, testServerKey);
-				mTestServerKey = testServerKey.CreatePublicKey();
+				SerialMgr.pBinder.RegisterTypeRemap(this);
 			}
 
-			public override bool Verify(iPublicKey serverKey) { return base.Verify(mTestServerKey); }
+			ServerSignedVerification(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
+			public override string pSerialName { get { return "Security.Tests.ServerSignedVerification"; } }
+
+			public override bool Verify(iPublicKey serverKey) { return base.Verify(sTestServerKey.CreatePublicKey()); }
+		}
+
+		/// <summary>
+		/// Stands in for a hardware licence the licence server signed, with the account's password, as
+		/// ServerSignedUser; the licence file reads back with it.
+		/// </summary>
+		[Serializable]
+		protected class ServerSignedLicence : HWLicense
+		{
+			public ServerSignedLicence(string password)
+			{
+				mHardwareID = HWFingerprint.pSingle.pStr;
+				mPasswordHash = HashUtil.StringToHashString(password);
+				Sign(CryptTypeID.eSpecies.SHA1, sTestServerKey);
+				SerialMgr.pBinder.RegisterTypeRemap(this);
+			}
+
+			protected ServerSignedLicence(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
+			public override string pSerialName { get { return "Security.Tests.ServerSignedLicence"; } }
+
+			public override bool Verify(iPublicKey serverKey) { return base.Verify(sTestServerKey.CreatePublicKey()); }
 		}
 
 		static readonly iAsymmetricKeyPair sTestServerKey = CryptoMgr.pSingle.CreateAsymmetricKeyPair(CryptTypeID.eSpecies.RSA);

@@ -59,7 +59,7 @@ namespace TELVILIO.Taceo
 			m_objCommand = new CryptoCommand(this);
 			m_objCommand.ContainerUpdated += new EventHandler(Command_OnContainerUpdated);
 			m_objHelp = new TaceoHelp(this);
-			MessageManager.DefaultOwner = this;
+			MessageManager.DefaultOwner = AliasValidator.DefaultOwner = this;
 
 			Editor.InitializeView();
 			Editor.Command = m_objCommand;
@@ -684,6 +684,8 @@ namespace TELVILIO.Taceo
 		{
 			if (disposing && MessageManager.DefaultOwner == this)
 				MessageManager.DefaultOwner = null;
+			if (disposing && AliasValidator.DefaultOwner == this)
+				AliasValidator.DefaultOwner = null;
 			base.Dispose(disposing);
 		}
 
