@@ -33,10 +33,10 @@ namespace Security.Tests
 		[Serializable]
 		class ServerSignedUser : CertifiedUser
 		{
-			public ServerSignedUser(CertifiedUser user, iAsymmetricKeyPair testServerKey)
+			public ServerSignedUser(CertifiedUser user)
 				: base(user.pUserID, user.pEmailAddress, user.pHardwareID, user.pPublicKey)
 			{
-				Sign(CryptTypeID.eSpecies.SHA1, testServerKey);
+				Sign(CryptTypeID.eSpecies.SHA1, sTestServerKey);
 				SerialMgr.pBinder.RegisterTypeRemap(this);
 			}
 
@@ -51,10 +51,10 @@ namespace Security.Tests
 		[Serializable]
 		class ServerSignedVerification : AliasVerification
 		{
-			public ServerSignedVerification(UserEmailAlias alias, iAsymmetricKeyPair testServerKey)
+			public ServerSignedVerification(UserEmailAlias alias)
 				: base(alias.pEmailAddress, alias.pCertifiedUser.pHardwareID, alias.pCertifiedUser.pPublicKey, DateTime.Now, string.Empty)
 			{
-				Sign(CryptTypeID.eSpecies.SHA1, testServerKey);
+				Sign(CryptTypeID.eSpecies.SHA1, sTestServerKey);
 				SerialMgr.pBinder.RegisterTypeRemap(this);
 			}
 
@@ -166,7 +166,7 @@ namespace Security.Tests
 		protected static UserEmailAlias MakeAlias(string email)
 		{
 			UserEmailAlias alias = new UserEmailAlias(1, email, HWFingerprint.pSingle.pStr);
-			alias.Activate(new ServerSignedUser(alias.pCertifiedUser, sTestServerKey));
+			alias.Activate(new ServerSignedUser(alias.pCertifiedUser));
 			return alias;
 		}
 
@@ -174,7 +174,7 @@ namespace Security.Tests
 		protected static UserEmailAlias MakeVerifiedAlias(string email)
 		{
 			UserEmailAlias alias = MakeAlias(email);
-			alias.Verify(new ServerSignedVerification(alias, sTestServerKey));
+			alias.Verify(new ServerSignedVerification(alias));
 			return alias;
 		}
 
