@@ -12,7 +12,11 @@ namespace TELVILIO
 			// library, so resource names must be those of the caller.
 			Assembly assembly = Assembly.GetCallingAssembly();
 			Stream stream = assembly.GetManifestResourceStream( resourceName );
-			Image image = Image.FromStream( stream );
+			// GDI+ reads the image lazily, so it is loaded from a copy that stays open with it.
+			MemoryStream memory = new MemoryStream();
+			stream.CopyTo( memory );
+			memory.Position = 0;
+			Image image = Image.FromStream( memory );
 			stream.Close();
 			return image;
 		}
