@@ -280,7 +280,7 @@ namespace TELVILIO
 			}
 			else
 			{
-				job.Cancel();
+				job.Start();
 			}
 		}
 		/// <summary>
