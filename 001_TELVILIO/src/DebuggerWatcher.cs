@@ -89,6 +89,7 @@ namespace TELVILIO
 		{
 			if( t != null ) 
 			{
+				if( !enabled )	t.Resume();
 				t.Abort();
 				t = null;
 			}
