@@ -54,7 +54,7 @@ namespace TELVILIO
 			ErrEnum.Assert(depth == 16 || depth == 32);
 			if (mDevice.DisplayMode.PixelFormatStructure.RgbBitCount != depth)
 			{
-				mDevice.SetDisplayMode(mDevice.DisplayMode.Width, mDevice.DisplayMode.Height, depth, mDevice.DisplayMode.RefreshRate, true);
+				mDevice.SetDisplayMode(mDevice.DisplayMode.Width, mDevice.DisplayMode.Height, depth, mDevice.DisplayMode.RefreshRate, false);
 			}
 		}
 
