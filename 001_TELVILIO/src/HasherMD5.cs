@@ -51,19 +51,20 @@ namespace TELVILIO
 		#region ICryptoHasher implementation
 		public HashAlgorithm pHashAlgorithm{ get{ return mMD5; }}
 		/// <summary>
-		/// Hashes byte by byte, always keeping one byte pending. It reads from array[0] and ignores
-		/// ibStart; cbSize must be at least 1.
+		/// Hashes byte by byte, always keeping one byte pending. It reads cbSize bytes from
+		/// array[ibStart]; a cbSize of 0 does nothing.
 		/// </summary>
 		public void FeedHash( byte[] array, int ibStart, int cbSize )
 		{
+			if( cbSize <= 0 )	return;
 			if( mFull )	mMD5.TransformBlock( mSingleByteBuffer, 0, 1, mSingleByteBuffer, 0 );
 			else		mFull = true;
 
-			mSingleByteBuffer[ 0 ] = array[ 0 ];
+			mSingleByteBuffer[ 0 ] = array[ ibStart ];
 			for( int i = 1; i < cbSize; i++ )
 			{
 				mMD5.TransformBlock( mSingleByteBuffer, 0, 1, mSingleByteBuffer, 0 );
-				mSingleByteBuffer[ 0 ] = array[i];
+				mSingleByteBuffer[ 0 ] = array[ ibStart + i ];
 			}
 		}
 		/// <summary>
