@@ -79,7 +79,7 @@ namespace TELVILIO
 			Stream inStream, 
 			long total)
 		{
-			for(long i=0; i < inStream.Length; i++) 
+			for(long i=0; i < total; i++) 
 			{
 				int val = inStream.ReadByte();
 				if(val < 0)
