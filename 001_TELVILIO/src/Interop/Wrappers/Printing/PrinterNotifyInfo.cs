@@ -22,7 +22,7 @@ namespace TELVILIO.Interop.Wrappers.Printing
 			info = (PRINTER_NOTIFY_INFO) Marshal.PtrToStructure(p, typeof(PRINTER_NOTIFY_INFO));
 
 			// get array of structures out of pArray member
-			IntPtr ptr = new IntPtr(p.ToInt32() + Marshal.SizeOf(typeof(PRINTER_NOTIFY_INFO)));
+			IntPtr ptr = new IntPtr(p.ToInt64() + Marshal.SizeOf(typeof(PRINTER_NOTIFY_INFO)));
 			for (int i = 0; i < info.Count; i++)
 			{
 				PRINTER_NOTIFY_INFO_DATA myData = (PRINTER_NOTIFY_INFO_DATA)
@@ -128,7 +128,7 @@ namespace TELVILIO.Interop.Wrappers.Printing
 
 				// Moves the pointer forward for every entry, whatever its type, so that the
 				// entries stay aligned.
-				ptr = new IntPtr(ptr.ToInt32() + Marshal.SizeOf(typeof(PRINTER_NOTIFY_INFO_DATA)));
+				ptr = new IntPtr(ptr.ToInt64() + Marshal.SizeOf(typeof(PRINTER_NOTIFY_INFO_DATA)));
 			}
 
 			// The buffer is freed only after all entries have been read; if freeing fails, the
