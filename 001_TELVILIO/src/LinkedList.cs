@@ -333,7 +333,7 @@ namespace TELVILIO {
 		public bool Contains (object obj) {
 
 			for (LinkedList.Node node = mHead; node != null; node = node.mNext) {
-				if (node.mObj == obj)
+				if (object.Equals (node.mObj, obj))
 					return true;
 			}
 			return false;
@@ -343,7 +343,7 @@ namespace TELVILIO {
 
 			int counter = 0;
 			for (LinkedList.Node node = mHead; node != null; node = node.mNext) {
-				if (node.mObj == obj)
+				if (object.Equals (node.mObj, obj))
 					return counter;
 				counter ++;
 			}
@@ -385,7 +385,7 @@ namespace TELVILIO {
 	
 			// run through whole list, it's only O(n) 
 			for (LinkedList.Node node = mHead; node != null; node = node.mNext) {
-				if (node.mObj == obj) {
+				if (object.Equals (node.mObj, obj)) {
 					if (node == mHead) {
 						PopFront ();
 						return;
