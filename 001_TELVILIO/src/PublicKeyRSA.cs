@@ -64,6 +64,7 @@ namespace TELVILIO
 			string xmlParamString) 
 		{
 			mXMLRSAParamString = xmlParamString;
+			Provider = null;
 		}
     
 
@@ -81,6 +82,7 @@ namespace TELVILIO
 		public void Init(RSACryptoServiceProvider rsa) 
 		{
 			mXMLRSAParamString = rsa.ToXmlString(false);
+			Provider = null;
 		}
 
 		public PublicKeyRSA()
