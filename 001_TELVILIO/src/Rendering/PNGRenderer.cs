@@ -438,6 +438,13 @@ namespace TELVILIO.Rendering
 				ObjWord.ActiveDocument.Saved = true;		// this prevents word from displaying a save dlg (even though we don't save anything).
 															// its there when we don't do something to prevent the notification of any unsaved changes
 			}
+			catch (Exception e)
+			{
+				// just kill the rendering and bail out
+				CancelDueToError();
+
+				mEx = new RendererException(e.Message);
+			}
 			finally
 			{
 				// any outstanding print jobs for this doc
