@@ -119,7 +119,10 @@ namespace TELVILIO
 			
 			// Make sure SecureEnvelope produces a hash that 
 			// differs from that of SignedEnvelope with the same contents
-			mEncryptedSessionKey.WriteHashData(binWriter);
+			if (mEncryptedSessionKey != null)
+				mEncryptedSessionKey.WriteHashData(binWriter);
+			else
+				binWriter.Write(pLocalSerialName);
 		}
     
 	}
