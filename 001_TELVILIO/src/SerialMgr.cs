@@ -74,7 +74,9 @@ namespace TELVILIO {
 				if (bytesRead > bytesToRead)
 					bytesRead = (int) bytesToRead;
 
-				inStream.Read (rb, 0, bytesRead);
+				bytesRead = inStream.Read (rb, 0, bytesRead);
+				if (bytesRead <= 0)
+					break;
 				outStream.Write (rb, 0, bytesRead);
 				bytesToRead -= bytesRead;
 			}
@@ -214,6 +216,7 @@ namespace TELVILIO {
 			bf.Serialize(ms, serial);
 	        PostSerial(false);
 			mSerialInProgress = false;
+			ms.Position = 0;
 			return ms;
 		}
 
