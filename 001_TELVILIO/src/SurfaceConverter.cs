@@ -83,7 +83,7 @@ namespace TELVILIO
 			int destWidth = srcLock.Width;
 
 			byte[] srcBytes = new byte[4];
-			byte[] destBytes = new byte[2];
+			byte[] destBytes = new byte[4];
 			if (srcFormat == ePixelFormat.RGBA32)
 			{
 				// The destination gets 2 bytes per pixel on this path, whatever the destination
@@ -118,9 +118,9 @@ namespace TELVILIO
 						srcLock.Data.Read(srcBytes,0,2);
 						int pix16 = (srcBytes[1]<<8) + srcBytes[0];
 						// The unpack shifts move each channel to the top of an 8-bit range and
-						// then add them into a single value.
-						int pix32 = (((pix16&p.pRedMask) >> p.pUnpackRedShiftRight) +
-							((pix16&p.pGreenMask) >> p.pUnpackGreenShiftRight) +
+						// then place them in the red, green and blue bytes of a single value.
+						int pix32 = ((((pix16&p.pRedMask) >> p.pUnpackRedShiftRight) << 16) +
+							(((pix16&p.pGreenMask) >> p.pUnpackGreenShiftRight) << 8) +
 							((pix16&p.pBlueMask) << p.pUnpackBlueShiftLeft));
 
 						int dest16 = ((pix32 >> q.pPackRedShiftRight & q.pRedMask) +
@@ -129,7 +129,9 @@ namespace TELVILIO
 
 						destBytes[0] = (byte) (dest16 & 0xff);
 						destBytes[1] = (byte) ((dest16 >> 8) & 0xff);
-						destLock.Data.Write(destBytes,0,2);
+						destBytes[2] = (byte) ((dest16 >> 16) & 0xff);
+						destBytes[3] = (byte) ((dest16 >> 24) & 0xff);
+						destLock.Data.Write(destBytes,0,q.pByteSize);
 					}
 					srcLock.Data.Seek(srcPad,System.IO.SeekOrigin.Current);
 					destLock.Data.Seek(destPad,System.IO.SeekOrigin.Current);
@@ -343,16 +345,25 @@ namespace TELVILIO
 			public int pBlueMask;
 
 			/// <summary>
-			/// Unpack shifts and masks depend on the format; the pack shifts are set the same way
-			/// for every format once the switch is done.
+			/// Shifts and masks depend on the format; the pack shifts start from shared defaults
+			/// that each case may replace.
 			/// </summary>
 			public void Init(ePixelFormat packFormat)
 			{
 				pFormat = packFormat;
 
+				// Shared default pack shifts; each case below may replace them.
+				pPackRedShiftRight     = 16;
+				pPackGreenShiftRight   = 8;
+				pPackBlueShiftRight    = 0;
+
 				switch (packFormat)
 				{
 					case ePixelFormat.R5G6B5:
+						pPackRedShiftRight     = 8;
+						pPackGreenShiftRight   = 5;
+						pPackBlueShiftRight    = 3;
+
 						pUnpackRedShiftRight   = 8;
 						pUnpackGreenShiftRight = 3;
 						pUnpackBlueShiftLeft   = 3;
@@ -362,9 +373,9 @@ namespace TELVILIO
 						pByteSize			= 2;
 						break;
 					case ePixelFormat.R5G5B5A1:
-						pPackRedShiftRight     = 16;
-						pPackGreenShiftRight   = 8;
-						pPackBlueShiftRight    = 0;
+						pPackRedShiftRight     = 9;
+						pPackGreenShiftRight   = 6;
+						pPackBlueShiftRight    = 3;
 
 						pUnpackRedShiftRight   = 7;
 						pUnpackGreenShiftRight = 2;
@@ -390,13 +401,6 @@ namespace TELVILIO
 						ErrEnum.Assert(false); // pack format is unknown
 						break;
 				}
-
-
-				// This runs after every case, so the pack shift values assigned inside the switch
-				// have no lasting effect.
-				pPackRedShiftRight     = 16;
-				pPackGreenShiftRight   = 8;
-				pPackBlueShiftRight    = 0;
 			}
 
 			/// <summary>
