@@ -117,6 +117,11 @@ namespace TELVILIO
 
 		public override void Close()
 		{
+			if (mDisposed)
+			{
+				return;
+			}
+
 			// Close sends the held partial block through FinalizeWrite, so it is written
 			// zero-padded.
 			Write(null, true);
