@@ -806,6 +806,9 @@ namespace TELVILIO.Taceo.Components.Dialogs
 		private void toolBar1_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{            
 			int index = toolBar1.Buttons.IndexOf(e.Button);
+			// Style buttons do nothing while the selection spans several fonts.
+			if(index >= 0 && index <= 2 && this.textBox.SelectionFont == null)
+				return;
 			switch(index)
 			{
 				#region RTF Alignment
