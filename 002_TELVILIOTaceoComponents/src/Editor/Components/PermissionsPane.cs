@@ -148,7 +148,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
                     oValue = tab.Compositor.GetFieldValue(pColumn);
                     // The grid shows the value read back from the compositor, not the proposed
                     // one, so it matches what the compositor holds. A null value becomes DBNull.
-                    table.Rows[0][e.Column] = (oValue != null) ? oValue : DBNull.Value;
+                    e.ProposedValue = (oValue != null) ? oValue : DBNull.Value;
 
                     foreach (DataRow pRecord in table.Rows)
                     {
@@ -171,7 +171,7 @@ namespace TELVILIO.Taceo.Components.Editor.Components
                         tab.Compositor.SetFieldValue(pRow, pColumn, e.ProposedValue);
 
                     oValue = tab.Compositor.GetFieldValue(pRow, pColumn);
-                    e.Row[e.Column] = (oValue != null) ? oValue : DBNull.Value;
+                    e.ProposedValue = (oValue != null) ? oValue : DBNull.Value;
 
                     oValue = tab.Compositor.GetFieldValue(pColumn);
                     // One element changing can change the column-wide value, so the "Set All" row
