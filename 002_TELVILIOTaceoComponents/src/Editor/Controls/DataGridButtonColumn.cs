@@ -197,7 +197,14 @@ namespace TELVILIO.Taceo.Components.Editor.Controls
             if ((hti.Row < 0) || (hti.Column < 0) 
                 || (hti.Column >= dt.Columns.Count)
                 || (dt.Columns[hti.Column].ColumnName != this.MappingName))
+            {
+                if (!m_depressedBounds.Equals(Rectangle.Empty))
+                {
+                    DataGridTableStyle.DataGrid.Invalidate(m_depressedBounds);
+                    m_depressedBounds = Rectangle.Empty;
+                }
                 return;
+            }
 
             if (!m_depressedBounds.Equals(Rectangle.Empty))
             {
