@@ -320,11 +320,11 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 				stringToPrint = sTitle + strExtraSpace;
 				sizeF = g.MeasureString (sTitle, baseFontBold);
 				nWidth = (int) sizeF.Width;
-				if (nWidth > (r.Width-ptStartViewingTitle.X-nMargin))
+				if (sTitle.Length > 0 && nWidth > (r.Width-ptStartViewingTitle.X-nMargin))
 				{
 					// The title is wider than the control, trim it...
 					//
-					int nLength = sTitle.Length - 2;
+					int nLength = Math.Max(0, sTitle.Length - 2);
 					sTitle = sTitle.Substring(0, nLength);
 					mustTrim=true;
 					strExtraSpace = "...";
@@ -391,6 +391,9 @@ namespace TELVILIO.Taceo.Components.Viewer.Components
 			ptTemp = ptStartTimeExpires;
 			ptTemp.X += nXDateTime;
 			g.DrawString(m_sDateTimeExpires, baseFont, Brushes.Black, ptTemp );
+
+			baseFont.Dispose();
+			baseFontBold.Dispose();
 		}
 
 
