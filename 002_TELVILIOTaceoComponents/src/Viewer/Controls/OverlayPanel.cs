@@ -1825,8 +1825,9 @@ namespace TELVILIO.Taceo.Components.Viewer.Controls
 
 		public void GotoBottomOfPage()
 		{
-			// This is a fixed scroll offset that does not depend on the page size.
-			this.AutoScrollPosition = new Point(0, -835);
+			// The setter takes a positive offset and clamps it to the scroll range, so the full
+			// scroll height lands on the bottom of the page.
+			this.AutoScrollPosition = new Point(0, this.AutoScrollMinSize.Height);
 		}
 
 		private void GotoPage(int pageNumber)
