@@ -287,7 +287,7 @@ namespace ZalraRio
 
 					foreach ( TELVILIO.CertifiedUser c in candidate.mCertList )
 					{
-						if ( c.IsValid() )
+						if ( c.IsValid() && string.Compare(c.pEmailAddress, candidate.mEmailAddr, true) == 0 )
 						{
 							if ( ! catchall.ContainsCert(c) )
 							{
@@ -345,7 +345,7 @@ namespace ZalraRio
 
 		private static string GetFullPath(string emailAddr)
 		{
-			return pPath + "" + Path.DirectorySeparatorChar + emailAddr.ToLower() + pFileExt;
+			return pPath + "" + Path.DirectorySeparatorChar + Path.GetFileName(emailAddr.ToLower()) + pFileExt;
 		}
 
 		public static void ImportCert( TELVILIO.CertifiedUser cert )
