@@ -50,6 +50,7 @@ namespace TaceoAddin
 		private RMCEditor mEditor;
 		private IWin32Window mParentWindow;
 		private bool cancelSendOnce;
+		private bool mCleaningBcc;
 
 		#endregion Properties
 
@@ -692,7 +693,15 @@ namespace TaceoAddin
 			IList bccRecipients = AddinUtil.GetBCCRecipients(mMailItem);
 
 			if (!CleanRecipients(recipients)) return;
-			if (!CleanRecipients(bccRecipients)) return;
+			mCleaningBcc = true;
+			try
+			{
+				if (!CleanRecipients(bccRecipients)) return;
+			}
+			finally
+			{
+				mCleaningBcc = false;
+			}
 
 			// Get the attachments.
 
@@ -705,33 +714,27 @@ namespace TaceoAddin
 			int attachmentCount = mMailItem.Attachments.Count;
 			for (int i = 1; i <= attachmentCount; i++)
 			{
-				try
+				string attachmentPath = AddinUtil.GetAttachmentPath(mMailItem.Attachments[i]);
+				if (attachmentPath.EndsWith(".ecc"))
 				{
-					string attachmentPath = AddinUtil.GetAttachmentPath(mMailItem.Attachments[i]);
-					if (attachmentPath.EndsWith(".ecc"))
+					attachmentsECC.Add (attachmentPath);
+				}
+				else if (attachmentPath.EndsWith(".mso"))
+				{
+					// .mso attachments are left out of every list and are not packed into the
+					// container.
+					continue;
+				}
+				else
+				{
+					if (FileInfoUtil.IsRenderableFileType(attachmentPath))
 					{
-						attachmentsECC.Add (attachmentPath);
-					}
-					else if (attachmentPath.EndsWith(".mso"))
-					{
-						// .mso attachments are left out of every list and are not packed into the
-						// container.
-						continue;
+						attachmentsToRender.Add (attachmentPath);
 					}
 					else
 					{
-						if (FileInfoUtil.IsRenderableFileType(attachmentPath))
-						{
-							attachmentsToRender.Add (attachmentPath);
-						}
-						else
-						{
-							attachmentsToPass.Add (attachmentPath);
-						}
+						attachmentsToPass.Add (attachmentPath);
 					}
-				}
-				catch
-				{
 				}
 			}
 
@@ -874,11 +877,11 @@ namespace TaceoAddin
 			// AllowServerKey == false, try looking up some, or Cancel (Yes, No, or Cancel)
 			bool allowServer = TaceoPrefs.pSingle.AllowServerKey;
             
-			// Prompts only when server keys are disallowed and certs are missing for both the To
-			// list and the BCC list. If either list is fully covered, no prompt is shown.
+			// Prompts when server keys are disallowed and certs are missing for the To list or
+			// the BCC list.
 			if (!allowServer
-				 && !CertBundle.ContainsCertsForAll(recipients)
-				 && !CertBundle.ContainsCertsForAll(bccRecipients))
+				 && (!CertBundle.ContainsCertsForAll(recipients)
+				 || !CertBundle.ContainsCertsForAll(bccRecipients)))
 			{
 				// Do the Yes/No shuffle.
 				DialogResult diagResult = MessageManager.ExtendedConfirm(this.mParentWindow, Blather.String("KeyServerCaption"), Blather.String("KeyServerAddNotice"), false);
@@ -1512,9 +1515,11 @@ namespace TaceoAddin
 							listify += "; " + recips[i].ToString();
 						}
 					}
-					// Only To is rewritten. This runs for the BCC list too, so a BCC call sets To
-					// to the cleaned BCC entries.
-					mMailItem.To = listify;
+					// To or BCC is rewritten, matching the list being cleaned.
+					if (mCleaningBcc)
+						mMailItem.BCC = listify;
+					else
+						mMailItem.To = listify;
 					mMailItem.Recipients.ResolveAll();
 					return true;
 				}

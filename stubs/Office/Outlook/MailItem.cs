@@ -94,21 +94,32 @@ namespace Microsoft.Office.Interop.Outlook
 		public string To
 		{
 			get { return Names(OlMailRecipientType.olTo); }
-			set
+			set { SetNames(OlMailRecipientType.olTo, value); }
+		}
+
+		/// <summary>
+		/// The BCC recipients' names, as To's.
+		/// </summary>
+		public string BCC
+		{
+			get { return Names(OlMailRecipientType.olBCC); }
+			set { SetNames(OlMailRecipientType.olBCC, value); }
+		}
+
+		private void SetNames(OlMailRecipientType type, string names)
+		{
+			foreach (Recipient recipient in mRecipients)
 			{
-				foreach (Recipient recipient in mRecipients)
+				if (recipient.Type == (int)type)
 				{
-					if (recipient.Type == (int)OlMailRecipientType.olTo)
-					{
-						mRecipients.Remove(recipient);
-					}
+					mRecipients.Remove(recipient);
 				}
-				foreach (string name in (value ?? string.Empty).Split(';'))
+			}
+			foreach (string name in (names ?? string.Empty).Split(';'))
+			{
+				if (name.Trim().Length > 0)
 				{
-					if (name.Trim().Length > 0)
-					{
-						mRecipients.Add(name.Trim());
-					}
+					mRecipients.Add(name.Trim()).Type = (int)type;
 				}
 			}
 		}
