@@ -124,6 +124,9 @@ namespace TaceoAddin {
 
             // remove from email
             int insertPoint = email.IndexOf("<B>From:</B> ");
+            if (insertPoint < 0) {
+                return;
+            }
             insertPoint += "<B>From:</B>".Length;
 
             string firstPart, secondPart;
@@ -186,15 +189,15 @@ namespace TaceoAddin {
                     "sent was not found in message body");
             }
 
-            // The smaller index is taken as it stands, so when either spelling is absent its -1
-            // wins the Min.
-            int begin = Math.Min(email.IndexOf("day"),
-                                 email.IndexOf("DAY"));
+            // The first of the two spellings that is present.
+            int dayLower = email.IndexOf("day");
+            int dayUpper = email.IndexOf("DAY");
+            int begin = (dayLower < 0) ? dayUpper : ((dayUpper < 0) ? dayLower : Math.Min(dayLower, dayUpper));
 
             int cIndex = email.IndexOf("To:");
 
             // if no date to fix, return
-            bool doDateFix = (begin < cIndex);
+            bool doDateFix = (begin >= 0 && begin < cIndex);
             if (!doDateFix) {
                 return;
             }
@@ -267,7 +270,7 @@ namespace TaceoAddin {
 
             // The first month initial after the weekday marks the month name. Its length is then
             // chosen from its letters: F 8, S 9, O 7, N 8, D 8.
-            sIndex = email.IndexOfAny(new char[] { 'J', 'A', 'M', 'S', 'O',
+            sIndex = email.IndexOfAny(new char[] { 'J', 'F', 'A', 'M', 'S', 'O',
                                                    'N', 'D'}, sIndex);
 
             test = email[sIndex].ToString().ToLower();
