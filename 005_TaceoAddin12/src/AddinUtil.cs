@@ -134,6 +134,8 @@ namespace TaceoAddin12
             // Offset 12 is the trailing space of "<B>From:</B> ". That one space is swapped for
             // the author followed by a space, so the author ends up right after the tag.
             int iFrom = messageHtml.IndexOf("<B>From:</B> ");
+            if (iFrom < 0)
+                return;
             iFrom += 12;
             string Message = messageHtml.Substring(0, iFrom);
             Message += author;
@@ -177,9 +179,11 @@ namespace TaceoAddin12
                 throw new ApplicationException("sent was not found in message body");
 
             // Leave the message alone unless a day name comes before the "To:" field.
-            int iDay = Math.Min(Message.IndexOf("day"), Message.IndexOf("DAY"));
+            int iDayLower = Message.IndexOf("day");
+            int iDayUpper = Message.IndexOf("DAY");
+            int iDay = (iDayLower < 0) ? iDayUpper : ((iDayUpper < 0) ? iDayLower : Math.Min(iDayLower, iDayUpper));
             int iTo = Message.IndexOf("To:");
-            bool isFixed = iDay >= iTo;
+            bool isFixed = iDay < 0 || iDay >= iTo;
             if (isFixed)
                 return;
 
