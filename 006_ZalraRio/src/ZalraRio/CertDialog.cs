@@ -379,6 +379,16 @@ namespace ZalraRio
 				}
 				// Captured first because changing the selection changes SelectedItem.
 				object item = m_lstCertificates.SelectedItem;
+				CertBundle bundle = (item as CertBundle);
+				if ((bundle == null) || (DialogResult.No == MessageManager.Confirm(Parent, Blather.String("AreYouSureDialogCaption"), Blather.String("AreYouSureDialogMessage"))))
+				{
+					return;
+				}
+				if (!ZalraRio.CertBundle.RemoveCertBundle(bundle.pEmailAddr))
+				{
+					MessageManager.Error(this, Blather.String("CertDialogRemoveFailure"));
+					return;
+				}
 				m_lstCertificates.SelectedIndex = x;
 				m_lstCertificates.Items.Remove(item);
 			}
