@@ -286,6 +286,7 @@ namespace ZalraRio
 		private void ExpireChanged(object sender, System.EventArgs e)
 		{
 			expireDate.Enabled = expireTime.Enabled = expireEnabled.Checked;
+			ExpireTimeChanged(null,EventArgs.Empty);
 		}
 
 		/// <summary>
