@@ -117,7 +117,10 @@ namespace TaceoCustomAction {
         int ind = psetup.LastIndexOf("\\") + 1;
         string psetupFile = psetup.Substring(ind, psetup.Length - ind);
         if (psetupFile.StartsWith("psetup") && psetup.EndsWith(".log"))
+        {
+          File.Delete(exeDir + psetupFile);
           File.Move(psetup, exeDir + psetupFile);
+        }
       }
       if (System.IO.File.Exists(TELVILIO.HWLicense.GetLicenseFileName()))
       {
