@@ -318,7 +318,7 @@ namespace TELVILIO
       serializationInfo.FullTypeName = pSerialName;
       serializationInfo.AddValue("Container", mContainer);
       serializationInfo.AddValue("CertifiedUser", mCertifiedUser);
-      serializationInfo.AddValue("FirstOpened", System.DateTime.Today);
+      serializationInfo.AddValue("FirstOpened", mFirstOpened);
       serializationInfo.AddValue("GroupList", mRightsGroupList);
     }
 
