@@ -114,21 +114,12 @@ namespace TELVILIO
 		}
 
 		/// <summary>
-		/// Every exception from ChangeParent is caught here. A null child or a failed attach
-		/// therefore gives the caller no error.
+		/// Every exception from ChangeParent is passed on to the caller. A null child or a failed
+		/// attach therefore gives the caller an error.
 		/// </summary>
 		public void AddChild(RMCElement child)
 		{
-			try
-			{
-				child.ChangeParent(this);
-			}
-			catch (NullReferenceException)
-			{
-			}
-			catch (Exception)
-			{
-			}
+			child.ChangeParent(this);
 		}
 
 		public void ChangeName(string name)
@@ -394,8 +385,8 @@ namespace TELVILIO
 		}
 
 		/// <summary>
-		/// Group membership and the author name-match list are rebuilt after every add, even if
-		/// AddChild failed silently. mContainer must be set.
+		/// Group membership and the author name-match list are rebuilt after every successful
+		/// add. mContainer must be set.
 		/// </summary>
 		public RMCRecipientNode	AddRecipient(RMCRecipientNode node)
 		{
