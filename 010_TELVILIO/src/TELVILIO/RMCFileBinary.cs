@@ -347,7 +347,7 @@ public class RMCFileBinary : iSerial
 
 		// NOTE: Recipients of the InlinePosition beware: you must be able to read the rest of the container
 		// after the end of object encoding to dereference this position.
-		serializationInfo.AddValue("InlinePos", mInlinePosition);
+		serializationInfo.AddValue("InlinePos", mRemoved ? -1L : mInlinePosition);
 	} // GetObjectData
 	#endregion
 } // RMCFileBinary
