@@ -60,6 +60,7 @@ namespace TELVILIO
 				// Each page begins at its recorded absolute offset in the container file.
 				outputStream.Seek( mInlinePositions[page], SeekOrigin.Begin );
 				Stream decryptedStream = FileCryptoMgr.pSingle.ExtractFileToMemStream( container.pSymmetricKey, outputStream );
+				outputStream.Close();
 				return decryptedStream;
 
 			case eState.PROXY:
@@ -97,6 +98,7 @@ namespace TELVILIO
                         // 3996.
                         currentstr.Seek(mInlinePositions[i] - currentstr.Position, SeekOrigin.Current);
                         outputStreams[i] = FileCryptoMgr.pSingle.ExtractFileToMemStream(container.pSymmetricKey, currentstr);
+                        currentstr.Close();
                     }
                     return outputStreams;
 
