@@ -90,6 +90,9 @@ namespace TELVILIO
                 if ((attrib & FileAttributes.ReadOnly) != 0)
                 {
                     fullpath = "READONLY";  //Reuse the errorPath field for reporting the disallowed export path
+                    if (errorList != null)
+                        errorList.Add(this);
+                    return false;
                 }
 
                 // With no overwrite callback, an existing file is never overwritten.
