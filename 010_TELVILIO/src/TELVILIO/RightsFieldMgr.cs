@@ -429,7 +429,7 @@ namespace TELVILIO
 				int val = (int)fieldVal;
 				int subval = (int)queryVal;
 				
-				return val > subval;
+				return val < subval;
 			}
 		}
 	
