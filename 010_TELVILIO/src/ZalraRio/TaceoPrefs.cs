@@ -225,22 +225,29 @@ namespace ZalraRio
 			LastUpdateCheck = serializationInfo.GetDateTime("LastUpdateCheck");
 
 			// NEW PREFERENCES:
-			OverlayWidth = serializationInfo.GetInt32("OverlayWidth");
-			OverlayHeight = serializationInfo.GetInt32("OverlayHeight");
+			// Data saved before these keys existed keeps the field initializer defaults.
+			if (HasSavedValue(serializationInfo, "OverlayWidth"))
+			{
+				OverlayWidth = serializationInfo.GetInt32("OverlayWidth");
+				OverlayHeight = serializationInfo.GetInt32("OverlayHeight");
+			}
 
 			#region Don't Show Checkboxes
-			showGenericConfirmation = serializationInfo.GetBoolean("showGenericConfirmation");
-			showSaveChanges = serializationInfo.GetBoolean("showSaveChanges");
-			showDeleteSignature = serializationInfo.GetBoolean("showDeleteSignature");
-			showSaveSignatureLine = serializationInfo.GetBoolean("showSaveSignatureLine");
-			showSaveSignature = serializationInfo.GetBoolean("showSaveSignature");
-			showSimpleMode = serializationInfo.GetBoolean("showSimpleMode");
-			showReadOnlySave = serializationInfo.GetBoolean("showReadOnlySave");
-			showBadEMailAddrerss = serializationInfo.GetBoolean("showBadEMailAddrerss");
-			showSaveComplete = serializationInfo.GetBoolean("showSaveComplete");
-			showFileNotRendered = serializationInfo.GetBoolean("showFileNotRendered");
-			showNoUpdates = serializationInfo.GetBoolean("showNoUpdates");
-			showRenderPopupWarning = serializationInfo.GetBoolean("showRenderPopupWarning");
+			if (HasSavedValue(serializationInfo, "showGenericConfirmation"))
+			{
+				showGenericConfirmation = serializationInfo.GetBoolean("showGenericConfirmation");
+				showSaveChanges = serializationInfo.GetBoolean("showSaveChanges");
+				showDeleteSignature = serializationInfo.GetBoolean("showDeleteSignature");
+				showSaveSignatureLine = serializationInfo.GetBoolean("showSaveSignatureLine");
+				showSaveSignature = serializationInfo.GetBoolean("showSaveSignature");
+				showSimpleMode = serializationInfo.GetBoolean("showSimpleMode");
+				showReadOnlySave = serializationInfo.GetBoolean("showReadOnlySave");
+				showBadEMailAddrerss = serializationInfo.GetBoolean("showBadEMailAddrerss");
+				showSaveComplete = serializationInfo.GetBoolean("showSaveComplete");
+				showFileNotRendered = serializationInfo.GetBoolean("showFileNotRendered");
+				showNoUpdates = serializationInfo.GetBoolean("showNoUpdates");
+				showRenderPopupWarning = serializationInfo.GetBoolean("showRenderPopupWarning");
+			}
 			#endregion
 
 			// Each version block must either read its keys or set the same defaults as the field
@@ -296,6 +303,16 @@ namespace ZalraRio
 				ViewerMode = true;
 				TaceoState = new Hashtable();
 			}
+		}
+
+		private static bool HasSavedValue(SerializationInfo serializationInfo, string name)
+		{
+			foreach (SerializationEntry entry in serializationInfo)
+			{
+				if (entry.Name == name)
+					return true;
+			}
+			return false;
 		}
 
 		public virtual void GetObjectData(SerializationInfo serializationInfo, StreamingContext streamingContext)
