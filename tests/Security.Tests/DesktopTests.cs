@@ -189,8 +189,12 @@ namespace Security.Tests
 			bool lingered = false;
 			Timer late = new Timer();	// closes a window the validation leaves open
 			late.Interval = 10000;
+			// The validation thread waits on the licence client until the window is up: under Mono a
+			// dialog that a second thread shows while the main window maps deadlocks the X11 driver.
+			System.Threading.Monitor.Enter(LicenseClientAPI.pSingle);
 			bool[] opened = Answer<Taceo>(delegate(Taceo taceo)
 			{
+				System.Threading.Monitor.Exit(LicenseClientAPI.pSingle);
 				asked = Answer<AliasPasswordForm>(DialogResult.Cancel);
 				late.Tick += delegate { late.Stop(); lingered = true; taceo.Close(); };
 				late.Start();
@@ -202,6 +206,8 @@ namespace Security.Tests
 			}
 			finally
 			{
+				if (System.Threading.Monitor.IsEntered(LicenseClientAPI.pSingle))
+					System.Threading.Monitor.Exit(LicenseClientAPI.pSingle);
 				late.Dispose();
 				HWLicense.Delete();
 			}
