@@ -266,6 +266,8 @@ namespace Security.Tests
 			mAddin.ToolbarComponentAction(Control("SendSecure"), true);
 			mAddin.ToolbarComponentAction(Control("AttachmentsOnly"), true);
 			mAddin.ToolbarComponentAction(Control("PrintRights"), false);
+			mail.BCC = "dave@nowhere";	// not an address: sent with it removed, which leaves To as it is
+			bool[] removed = Answer<YesNoConfirmation>(System.Windows.Forms.DialogResult.Yes);
 			string temp = Path.GetTempPath(), eccFolder = temp + "TELVILIO\\";
 			bool hadEccFolder = Directory.Exists(eccFolder);
 			string[] before = Directory.GetFiles(temp);
@@ -275,6 +277,9 @@ namespace Security.Tests
 			{
 				typeof(TaceoAddin.AddinMailItem).GetMethod("ProcessSendSecure", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Inspectors()[mOutlook.ActiveInspector()], null);
 
+				Assert.True(removed[0]);
+				Assert.Equal("Bob; Carol", mail.To);
+				Assert.Equal(string.Empty, mail.BCC);
 				Attachment ecc = Assert.Single(mail.Attachments.Cast<Attachment>());
 				Assert.EndsWith(".ecc", ecc.FileName);
 				Assert.Equal("Plain body" + Environment.NewLine + Environment.NewLine + "OLAddinGetTaceoHere OLAddinGetTaceoLink", mail.Body);
@@ -299,6 +304,33 @@ namespace Security.Tests
 				if (!hadEccFolder && Directory.Exists(eccFolder) && Directory.GetFileSystemEntries(eccFolder).Length == 0)
 					Directory.Delete(eccFolder);
 			}
+		}
+
+		[Fact]
+		public void SendSecureWithoutServerKeysAsksBeforeSendingToARecipientWithoutACertificate()
+		{
+			LicenseMachine();
+			UseAliases(MakeVerifiedAlias("author@example.com"));
+			MailItem mail = Compose(Guid.NewGuid().ToString("N") + "@example.com", "Plans", "Plain body");	// no certificate kept for it
+			string attached = WriteFile(Guid.NewGuid().ToString("N") + ".txt", "first");
+			mail.Attachments.Add(attached, Missing.Value, Missing.Value, Missing.Value);
+			mail.Display(false);
+			mAddin.ToolbarComponentAction(Control("SendSecure"), true);
+			mAddin.ToolbarComponentAction(Control("AttachmentsOnly"), true);
+			TaceoPrefs.pSingle.AllowServerKey = false;
+			bool[] asked = Answer<YesNoCancel>(System.Windows.Forms.DialogResult.Cancel);
+			try
+			{
+				typeof(TaceoAddin.AddinMailItem).GetMethod("ProcessSendSecure", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Inspectors()[mOutlook.ActiveInspector()], null);
+			}
+			finally
+			{
+				TaceoPrefs.pSingle.AllowServerKey = true;
+				File.Delete(Path.GetTempPath() + Path.GetFileName(attached));
+			}
+
+			Assert.True(asked[0]);
+			Assert.Equal(Path.GetFileName(attached), Assert.Single(mail.Attachments.Cast<Attachment>()).FileName);
 		}
 
 		[Fact]

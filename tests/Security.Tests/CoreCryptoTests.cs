@@ -38,6 +38,16 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void Md5HasherStreamHashesTheBytesWrittenFromAnOffset()
+		{
+			byte[] data = Encoding.ASCII.GetBytes("header:the hashed part");
+			HasherStream stream = new HasherStream(CryptoMgr.pSingle.CreateHasher(CryptTypeID.eSpecies.MD5));
+			stream.Write(data, 7, data.Length - 7);
+
+			Assert.Equal(MD5.Create().ComputeHash(data, 7, data.Length - 7), stream.GetHash());
+		}
+
+		[Fact]
 		public void SecureEnvelopeOpensOnlyWithTheRecipientsKey()
 		{
 			iAsymmetricKeyPair recipient = CryptoMgr.pSingle.CreateAsymmetricKeyPair(CryptTypeID.eSpecies.RSA);
