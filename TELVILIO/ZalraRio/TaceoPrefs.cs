@@ -226,28 +226,22 @@ namespace ZalraRio
 
 			// NEW PREFERENCES:
 			// Data saved before these keys existed keeps the field initializer defaults.
-			if (HasSavedValue(serializationInfo, "OverlayWidth"))
-			{
-				OverlayWidth = serializationInfo.GetInt32("OverlayWidth");
-				OverlayHeight = serializationInfo.GetInt32("OverlayHeight");
-			}
+			OverlayWidth = (int)SerialMgr.GetField(serializationInfo, "OverlayWidth", OverlayWidth);
+			OverlayHeight = (int)SerialMgr.GetField(serializationInfo, "OverlayHeight", OverlayHeight);
 
 			#region Don't Show Checkboxes
-			if (HasSavedValue(serializationInfo, "showGenericConfirmation"))
-			{
-				showGenericConfirmation = serializationInfo.GetBoolean("showGenericConfirmation");
-				showSaveChanges = serializationInfo.GetBoolean("showSaveChanges");
-				showDeleteSignature = serializationInfo.GetBoolean("showDeleteSignature");
-				showSaveSignatureLine = serializationInfo.GetBoolean("showSaveSignatureLine");
-				showSaveSignature = serializationInfo.GetBoolean("showSaveSignature");
-				showSimpleMode = serializationInfo.GetBoolean("showSimpleMode");
-				showReadOnlySave = serializationInfo.GetBoolean("showReadOnlySave");
-				showBadEMailAddrerss = serializationInfo.GetBoolean("showBadEMailAddrerss");
-				showSaveComplete = serializationInfo.GetBoolean("showSaveComplete");
-				showFileNotRendered = serializationInfo.GetBoolean("showFileNotRendered");
-				showNoUpdates = serializationInfo.GetBoolean("showNoUpdates");
-				showRenderPopupWarning = serializationInfo.GetBoolean("showRenderPopupWarning");
-			}
+			showGenericConfirmation = (bool)SerialMgr.GetField(serializationInfo, "showGenericConfirmation", showGenericConfirmation);
+			showSaveChanges = (bool)SerialMgr.GetField(serializationInfo, "showSaveChanges", showSaveChanges);
+			showDeleteSignature = (bool)SerialMgr.GetField(serializationInfo, "showDeleteSignature", showDeleteSignature);
+			showSaveSignatureLine = (bool)SerialMgr.GetField(serializationInfo, "showSaveSignatureLine", showSaveSignatureLine);
+			showSaveSignature = (bool)SerialMgr.GetField(serializationInfo, "showSaveSignature", showSaveSignature);
+			showSimpleMode = (bool)SerialMgr.GetField(serializationInfo, "showSimpleMode", showSimpleMode);
+			showReadOnlySave = (bool)SerialMgr.GetField(serializationInfo, "showReadOnlySave", showReadOnlySave);
+			showBadEMailAddrerss = (bool)SerialMgr.GetField(serializationInfo, "showBadEMailAddrerss", showBadEMailAddrerss);
+			showSaveComplete = (bool)SerialMgr.GetField(serializationInfo, "showSaveComplete", showSaveComplete);
+			showFileNotRendered = (bool)SerialMgr.GetField(serializationInfo, "showFileNotRendered", showFileNotRendered);
+			showNoUpdates = (bool)SerialMgr.GetField(serializationInfo, "showNoUpdates", showNoUpdates);
+			showRenderPopupWarning = (bool)SerialMgr.GetField(serializationInfo, "showRenderPopupWarning", showRenderPopupWarning);
 			#endregion
 
 			// Each version block must either read its keys or set the same defaults as the field
@@ -303,16 +297,6 @@ namespace ZalraRio
 				ViewerMode = true;
 				TaceoState = new Hashtable();
 			}
-		}
-
-		private static bool HasSavedValue(SerializationInfo serializationInfo, string name)
-		{
-			foreach (SerializationEntry entry in serializationInfo)
-			{
-				if (entry.Name == name)
-					return true;
-			}
-			return false;
 		}
 
 		public virtual void GetObjectData(SerializationInfo serializationInfo, StreamingContext streamingContext)
