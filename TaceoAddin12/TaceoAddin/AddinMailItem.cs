@@ -50,7 +50,6 @@ namespace TaceoAddin
 		private RMCEditor mEditor;
 		private IWin32Window mParentWindow;
 		private bool cancelSendOnce;
-		private bool mCleaningBcc;
 
 		#endregion Properties
 
@@ -692,16 +691,8 @@ namespace TaceoAddin
 			IList recipients = AddinUtil.GetRecipients(mMailItem);
 			IList bccRecipients = AddinUtil.GetBCCRecipients(mMailItem);
 
-			if (!CleanRecipients(recipients)) return;
-			mCleaningBcc = true;
-			try
-			{
-				if (!CleanRecipients(bccRecipients)) return;
-			}
-			finally
-			{
-				mCleaningBcc = false;
-			}
+			if (!CleanRecipients(recipients, false)) return;
+			if (!CleanRecipients(bccRecipients, true)) return;
 
 			// Get the attachments.
 
@@ -1463,7 +1454,7 @@ namespace TaceoAddin
 		/// extension appended is added to the end of the list and gets checked on a later pass.
 		/// Returns false only when the user declines to send without the bad addresses.
 		/// </summary>
-		private bool CleanRecipients(IList recips)
+		private bool CleanRecipients(IList recips, bool bcc)
 		{
 			string annoyance = "";
 			bool first = true;
@@ -1516,7 +1507,7 @@ namespace TaceoAddin
 						}
 					}
 					// To or BCC is rewritten, matching the list being cleaned.
-					if (mCleaningBcc)
+					if (bcc)
 						mMailItem.BCC = listify;
 					else
 						mMailItem.To = listify;
