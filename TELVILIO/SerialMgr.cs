@@ -39,6 +39,12 @@ namespace TELVILIO {
 					typ = System.Type.GetType (string.Format ("{0}, {1}", typeName, assemblyName), false);
 				}
 				
+				// Only the product's own types, enums and the framework types its fields hold are
+				// made; any other type the bytes name is refused like an unknown one.
+				if (typ != null && !IsAllowed (typ)) {
+					typ = null;
+				}
+
 				if (typ == null) {
 					DebugLog.WriteLine ("//----------------------------------------------------------------//");
 					DebugLog.WriteLine ("SERIALIZATION ERROR:");
@@ -59,9 +65,16 @@ namespace TELVILIO {
 			public void  RegisterTypeRemap (string serialName, System.Type type) {
 				if (!this.mTypeDictionary.Contains (serialName))
 					this.mTypeDictionary[serialName] = type;
+				this.mAssemblies[type.Assembly] = true;
+			}
+
+			private bool  IsAllowed (Type type) {
+				return type.IsEnum || this.mAssemblies.Contains (type.Assembly) || Array.IndexOf (mFrameworkTypes, type) >= 0;
 			}
 
 			private IDictionary  mTypeDictionary = new HybridDictionary ();
+			private IDictionary  mAssemblies = new Hashtable ();
+			private static readonly Type[]  mFrameworkTypes = { typeof (Hashtable), typeof (ArrayList), typeof (Guid), typeof (Version), typeof (System.Drawing.Size), typeof (System.Drawing.Point) };
 		}
 
 		public static void  CopyStream (Stream inStream, Stream outStream, long length) {

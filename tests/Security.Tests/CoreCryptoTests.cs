@@ -12,6 +12,11 @@ namespace Security.Tests
 {
 	public class CoreCryptoTests
 	{
+		public CoreCryptoTests()
+		{
+			TELVILIOCommonLibInit.Init();	// the serial names, as every program registers them first
+		}
+
 		[Theory]
 		[InlineData(CryptTypeID.eSpecies.AES)]
 		[InlineData(CryptTypeID.eSpecies.TRIPLEDES)]
@@ -109,6 +114,12 @@ namespace Security.Tests
 			Assert.Throws<ErrEnum>(() => FileCryptoMgr.pSingle.InlineFile(key, container, first + ".missing"));
 			File.Delete(first);
 			File.Delete(second);
+		}
+
+		[Fact]
+		public void BytesNamingATypeTheProductDoesNotHoldAreNotRead()
+		{
+			Assert.Null(SerialMgr.SerialFromBytes(SerialMgr.SerialToBytes(new Queue())));
 		}
 
 		enum ColorV1 { Red, Green, Blue }
