@@ -28,7 +28,7 @@ namespace ZalraRio
 
 		CryptTypeID.eSpecies mAsymmetricKeyPairSpecies = CryptTypeID.eSpecies.RSA_1024;
 		CryptTypeID.eSpecies mHashSpecies = CryptTypeID.eSpecies.SHA1160;
-		CryptTypeID.eSpecies mSymmetricKeySpecies = CryptTypeID.eSpecies.PBE_SHA1_RC2_40;
+		CryptTypeID.eSpecies mSymmetricKeySpecies = CryptTypeID.eSpecies.AES;
 
 		public CryptoPrefs()
 		{

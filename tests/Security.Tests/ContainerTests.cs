@@ -53,6 +53,7 @@ namespace Security.Tests
 			RMContainer read = RMContainer.ReadFromFile(ecc);
 
 			Assert.Equal("bob@example.com", read.pAuthor.pEmailAddress);
+			Assert.Equal(CryptTypeID.eSpecies.AES, read.pSymmetricKey.pSpecies);
 			RMCFileNode a = read.pFileAPI.GetFile("a.txt"), b = read.pFileAPI.GetFile("b.txt");
 			Assert.Equal("first file", ReadAll(a.GetStream(false)));
 			Assert.Equal("second file", ReadAll(b.GetStream(false)));
