@@ -18,13 +18,13 @@ namespace TELVILIO.Interop.Wrappers.Printing
 		public string PrintProcessor;
 		public string Parameters;
 		public string DriverName;
-		public IntPtr DevMode;
+		public byte[] DevMode;
 		public IntPtr Status;
 		public string StatusString;
 		public string Document;
 		public uint Priority;
 		public uint Position;
-		public IntPtr Submitted;
+		public TELVILIO.Interop.Win32.SYSTEMTIME Submitted;
 		public uint StartTime;
 		public uint UntilTime;
 		public uint Time;

@@ -76,9 +76,9 @@ namespace TELVILIO.Interop.Wrappers.Printing
 							ji.DriverName = Marshal.PtrToStringAuto(new IntPtr(myData.pBuf));
 							break;
 						case PRINTER_NOTIFY_JOB_INFO.PRINTER_NOTIFY_FIELD_DEVMODE:
-							// These are kept as raw pointers into the notification buffer rather
-							// than being copied.
-							ji.DevMode = new IntPtr(myData.pBuf);
+							// Copied out of pBuf like the strings, as the buffer is freed below.
+							ji.DevMode = new byte[myData.cbBuf];
+							Marshal.Copy(new IntPtr(myData.pBuf), ji.DevMode, 0, (int) myData.cbBuf);
 							break;
 						case PRINTER_NOTIFY_JOB_INFO.PRINTER_NOTIFY_FIELD_STATUS:
 							// The status arrives as a numeric value held in cbBuf, not as a
@@ -99,8 +99,8 @@ namespace TELVILIO.Interop.Wrappers.Printing
 							ji.Position = myData.cbBuf;
 							break;
 						case PRINTER_NOTIFY_JOB_INFO.PRINTER_NOTIFY_FIELD_SUBMITTED:
-							// SubmittedSystemTime is a pointer to a new SYSTEMTIME structure
-							ji.Submitted = new IntPtr(myData.pBuf);
+							// SubmittedSystemTime points to a SYSTEMTIME structure, copied out likewise
+							ji.Submitted = (SYSTEMTIME) Marshal.PtrToStructure(new IntPtr(myData.pBuf), typeof(SYSTEMTIME));
 							break;
 						case PRINTER_NOTIFY_JOB_INFO.PRINTER_NOTIFY_FIELD_START_TIME:
 							ji.StartTime = myData.cbBuf;
