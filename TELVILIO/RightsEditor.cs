@@ -86,8 +86,11 @@ public class RightsEditor
 	/// </summary>
 	public void DeselectElement(RMCElement element)
 	{
-		// Asserts if no compositor exists for the schema, so an UNKNOWN-schema element that
-		// SelectElement ignored cannot be deselected here.
+		// An UNKNOWN-schema element was ignored by SelectElement, so there is nothing to detach.
+		if (element.pRightsSchemaID == RightsSchemaID.UNKNOWN)
+		{
+			return;
+		}
 		RightsCompositor compositor = GetRightsCompositor(element.pRightsSchemaID);
 		compositor.RemoveElement(element);
     } // DeselectElement
