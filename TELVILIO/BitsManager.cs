@@ -168,7 +168,10 @@ namespace TELVILIO
         /// </summary>
         internal void HandleTransfer(BitsJob job, ulong bytes_transferred, ulong bytes_total)
         {
-            mTransfer(job, bytes_transferred, bytes_total);
+            if (mTransfer != null)
+            {
+                mTransfer(job, bytes_transferred, bytes_total);
+            }
             IEnumBackgroundCopyJobs enumerator;
             mBCM.EnumJobs(0, out enumerator);
 
@@ -182,7 +185,10 @@ namespace TELVILIO
 
         internal void HandleError(BitsJob job, int code, string message)
         {
-            mError(job, code, message);
+            if (mError != null)
+            {
+                mError(job, code, message);
+            }
         }
 
         private IBackgroundCopyManager mBCM;
