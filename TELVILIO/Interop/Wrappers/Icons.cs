@@ -90,9 +90,8 @@ namespace TELVILIO.Interop.Wrappers
 				//don't do anything at this level since we need to know the number of the
 				//system icon we should return, that's required to work properly with win9x
 				DebugLog.EndMethodEntry();
-				// .exe has no shared registry icon; system icon 2 is used, always small whatever
-				// large asks for.
-				return GetSystemIcon(2, false);
+				// .exe has no shared registry icon; system icon 2 is used, in the size large asks for.
+				return GetSystemIcon(2, large);
 			}
 
 			RegistryKey key_default_icon = null;
