@@ -18,9 +18,9 @@ namespace TELVILIO
     public static int KBYTE = 1024;
     public static int MBYTE = KBYTE * 1024;
     public static int GBYTE = MBYTE * 1024;
-    public static int TBYTE = GBYTE * 1024;
-    public static int PBYTE = TBYTE * 1024;
-    public static int EBYTE = PBYTE * 1024;
-    public static int ZBYTE = EBYTE * 1024;
+    public static long TBYTE = GBYTE * 1024L;
+    public static long PBYTE = TBYTE * 1024;
+    public static long EBYTE = PBYTE * 1024;
+    public static double ZBYTE = EBYTE * 1024.0;
   }
 }
