@@ -84,9 +84,9 @@ namespace TaceoAddin
 
         public int RightsTemplate
         {
-            // Throws when the bar has not been built or DestroyBar has run, because the combo box
-            // field is then null; the setter below ignores that case instead.
-            get { return mRightsTemplateComboBox.ListIndex; }
+            // The bar holds no combo box (its buttons choose the rights), so like the setter the
+            // getter then answers 0, the index of no item.
+            get { return mRightsTemplateComboBox != null ? mRightsTemplateComboBox.ListIndex : 0; }
             set
             {
                 if( this.mRightsTemplateComboBox != null )
