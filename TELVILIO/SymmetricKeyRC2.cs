@@ -5,8 +5,9 @@ using System.Security.Cryptography;
 namespace TELVILIO
 {
 	/// <summary>
-	/// RC2 with a 40-bit key and zero padding: the PBE_SHA1_RC2_40 species, kept for the containers
-	/// and envelopes whose session keys were made with it. Everything but the algorithm is SymmetricKeyAES's.
+	/// RC2 with a 40-bit key and zero padding: the PBE_SHA1_RC2_40 species, kept for the
+	/// containers and envelopes whose session keys were made with it. Everything but the
+	/// algorithm is SymmetricKeyAES's.
 	/// </summary>
 	[Serializable]
 	public class SymmetricKeyRC2 : SymmetricKeyAES
