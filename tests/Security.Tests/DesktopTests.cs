@@ -195,7 +195,8 @@ namespace Security.Tests
 			bool[] opened = Answer<Taceo>(delegate(Taceo taceo)
 			{
 				System.Threading.Monitor.Exit(LicenseClientAPI.pSingle);
-				asked = Answer<AliasPasswordForm>(DialogResult.Cancel);
+				// answered on the validation thread that shows it
+				asked = Answer<AliasPasswordForm>(delegate(AliasPasswordForm form) { form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = DialogResult.Cancel; }); });
 				late.Tick += delegate { late.Stop(); lingered = true; taceo.Close(); };
 				late.Start();
 			});
